@@ -1,0 +1,12 @@
+public class MiniUongRuou : MiniGame
+{
+	public int index;
+
+	/// <summary>
+	/// This is the only constructor, so every instance must be given an index.
+	/// </summary>
+	public MiniUongRuou(int index)
+	{
+		this.index = index;
+	}
+}
