@@ -637,7 +637,7 @@ public class GXMLParser
 	}
 	public static MiniGame.MGDB parseMiniGame()
 	{
-		MiniGame.MGDB mgdb = new MiniGame.MGDB ();
+		MiniGame.MGDB mgdb = string.Empty;
 		string config = LoadDatabase("db_minigame");
 		JSONNode jConf = JSON.Parse(config);
 		JSONArray arrTabMiniGame = jConf["tab-mini-game"].AsArray;

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class AchievementAward
+{
+	public List<AchievementAwardItem> listAwardItem = new List<AchievementAwardItem>();
+}

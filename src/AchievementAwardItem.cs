@@ -1,0 +1,12 @@
+public class AchievementAwardItem
+{
+	public int type;
+
+	public int id;
+
+	public int count;
+
+	public int type_item;
+
+	public int level;
+}

@@ -1,0 +1,6 @@
+public class AvatarModel
+{
+	public int idAvatar;
+
+	public string nameAvatar;
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// The shared identity of the things a player can hold or be given: what it is (id, resKey,
+/// name, desc) and which kind it is (creatorType).
+/// </summary>
+public class Creator
+{
+	public int id;
+
+	public int resKey;
+
+	public string name;
+
+	public string desc;
+
+	public int creatorType;
+}

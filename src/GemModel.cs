@@ -1,0 +1,6 @@
+public class GemModel : Creator
+{
+	public int point;
+
+	public int point_type;
+}

@@ -1,0 +1,12 @@
+public class HorseEquipModel
+{
+	public int id;
+
+	public int resKey;
+
+	public string name;
+
+	public string desc;
+
+	public int gold;
+}

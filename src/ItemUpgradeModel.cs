@@ -1,0 +1,6 @@
+public class ItemUpgradeModel
+{
+	public int level;
+
+	public int[] silver;
+}

@@ -1,0 +1,6 @@
+public class ItemUseModel : Creator
+{
+	public bool canUse;
+
+	public int classId;
+}

@@ -1,0 +1,6 @@
+public class LevelModel
+{
+	public int level;
+
+	public long exp;
+}

@@ -1,0 +1,8 @@
+public class MedalModel
+{
+	public int idMedal;
+
+	public string nameMedal;
+
+	public string descMedal;
+}

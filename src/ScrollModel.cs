@@ -1,0 +1,4 @@
+public class ScrollModel : Creator
+{
+	public int m_RequireFragment;
+}

@@ -1,0 +1,6 @@
+public class SkinModel : Creator
+{
+	public int idHero;
+
+	public long expired;
+}

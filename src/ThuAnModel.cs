@@ -1,0 +1,20 @@
+public class ThuAnModel
+{
+	public int numberPham;
+
+	public int numberRequire;
+
+	public float scaleCongThuMau;
+
+	public float scaleStreght;
+
+	public int numberToStregth;
+
+	public float baseCong;
+
+	public float baseThu;
+
+	public float baseMau;
+
+	public float baseStregth;
+}

@@ -1,0 +1,6 @@
+public class VipModel
+{
+	public int level;
+
+	public int koin;
+}

@@ -1,0 +1,6 @@
+namespace weldarel.model
+{
+	public class CardChargeModel
+	{
+	}
+}

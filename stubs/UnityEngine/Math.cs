@@ -1,0 +1,265 @@
+// Stand-in for the Unity engine's value types and maths: Vector2, Vector3, Vector4, Quaternion,
+// Color, Color32, Rect, Mathf and Random.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero { get { return new Vector2(0, 0); } }
+		public static Vector2 one { get { return new Vector2(1, 1); } }
+		public static Vector2 up { get { return new Vector2(0, 1); } }
+		public static Vector2 down { get { return new Vector2(0, -1); } }
+		public static Vector2 left { get { return new Vector2(-1, 0); } }
+		public static Vector2 right { get { return new Vector2(1, 0); } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+		public float sqrMagnitude { get { return x * x + y * y; } }
+		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		public float this[int i] { get { return i == 0 ? x : y; } set { if (i == 0) x = value; else y = value; } }
+		public void Set(float nx, float ny) { x = nx; y = ny; }
+		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
+		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
+		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector2 MoveTowards(Vector2 a, Vector2 b, float d) { Vector2 v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
+		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
+		public static float Angle(Vector2 a, Vector2 b) { float d = a.magnitude * b.magnitude; return d < 1e-15f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg); }
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static Vector2 operator *(float d, Vector2 a) { return a * d; }
+		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
+		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public override bool Equals(object o) { return o is Vector2 v && x == v.x && y == v.y; }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
+	}
+
+	[Serializable]
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
+		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
+		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
+		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
+		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		public float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; } }
+		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
+		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { Vector3 v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
+		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		internal static Vector3 Unscale(Vector3 a, Vector3 b) { return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z); }
+		public static float Angle(Vector3 a, Vector3 b) { float d = a.magnitude * b.magnitude; return d < 1e-15f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg); }
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+	}
+
+	[Serializable]
+	public struct Vector4
+	{
+		public float x, y, z, w;
+		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
+	}
+
+	[Serializable]
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+		public static Quaternion Euler(float ex, float ey, float ez)
+		{
+			double r = Math.PI / 360.0;
+			double cx = Math.Cos(ex * r), sx = Math.Sin(ex * r), cy = Math.Cos(ey * r), sy = Math.Sin(ey * r), cz = Math.Cos(ez * r), sz = Math.Sin(ez * r);
+			// Unity's order: Z, then X, then Y.
+			return new Quaternion(
+				(float)(sx * cy * cz + cx * sy * sz), (float)(cx * sy * cz - sx * cy * sz),
+				(float)(cx * cy * sz - sx * sy * cz), (float)(cx * cy * cz + sx * sy * sz));
+		}
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			Vector3 n = axis.normalized; double h = angle * Math.PI / 360.0; float s = (float)Math.Sin(h);
+			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
+		}
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double sinx = 2 * (w * x - y * z);
+				double ax = Math.Abs(sinx) >= 1 ? Math.PI / 2 * Math.Sign(sinx) : Math.Asin(sinx);
+				double ay = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+				double az = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+				return new Vector3(Norm(ax), Norm(ay), Norm(az));
+			}
+			set { this = Euler(value); }
+		}
+		static float Norm(double rad) { double d = rad * 180.0 / Math.PI; while (d < 0) d += 360; while (d >= 360) d -= 360; return (float)d; }
+		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			Quaternion q = new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
+			float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return m == 0 ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+		}
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
+			return new Vector3(p.x, p.y, p.z);
+		}
+	}
+
+	[Serializable]
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+		public static Color white { get { return new Color(1, 1, 1); } }
+		public static Color black { get { return new Color(0, 0, 0); } }
+		public static Color red { get { return new Color(1, 0, 0); } }
+		public static Color green { get { return new Color(0, 1, 0); } }
+		public static Color blue { get { return new Color(0, 0, 1); } }
+		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+		public static Color grey { get { return gray; } }
+		public static Color clear { get { return new Color(0, 0, 0, 0); } }
+		public static Color cyan { get { return new Color(0, 1, 1); } }
+		public static Color magenta { get { return new Color(1, 0, 1); } }
+		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
+		public static bool operator !=(Color x, Color y) { return !(x == y); }
+		public override bool Equals(object o) { return o is Color c && this == c; }
+		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
+		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	[Serializable]
+	public struct Color32
+	{
+		public byte r, g, b, a;
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static implicit operator Color32(Color c)
+		{
+			return new Color32((byte)Mathf.Round(Mathf.Clamp01(c.r) * 255), (byte)Mathf.Round(Mathf.Clamp01(c.g) * 255), (byte)Mathf.Round(Mathf.Clamp01(c.b) * 255), (byte)Mathf.Round(Mathf.Clamp01(c.a) * 255));
+		}
+	}
+
+	[Serializable]
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+		public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
+		public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
+		public float xMin { get { return x; } }
+		public float yMin { get { return y; } }
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
+		public Vector2 min { get { return new Vector2(xMin, yMin); } }
+		public Vector2 max { get { return new Vector2(xMax, yMax); } }
+		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
+		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
+		public bool Overlaps(Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public const float Epsilon = float.Epsilon;
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Abs(int i) { return Math.Abs(i); }
+		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
+		public static float Acos(float f) { return (float)Math.Acos(f); }
+		public static float Asin(float f) { return (float)Math.Asin(f); }
+		public static float Atan(float f) { return (float)Math.Atan(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Log(float f) { return (float)Math.Log(f); }
+		public static float Log10(float f) { return (float)Math.Log10(f); }
+		public static float Exp(float f) { return (float)Math.Exp(f); }
+		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+		public static float Min(params float[] v) { float m = v[0]; foreach (float f in v) if (f < m) m = f; return m; }
+		public static int Min(params int[] v) { int m = v[0]; foreach (int f in v) if (f < m) m = f; return m; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Max(params float[] v) { float m = v[0]; foreach (float f in v) if (f > m) m = f; return m; }
+		public static int Max(params int[] v) { int m = v[0]; foreach (int f in v) if (f > m) m = f; return m; }
+		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
+		public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0f; }
+		public static float MoveTowards(float c, float t, float d) { return Math.Abs(t - c) <= d ? t : c + Sign(t - c) * d; }
+		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
+		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
+		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8); }
+	}
+
+	public static class Random
+	{
+		static System.Random rng = new System.Random();
+		public static void InitState(int seed) { rng = new System.Random(seed); }
+		/// <summary>An int from min (inclusive) to max (exclusive), as Unity's.</summary>
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		/// <summary>A float from min to max, both inclusive, as Unity's.</summary>
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		public static float value { get { return (float)rng.NextDouble(); } }
+		public static Vector2 insideUnitCircle { get { double a = rng.NextDouble() * Math.PI * 2, r = Math.Sqrt(rng.NextDouble()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); } }
+	}
+}

@@ -1,0 +1,112 @@
+// Stand-in for UnityEngine.SceneManagement and Resources of the Unity engine. A scene is a block
+// of src/Resources/scenes.txt ("[Name]" then one line an object: "path/of/Object Script ...");
+// Resources.Load reads text files under Resources/ and hands out placeholders for prefabs and art.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+	public struct Scene
+	{
+		public string name { get; internal set; }
+		public int buildIndex { get; internal set; }
+		public bool isLoaded { get { return name != null; } }
+		public bool IsValid() { return name != null; }
+	}
+
+	public static class SceneManager
+	{
+		internal static Scene active;
+		public static int sceneCount { get { return 1; } }
+		public static int sceneCountInBuildSettings { get { return Player.SceneNames().Count; } }
+		public static Scene GetActiveScene() { return active; }
+		public static void LoadScene(string sceneName) { Player.RequestScene(sceneName); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { Player.RequestScene(sceneName); }
+		public static void LoadScene(int sceneBuildIndex) { Player.RequestScene(Player.SceneNames()[sceneBuildIndex]); }
+		public static AsyncOperation LoadSceneAsync(string sceneName) { Player.RequestScene(sceneName); return new AsyncOperation(); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
+	}
+}
+
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get { return !Player.ScenePending; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public bool allowSceneActivation { get; set; } = true;
+	}
+	public class ResourceRequest : AsyncOperation
+	{
+		internal Object loaded;
+		public Object asset { get { return loaded; } }
+	}
+
+	public static class Resources
+	{
+		/// <summary>The folder that holds src/Resources/ as copied next to the program.</summary>
+		internal static string Root
+		{
+			get
+			{
+				string env = Environment.GetEnvironmentVariable("GAME_RESOURCES");
+				if (!string.IsNullOrEmpty(env)) return env;
+				return Path.Combine(AppContext.BaseDirectory, "Resources");
+			}
+		}
+		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+		internal static string ReadText(string path)
+		{
+			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
+			string file = Path.GetFileName(path);
+			if (!Directory.Exists(dir)) return null;
+			string match = Directory.GetFiles(dir, file + ".*").OrderBy(f => f).FirstOrDefault();
+			if (match == null && File.Exists(Path.Combine(dir, file))) match = Path.Combine(dir, file);
+			return match == null ? null : File.ReadAllText(match);
+		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path, Type type)
+		{
+			if (type == typeof(TextAsset) || type == typeof(Object))
+			{
+				string text = ReadText(path);
+				if (text != null) return new TextAsset(text) { name = Path.GetFileName(path) };
+				if (type == typeof(TextAsset)) return null;
+			}
+			if (type == typeof(GameObject) || type == typeof(Object)) return Prefab(path);
+			if (typeof(Component).IsAssignableFrom(type)) return Prefab(path).GetComponent(type);
+			Object art = (Object)Activator.CreateInstance(type, true);
+			art.name = path;
+			return art;
+		}
+		public static T[] LoadAll<T>(string path) where T : Object { return new T[] { Load<T>(path) }; }
+		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { loaded = Load<T>(path) }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+		public static void UnloadAsset(Object asset) { }
+
+		/// <summary>
+		/// A prefab placeholder: an object named after the last part of the path, holding the script
+		/// of that name when there is one; its root adds, wired, any component asked of it.
+		/// </summary>
+		static GameObject Prefab(string path)
+		{
+			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
+			GameObject go = new GameObject(Path.GetFileName(path), false) { autoAdd = true };
+			Type script = Player.FindType(go.name);
+			if (script != null && typeof(Component).IsAssignableFrom(script))
+			{
+				Component c = go.AddComponent(script);
+				Wiring.Wire(go, c);
+			}
+			prefabs[path] = go;
+			return go;
+		}
+	}
+}
