@@ -50,6 +50,7 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public T LoadAsset<T>(string name) where T : Object { return Resources.Load<T>(name); }
+		public Object LoadAsset(string name) { return Resources.Load(name); }
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
@@ -70,7 +71,7 @@ namespace UnityEngine
 				return mainCamera;
 			}
 		}
-		public float orthographicSize { get; set; } = 5f;
+		public float orthographicSize { get; set; } = Screen.height / 2f;
 		public bool orthographic { get; set; } = true;
 		public float fieldOfView { get; set; } = 60f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }

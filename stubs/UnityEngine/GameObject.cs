@@ -96,7 +96,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+			T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+			return found == null && autoAdd ? GetComponent<T>() : found;
 		}
 		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }

@@ -87,7 +87,7 @@ namespace UnityEngine
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				GameObject go = Child(owner, name).gameObject;
 				Component comp = go.AddComponent(type);
-				Wire(go, comp, depth - 1);
+				Wire(go, comp, type.Assembly == engine ? Math.Max(depth - 1, 1) : depth - 1);
 				return comp;
 			}
 			if (type.IsAbstract || type == typeof(Object)) return null;
