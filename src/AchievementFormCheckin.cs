@@ -105,7 +105,7 @@ public class AchievementFormCheckin : GameStateListener
             AchievementScene.dayToCheck++;
             AchievementScene.todayReceived = 1;
             pbdson.CommonVector commonVector = GGHttpRequest.parse<pbdson.CommonVector>(data);
-            PopupGif.ShowYourself(commonVector, null);
+            PopupGif.ShowYourself(commonVector);
             // Asks the server for a fresh status so the calendar is redrawn from its data.
             GGHttpRequest.getInstance().getDiemdanhStatus();
         }

@@ -76,7 +76,7 @@ public class AchievementFormDaily : GameStateListener {
         else if(actionId == XConstant.MISSION_DAILY_REWARD)
         {
             pbdson.CommonVector commonVector = GGHttpRequest.parse<pbdson.CommonVector>(data);
-            PopupGif.ShowYourself(commonVector, null);
+            PopupGif.ShowYourself(commonVector);
         }
     }
 

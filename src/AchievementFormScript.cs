@@ -160,7 +160,7 @@ public class AchievementFormScript : GameStateListener
         if (actionId == XConstant.MISSION_RECIEVE)
         {
             pbdson.CommonVector commonVector = GGHttpRequest.parse<pbdson.CommonVector>(data);
-            PopupGif.ShowYourself(commonVector, null);
+            PopupGif.ShowYourself(commonVector);
         }
         else if (actionId == XConstant.DIEMDANH_REWARD)
         {

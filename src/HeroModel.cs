@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using pbdson;
+
 public class HeroModel
 {
 	public int id;
@@ -53,4 +56,172 @@ public class HeroModel
 	public HeroSkill activeSkill;
 
 	public int[] heroFriend;
+
+	// The player's copy of the hero, over the db_hero template.
+	public int level_hero;
+	public int star;
+	public int starOver;
+	public int soul;
+	public bool isBattle;
+	// Its index among the battle heroes, and its place in the line-up.
+	public int number;
+	public int slotNumber;
+	public int idSkin;
+	// The level of the soul stones set in the hero, which picks its card border.
+	public int stone_level;
+	public List<SkinModel> lstSkin = new List<SkinModel>();
+	public List<ItemModel> listItems = new List<ItemModel>();
+	public List<KungFuModel> listKungfu = new List<KungFuModel>();
+	// True while the stats the server computes (equipment, fates) must be asked for again.
+	public bool needUpdate;
+
+	/// <summary>
+	/// A player's hero: the db_hero template with the server's level, stars, line-up place and
+	/// souls. mine puts it in the player's own heroes, in place of the one with the same id.
+	/// </summary>
+	public static HeroModel parse(PbHero pb, bool mine = false)
+	{
+		HeroModel hero = (HeroModel)GGDataBase.getInstanse().getHero(pb.heroId).MemberwiseClone();
+		hero.id = pb.heroId;
+		hero.resKey = pb.heroId;
+		hero.level_hero = pb.level;
+		hero.star = pb.star;
+		hero.starOver = pb.starOver;
+		hero.soul = pb.soul;
+		hero.isBattle = pb.isBattle;
+		hero.number = pb.number;
+		hero.slotNumber = pb.slotNumber;
+		hero.stone_level = pb.stoneLevel;
+		hero.lstSkin = new List<SkinModel>();
+		hero.listItems = new List<ItemModel>();
+		hero.listKungfu = new List<KungFuModel>();
+		if (mine)
+		{
+			UserModel.User.addHero(hero);
+		}
+		return hero;
+	}
+
+	/// <summary>
+	/// Asks the server for the hero's full stats when they are out of date; HERO_FULL_INFO answers.
+	/// </summary>
+	public void getFullInfo()
+	{
+		if (needUpdate)
+		{
+			GGHttpRequest.Http.getHeroFullInfo(id);
+		}
+	}
+
+	/// <summary>
+	/// The line-up changed: the fates of every hero of the player may have turned on or off, so
+	/// their full stats are out of date.
+	/// </summary>
+	public void makeAllFateUpdate()
+	{
+		foreach (HeroModel hero in UserModel.User.dataHero.Values)
+		{
+			hero.needUpdate = true;
+		}
+	}
+
+	public void clearAllEquip()
+	{
+		listItems.Clear();
+		listKungfu.Clear();
+	}
+
+	/// <summary>
+	/// In one of the slots of the eight-trigram formation (UserModel.subTeam[0]).
+	/// </summary>
+	public bool isInBatquai()
+	{
+		SimpleJSON.JSONArray slots = SimpleJSON.JSON.Parse(UserModel.User.subTeam[0]).AsArray;
+		for (int i = 0; i < slots.Count; i++)
+		{
+			if (slots[i].AsInt == id)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A stat at a level, from the db_hero template: its base value and its growth for each level
+	/// past the first.
+	/// </summary>
+	static int pointAt(int basePoint, float grow, int level)
+	{
+		return (int)(basePoint + grow * (level - 1));
+	}
+
+	HeroModel template()
+	{
+		return GGDataBase.getInstanse().getHero(id);
+	}
+
+	public int getBaseAtk(int level)
+	{
+		return pointAt(template().atk, template().sAtk, level);
+	}
+
+	public int getBaseDef(int level)
+	{
+		return pointAt(template().def, template().sDef, level);
+	}
+
+	public int getBaseHp(int level)
+	{
+		return pointAt(template().hp, template().sHp, level);
+	}
+
+	public string getStrAtkPoint(int level)
+	{
+		return getBaseAtk(level).ToString();
+	}
+
+	public string getStrDefPoint(int level)
+	{
+		return getBaseDef(level).ToString();
+	}
+
+	public string getStrHpPoint(int level)
+	{
+		return getBaseHp(level).ToString();
+	}
+
+	// Rage, critical hit, dodge, accuracy and block do not grow with the level.
+	public string getStrAngerPoint(int level)
+	{
+		return anger.ToString();
+	}
+
+	public string getStrBaoPoint(int level)
+	{
+		return crit.ToString();
+	}
+
+	public string getStrNeTranhPoint(int level)
+	{
+		return flee.ToString();
+	}
+
+	public string getStrChinhXacPoint(int level)
+	{
+		return accurate.ToString();
+	}
+
+	public string getStrPhongBaoPoint(int level)
+	{
+		return block.ToString();
+	}
+
+	/// <summary>
+	/// Combat power ("lực chiến"): attack, defence and health at the hero's level, added up.
+	/// </summary>
+	public int getLucChien()
+	{
+		return getBaseAtk(level_hero) + getBaseDef(level_hero) + getBaseHp(level_hero);
+	}
 }

@@ -70,8 +70,15 @@ namespace UnityEngine
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			if (autoAdd && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			{
-				Component c = AddComponent(type);
-				Wiring.Wire(this, c);
+				Player.building++;
+				Component c;
+				try
+				{
+					c = AddComponent(type);
+					Wiring.Wire(this, c);
+				}
+				finally { Player.building--; }
+				Player.Refresh(this);
 				return c;
 			}
 			return null;

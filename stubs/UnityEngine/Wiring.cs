@@ -2,7 +2,8 @@
 // inspector. Every field that Unity serializes and that is a GameObject, a Transform or a
 // Component gets a child object named after the field, holding that component (a game script of
 // that type already in the same tree is used instead), wired the same way to a fixed depth; an
-// array or List of them gets a fixed number of such children; art gets a blank placeholder.
+// array or List of them gets a fixed number of such children (or the game scripts of that type
+// already in the tree); art gets a blank placeholder.
 // Cloner: Instantiate's deep copy of a live object's tree, references inside the tree pointing at
 // the clones.
 using System;
@@ -54,10 +55,13 @@ namespace UnityEngine
 					{
 						IList cur = f.GetValue(c) as IList;
 						if (cur != null && cur.Count > 0) continue;
-						IList list = ft.IsArray ? (IList)Array.CreateInstance(et, ArrayLength) : (IList)Activator.CreateInstance(ft);
-						for (int i = 0; i < ArrayLength; i++)
+						Component[] existing = typeof(Component).IsAssignableFrom(et) && et.Assembly != engine
+							? owner.transform.root.gameObject.GetComponentsInChildren(et, true) : new Component[0];
+						int count = existing.Length > 0 ? existing.Length : ArrayLength;
+						IList list = ft.IsArray ? (IList)Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(ft);
+						for (int i = 0; i < count; i++)
 						{
-							Object o = Make(owner, f.Name + "_" + i, et, depth, false);
+							Object o = existing.Length > 0 ? existing[i] : Make(owner, f.Name + "_" + i, et, depth, false);
 							if (ft.IsArray) list[i] = o; else list.Add(o);
 						}
 						f.SetValue(c, list);
@@ -74,7 +78,14 @@ namespace UnityEngine
 
 		static Object Make(GameObject owner, string name, Type type, int depth, bool reuse)
 		{
-			if (type == typeof(GameObject)) return Child(owner, name).gameObject;
+			if (type == typeof(GameObject))
+			{
+				// A GameObject field often holds a prefab (a list's cell): like a prefab placeholder,
+				// it adds, wired, what GetComponent asks of it.
+				GameObject go = Child(owner, name).gameObject;
+				go.autoAdd = true;
+				return go;
+			}
 			if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner, name);
 			if (typeof(Component).IsAssignableFrom(type))
 			{

@@ -1,0 +1,39 @@
+using ProtoBuf;
+
+namespace pbdson
+{
+	/// <summary>
+	/// One hero of a player: which hero (heroId, a db_hero id), its level and stars, whether it is
+	/// in the battle line-up and where, and the souls held of it.
+	/// </summary>
+	[ProtoContract]
+	public class PbHero
+	{
+		[ProtoMember(1)]
+		public int heroId;
+
+		[ProtoMember(2)]
+		public int level;
+
+		[ProtoMember(3)]
+		public int star;
+
+		[ProtoMember(4)]
+		public int starOver;
+
+		[ProtoMember(5)]
+		public bool isBattle;
+
+		[ProtoMember(6)]
+		public int number;
+
+		[ProtoMember(7)]
+		public int slotNumber;
+
+		[ProtoMember(8)]
+		public int soul;
+
+		[ProtoMember(9)]
+		public int stoneLevel;
+	}
+}

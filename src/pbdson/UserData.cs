@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace pbdson
+{
+	/// <summary>
+	/// A player as the server describes it: the login's answer for the player himself (figures,
+	/// heroes, clan, the lent hero, the shield, the badges, the system messages), and the short
+	/// form (name and heroes) for another player.
+	/// </summary>
+	[ProtoContract]
+	public class UserData
+	{
+		[ProtoMember(1)]
+		public string name = string.Empty;
+
+		[ProtoMember(2)]
+		public int level;
+
+		[ProtoMember(3)]
+		public int gold;
+
+		[ProtoMember(4)]
+		public int trophy;
+
+		[ProtoMember(5)]
+		public List<PbHero> aHero = new List<PbHero>();
+
+		[ProtoMember(6)]
+		public long clanId;
+
+		[ProtoMember(7)]
+		public string clanName = string.Empty;
+
+		[ProtoMember(8)]
+		public int idHeroSupport;
+
+		[ProtoMember(9)]
+		public string ownerHeroSupport = string.Empty;
+
+		[ProtoMember(10)]
+		public long timeSupportCD;
+
+		[ProtoMember(11)]
+		public long countDownShield;
+
+		[ProtoMember(12)]
+		public int newAchie;
+
+		[ProtoMember(13)]
+		public int newMission;
+
+		[ProtoMember(14)]
+		public int countUnReadMail;
+
+		[ProtoMember(15)]
+		public List<string> aMessage = new List<string>();
+	}
+}
