@@ -28,6 +28,27 @@ public class BaseRewardItem : MonoBehaviour
 		}
 	}
 
+	OnPublicDataCallback clickCallback;
+	object clickData;
+
+	/// <summary>
+	/// What a tap on the cell runs, and the value it is given (the cell's reward, as a list
+	/// passes it).
+	/// </summary>
+	public void onClickCallback(OnPublicDataCallback callback, object data = null)
+	{
+		clickCallback = callback;
+		clickData = data;
+	}
+
+	public void onClick()
+	{
+		if (clickCallback != null)
+		{
+			clickCallback(clickData);
+		}
+	}
+
 	public void ShowHideName(bool show)
 	{
 		m_TxtName.gameObject.SetActive(show);

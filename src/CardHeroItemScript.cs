@@ -53,7 +53,7 @@ public class CardHeroItemScript : GameStateListener {
 			Debug.Log("Call Hero" + heroId);
 		} else {
 			Transform opListHero = Util.CanvasPopupPanel;
-			PopupListHeroScript script = opListHero.GetComponent<PopupListHeroScript>();
+			PopupListHeroScript script = opListHero.GetComponentInChildren<PopupListHeroScript>();
 			script.heroCall = heroId;
 		}
 	}

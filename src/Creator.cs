@@ -2,7 +2,7 @@
 /// The shared identity of the things a player can hold or be given: what it is (id, resKey,
 /// name, desc) and which kind it is (creatorType).
 /// </summary>
-public class Creator
+public class Creator : AModel
 {
 	public int id;
 

@@ -126,27 +126,107 @@ public class GGHttpRequest
 		Response reply;
 		while (replies.TryDequeue(out reply))
 		{
-			UserModel.getInstance().processReply(reply.id, reply.data);
+			hear(() => UserModel.getInstance().processReply(reply.id, reply.data));
 			if (reply.id == XConstant.ACT_TOAST)
 			{
-				Toast.show(parse<CommonVector>(reply.data).aString[0], 1.5f);
+				hear(() => Toast.show(parse<CommonVector>(reply.data).aString[0], 1.5f));
 			}
 			foreach (GameStateListener listener in GameStateListener.getListeners())
 			{
-				if (listener == null)
+				if (listener != null)
 				{
-					continue;
-				}
-				try
-				{
-					listener.ProcessKEvent(reply.id, reply.data);
-				}
-				catch (Exception e)
-				{
-					UnityEngine.Debug.LogException(e);
+					hear(() => listener.ProcessKEvent(reply.id, reply.data));
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The name of the telephone network the device's SIM is on; empty on a device without one,
+	/// as this host is.
+	/// </summary>
+	public static string GetNetworkOperatorName()
+	{
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// The world chat's messages sent after lastReqTime (milliseconds; 0 for the latest ones).
+	/// </summary>
+	public void getHistoryChatWorld(long lastReqTime)
+	{
+		send(XConstant.ACTION_CHAT_HISTORY, lastReqTime);
+	}
+
+	public void getHistoryClanChat(long lastReqTime)
+	{
+		send(XConstant.CLAN_CHAT_LIST, lastReqTime);
+	}
+
+	public void getHistoryChatSupport(long lastReqTime)
+	{
+		send(XConstant.HISTORY_CHAT_GM, lastReqTime);
+	}
+
+	public void getHistoryChatServer(long lastReqTime)
+	{
+		send(XConstant.HISTORY_CHAT_SERVER, lastReqTime);
+	}
+
+	/// <summary>
+	/// Posts to the world chat, spending a speaker; the reply brings the messages after
+	/// lastReqTime and the speakers left.
+	/// </summary>
+	public void sendChatWorld(long lastReqTime, string message)
+	{
+		send(XConstant.ACTION_CHAT, new long[] { lastReqTime }, message);
+	}
+
+	/// <summary>
+	/// Posts a message of the given type (6, a challenge) to the world chat.
+	/// </summary>
+	public void sendChatWorldFigh(long lastReqTime, int type, string message)
+	{
+		send(XConstant.ACTION_CHAT, new long[] { lastReqTime, type }, message);
+	}
+
+	public void sendClanChat(long lastReqTime, int type, string message)
+	{
+		send(XConstant.CLAN_CHAT, new long[] { lastReqTime, type }, message);
+	}
+
+	public void sendChatSupport(long lastReqTime, string message)
+	{
+		send(XConstant.CHAT_GM, new long[] { lastReqTime }, message);
+	}
+
+	/// <summary>
+	/// Posts to the chat of the linked servers, spending two speakers.
+	/// </summary>
+	public void sendChatServer(long lastReqTime, string message)
+	{
+		send(XConstant.CHAT_SERVER, new long[] { lastReqTime }, message);
+	}
+
+	public void getClanInfo(long clanId)
+	{
+		send(XConstant.CLAN_INFO, clanId);
+	}
+
+	/// <summary>
+	/// Fights the player who posted the challenge message msgId.
+	/// </summary>
+	public void challengeBattle(int userId, int msgId)
+	{
+		send(XConstant.CHALLENGE_BATTLE, userId, msgId);
+	}
+
+	/// <summary>
+	/// The duel a player fought at reqTime (seconds), to watch again.
+	/// </summary>
+	public void pvpTDReplay(long reqTime, int userId)
+	{
+		send(XConstant.CHALLENGE_REPLAY, reqTime, userId);
 	}
 
 	public void getHeroList()
@@ -176,6 +256,22 @@ public class GGHttpRequest
 	public void soulCallHero(int heroId)
 	{
 		send(XConstant.SOUL_CALL_HERO, heroId);
+	}
+
+	/// <summary>
+	/// The heroes and items the encyclopedia shows as met; TRA_CUU answers.
+	/// </summary>
+	public void getTraCuu()
+	{
+		send(XConstant.TRA_CUU);
+	}
+
+	/// <summary>
+	/// Renames the player's character; the server uses up a rename item and CHANGE_NAME answers.
+	/// </summary>
+	public void change_name(string newName)
+	{
+		send(XConstant.CHANGE_NAME, new long[0], newName);
 	}
 
 	public void getHeroSupportInfo()
@@ -211,6 +307,329 @@ public class GGHttpRequest
 	public void getDiemdanhReward()
 	{
 		send(XConstant.DIEMDANH_REWARD);
+	}
+
+	public void getItemList()
+	{
+		send(XConstant.ITEM_LIST);
+	}
+
+	public void getGemList()
+	{
+		send(XConstant.GEM_LIST);
+	}
+
+	public void GetListHorse()
+	{
+		send(XConstant.GET_LIST_HORSE);
+	}
+
+	/// <summary>
+	/// The souls a hero would give back if recycled (RECOVERY_HERO_SOUL_STATUS).
+	/// </summary>
+	public void statusThuhoiHero(int heroId)
+	{
+		send(XConstant.RECOVERY_HERO_SOUL_STATUS, heroId);
+	}
+
+	public void thuhoiHero(int heroId)
+	{
+		send(XConstant.RECOVERY_HERO_SOUL_RESULT, heroId);
+	}
+
+	/// <summary>
+	/// What reclaiming a hero's soul stones would give back (SPLIT_STONE_HERO_STATUS).
+	/// </summary>
+	public void statusThuhoiDa(int heroId)
+	{
+		send(XConstant.SPLIT_STONE_HERO_STATUS, heroId);
+	}
+
+	public void thuhoiDa(int heroId)
+	{
+		send(XConstant.SPLIT_STONE_HERO_RESULT, heroId);
+	}
+
+	/// <summary>
+	/// The training pills a hero's training would give back (RECOVERY_BOIDUONG_STATUS).
+	/// </summary>
+	public void statusThuhoiBoiduongdan(int heroId)
+	{
+		send(XConstant.RECOVERY_BOIDUONG_STATUS, heroId);
+	}
+
+	public void thuhoiBoiduongdan(int heroId)
+	{
+		send(XConstant.RECOVERY_BOIDUONG_RESULT, heroId);
+	}
+
+	/// <summary>
+	/// What reclaiming a horse's points would give back (STATUS_THUHOI_NGUA_RESULT).
+	/// </summary>
+	public void statusThuNgua(int horseId)
+	{
+		send(XConstant.STATUS_THUHOI_NGUA_RESULT, horseId);
+	}
+
+	public void thuNgua(int horseId)
+	{
+		send(XConstant.THUHOI_NGUA_RESULT, horseId);
+	}
+
+	/// <summary>
+	/// Resets the ma-hoa skill points of a hero.
+	/// </summary>
+	public void tayKiNangMahoa(int heroId)
+	{
+		send(XConstant.TAYDIEM_MAHOA_RESULT, heroId);
+	}
+
+	/// <summary>
+	/// What resetting the alliance skills would give back (RESET_SKILL_GUILD_STATUS).
+	/// </summary>
+	public void getResetSkillGuildStatus()
+	{
+		send(XConstant.RESET_SKILL_GUILD_STATUS);
+	}
+
+	public void getResetSkillGuildResult()
+	{
+		send(XConstant.RESET_SKILL_GUILD_RESULT);
+	}
+
+	/// <summary>
+	/// What recycling a gold item would give back (SPLIT_HOANGKIM_STATUS_NEW).
+	/// </summary>
+	public void getStatusPhanraHoangkimNew(int itemId)
+	{
+		send(XConstant.SPLIT_HOANGKIM_STATUS_NEW, itemId);
+	}
+
+	public void phanRaHoangkimNew(int itemId)
+	{
+		send(XConstant.SPLIT_HOANGKIM_RESULT_NEW, itemId);
+	}
+
+	/// <summary>
+	/// Gives a gem (or a talisman) the stat type newType, keeping its level.
+	/// </summary>
+	public void doiNgoc(int id, int newType)
+	{
+		send(XConstant.THE_DOINGOC_RESULT, id, newType);
+	}
+
+	/// <summary>
+	/// Swaps a martial skill for the skill newKungfuId (a db_kungfu id), keeping its level.
+	/// </summary>
+	public void doiVoCong(int id, int newKungfuId)
+	{
+		send(XConstant.THE_DOIVOCONG_RESULT, id, newKungfuId);
+	}
+
+	/// <summary>
+	/// Moves the appraisal of item fromId to item toId.
+	/// </summary>
+	public void transferIdentifyItem(int fromId, int toId)
+	{
+		send(XConstant.TRANSFER_IDENTIFY_ITEM, fromId, toId);
+	}
+
+	/// <summary>
+	/// The bag: the usable items the player holds (ITEM_TUIDO).
+	/// </summary>
+	public void getTuiDo()
+	{
+		send(XConstant.ITEM_TUIDO);
+	}
+
+	public void getKungfuList()
+	{
+		send(XConstant.KUNGFU_LIST);
+	}
+
+	public void getCophuList()
+	{
+		send(XConstant.COPHU_LIST);
+	}
+
+	/// <summary>
+	/// The skins the player owns (LIST_SKIN_HERO).
+	/// </summary>
+	public void getListSkintoHero()
+	{
+		send(XConstant.LIST_SKIN_HERO);
+	}
+
+	/// <summary>
+	/// Opens count chests of kind id (1 to 3), each with one key of kind id + 3.
+	/// </summary>
+	public void ItemMoHom(int id, int count)
+	{
+		send(XConstant.ITEM_MO_HOM, id, count);
+	}
+
+	/// <summary>
+	/// Uses one hero card (item 12): a hero, or its souls when the player has it.
+	/// </summary>
+	public void CallHero()
+	{
+		send(XConstant.ITEM_CALL_HERO);
+	}
+
+	/// <summary>
+	/// Uses count hero cards at once (CALL_CARD_HERO).
+	/// </summary>
+	public void callHeroCard(int count)
+	{
+		send(XConstant.CALL_CARD_HERO, count);
+	}
+
+	/// <summary>
+	/// Drinks the general's wine (item 8), which gives back strength.
+	/// </summary>
+	public void UseRuou()
+	{
+		send(XConstant.ITEM_UONG_RUOU);
+	}
+
+	/// <summary>
+	/// Uses a shield (item 7) against raids.
+	/// </summary>
+	public void UseShield()
+	{
+		send(XConstant.ITEM_SHIELD);
+	}
+
+	/// <summary>
+	/// Opens a combo pack (items 13 to 20).
+	/// </summary>
+	public void useItemCombo(int id)
+	{
+		send(XConstant.ITEM_COMBO, id);
+	}
+
+	/// <summary>
+	/// Unlocks one more slot of the eight-trigram formation with item 43.
+	/// </summary>
+	public void unlockBatquai()
+	{
+		send(XConstant.UNLOCK_BATQUAI);
+	}
+
+	/// <summary>
+	/// What a gift of item id lets the player choose from (LIST_CHOSE_ITEM).
+	/// </summary>
+	public void ListChooseItem(int id)
+	{
+		send(XConstant.LIST_CHOSE_ITEM, id);
+	}
+
+	/// <summary>
+	/// Uses number of item id, taking the reward of kind createType and id choice (-1 and -1 for
+	/// a gift with nothing to choose).
+	/// </summary>
+	public void UseItemChoose(int id, int number, int createType, int choice)
+	{
+		send(XConstant.USE_ITEM_INVENTORY, id, number, createType, choice);
+	}
+
+	/// <summary>
+	/// Summons the horse whose souls are horse id.
+	/// </summary>
+	public void CallHorse(int id)
+	{
+		send(XConstant.CALL_HORSE, id);
+	}
+
+	/// <summary>
+	/// Makes skin id from its pieces.
+	/// </summary>
+	public void CallSkin(int id)
+	{
+		send(XConstant.CALL_SKIN, id);
+	}
+
+	/// <summary>
+	/// Combines the pieces of appraisal scroll fragment id into a scroll.
+	/// </summary>
+	public void giamDinhCreateScroll(int id)
+	{
+		send(XConstant.GIAMDINH_CREATE_SCROLL, id);
+	}
+
+	/// <summary>
+	/// Upgrades talisman id with item 42; protect 1 spends the protection so a failure keeps its
+	/// level.
+	/// </summary>
+	public void CophuNangcap(int id, int protect)
+	{
+		send(XConstant.COPHU_NANGCAP, id, protect);
+	}
+
+	/// <summary>
+	/// Sells the player's pieces of equipment of these ids; the reply ITEM_SELL holds the new
+	/// silver total.
+	/// </summary>
+	public void ItemSell(int[] ids)
+	{
+		send(XConstant.ITEM_SELL, Array.ConvertAll(ids, id => (long)id));
+	}
+
+	/// <summary>
+	/// Dismantles purple equipment of these ids into refining stones; the reply CONVERT_TO_ESSENTIAL
+	/// is the reward list given.
+	/// </summary>
+	public void convertToEssential(List<int> ids)
+	{
+		send(XConstant.CONVERT_TO_ESSENTIAL, ids.ConvertAll(id => (long)id).ToArray());
+	}
+
+	/// <summary>
+	/// Decomposes a charm; the reply COPHU_PHANRA holds the charm id, the material item got and
+	/// how many of it the player now holds.
+	/// </summary>
+	public void CophuPhanra(int id)
+	{
+		send(XConstant.COPHU_PHANRA, id);
+	}
+
+	/// <summary>
+	/// The sell prices of the player's equipment (SELL_ITEM_PRICE: pairs of item id and price).
+	/// </summary>
+	public void getPriceItemList()
+	{
+		send(XConstant.SELL_ITEM_PRICE);
+	}
+
+	/// <summary>
+	/// The gold-gear refining of an item (ESSENTIAL_STATUS).
+	/// </summary>
+	public void getStatusEssential(int itemId)
+	{
+		send(XConstant.ESSENTIAL_STATUS, itemId);
+	}
+
+	/// <summary>
+	/// Refines a gold item one tier (ESSENTIAL_RESULT).
+	/// </summary>
+	public void FuseEssential(int itemId)
+	{
+		send(XConstant.ESSENTIAL_RESULT, itemId);
+	}
+
+	/// <summary>
+	/// A reply that one reader cannot take is logged, and the others still hear it.
+	/// </summary>
+	static void hear(System.Action reading)
+	{
+		try
+		{
+			reading();
+		}
+		catch (Exception e)
+		{
+			UnityEngine.Debug.LogException(e);
+		}
 	}
 
 	public static T parse<T>(byte[] data)

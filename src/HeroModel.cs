@@ -74,6 +74,8 @@ public class HeroModel
 	public List<KungFuModel> listKungfu = new List<KungFuModel>();
 	// True while the stats the server computes (equipment, fates) must be asked for again.
 	public bool needUpdate;
+	// True while the soul stones set in the hero must be asked for again (they were reclaimed).
+	public bool isUpdateStone;
 
 	/// <summary>
 	/// A player's hero: the db_hero template with the server's level, stars, line-up place and
@@ -100,6 +102,15 @@ public class HeroModel
 			UserModel.User.addHero(hero);
 		}
 		return hero;
+	}
+
+	/// <summary>
+	/// A copy of the hero whose fields can be changed without touching this one (the lists are
+	/// shared).
+	/// </summary>
+	public HeroModel ShallowCopy()
+	{
+		return (HeroModel)MemberwiseClone();
 	}
 
 	/// <summary>

@@ -21,4 +21,17 @@ public class HorseModel : Creator
 	public long gold;
 
 	public List<int> lstFood = new List<int>();
+
+	// The player's horse: its level and its stars ("+star" by its name).
+	public int level;
+
+	public int star;
+
+	// The horse souls the player holds (a soul entry, creatorType 19).
+	public int numberSoul;
+
+	public HorseModel ShallowCopy()
+	{
+		return (HorseModel)MemberwiseClone();
+	}
 }

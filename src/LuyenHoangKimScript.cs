@@ -120,7 +120,7 @@ public class LuyenHoangKimScript : GameStateListener {
 			int nextEssential = (int)commonVec0.aLong [6];
 			int currentMLL = (int)commonVec0.aLong [7];
 			int currentEssential = (int)commonVec0.aLong [8];
-			InitData (currentLvl,currentType,currentPoint,nextLvl,nextMLL,nextLvlItem,nextEssential,currentMLL,currentEssential);
+			InitData (currentLvl,currentType,currentPoint,nextLvlItem,nextMLL,nextEssential,nextLvl,currentMLL,currentEssential);
 
 			//Phan tu thu hai la danh sach luyen hoang kim
 			List<object> lstData = new List<object> ();

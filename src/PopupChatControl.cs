@@ -81,9 +81,6 @@ public class PopupChatControl : GameStateListener
 			Util.hideGo(loaNumber.transform.parent.gameObject);
 		}
 
-		// The notify counter is cleared before the switch, so the "newChatNotify > 0" tests below
-		// are always false here; only an expired refresh timer triggers a history request.
-		UserModel.User.newChatNotify = 0;
 		switch (id)
 		{
 			case TAB_WORLD:
@@ -134,6 +131,7 @@ public class PopupChatControl : GameStateListener
 		        Application.OpenURL("https://community.example/groups/game-chat/");
                 break;
 		  	}
+		UserModel.User.newChatNotify = 0;
 		// Requests queued by InitPopup (the item bag when not yet loaded) and by the tab switch go
 		// out as one batch.
 		if (lstAct.Count > 0)
@@ -316,6 +314,7 @@ public class PopupChatControl : GameStateListener
 				chatNow = chatModel;
 				int userId = chatModel.userId;
 				int msgId = chatModel.msgId;
+				GGHttpRequest.getInstance().challengeBattle(userId, msgId);
 			};
 
 			cellItem.onViewClickCB = delegate (System.Object _data)

@@ -91,7 +91,7 @@ public class PopupDoiMllScript : GameStateListener
 	}
 
 	/// <summary>
-	/// idItemChon of 0 means nothing is selected; it is not reset after a successful trade-in.
+	/// idItemChon of 0 means nothing is selected.
 	/// </summary>
 	public void phanRaHK () {
         if (idItemChon != 0)
@@ -251,6 +251,7 @@ public class PopupDoiMllScript : GameStateListener
             Util.showGo(empty1);
             Util.hideGo(herobj1);
             setQtyItem(itmChuyenHon.count);
+            idItemChon = 0;
             blockView = false;
             result.aLong.RemoveAt(0);
             PopupGif.ShowYourself(result, false);

@@ -31,7 +31,7 @@ public class PopupGemInfor : GameStateListener
 		{
 			// The list keeps this popup's slot so the chosen entry replaces the one in the same
 			// slot.
-			GameObject pop = PopupListGem.ShowYourself(3,false);
+			GameObject pop = PopupListGem.ShowYourself(2,false);
 			pop.GetComponent<PopupListGem>().slotEquip = slotGem;
 		}
 		else

@@ -80,7 +80,7 @@ public class PopupItemInfor : GameStateListener
 		name.text = iModel.name;
 		infor.text = iModel.desc;
 		currentType = (int)Enum_AllItemType.CO_PHU; //Co phu
-		avatar.sprite = Util.createSpriteCophu(iModel.resKey, iModel.resKey);
+		avatar.sprite = Util.createSpriteCophu(iModel.resKey, iModel.level);
 		// Borders are one tier above the charm level, e.g. level 0 uses border 1.
 		border.sprite = Util.getItemBorder(iModel.level+1);
 		level.text = iModel.level + "";

@@ -241,6 +241,7 @@ public class PopupPhanraScript : GameStateListener
             UserModel.getInstance().getAllSoul = false;
             Util.showGo(empty1);
             Util.hideGo(herobj1);
+            itmChuyenHon.count = count;
             this.setQtyItem(count);
             UserModel.getInstance().currentPhanraId = 0;
             startAnimAction();

@@ -142,9 +142,7 @@ public class PopupTayKiNangScript : GameStateListener
 
                 List<int> listIgnoredHeroIds = new List<int>();
                 listIgnoredHeroIds.AddRange(PopupListHeroScript.getListIgnoreHeroMahoa(UserModel.getInstance()));
-                // This branch excludes currentPhanraId, while selectSender excludes
-                // currentTayKiNangId, so the two paths can offer different heroes.
-                listIgnoredHeroIds.Add(UserModel.getInstance().currentPhanraId);
+                listIgnoredHeroIds.Add(UserModel.getInstance().currentTayKiNangId);
 
                 PopupListHeroScript.showYourSelf(listIgnoredHeroIds, (object data1) =>
                 {
@@ -167,7 +165,7 @@ public class PopupTayKiNangScript : GameStateListener
             Util.hideGo(herobj1);
             
             setQtyItem(itmChuyenHon.count);
-            UserModel.getInstance().currentPhanraId = 0;
+            UserModel.getInstance().currentTayKiNangId = 0;
             // startAnimAction sets blockView, and the next line clears it, so input is not blocked
             // after the result.
             startAnimAction();

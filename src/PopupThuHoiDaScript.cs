@@ -248,6 +248,7 @@ public class PopupThuHoiDaScript : GameStateListener
             Util.showGo(empty1);
             Util.hideGo(herobj1);
 
+            itmChuyenHon.count = vip;
             setQtyItem(vip);
 
             // Selection is cleared, so phanRa asks for a new hero before the item can be spent

@@ -202,8 +202,8 @@ public class PopupThuHoiNguaScript : GameStateListener
         }
         else if(actionId == XConstant.GET_LIST_HORSE)
         {
-                        // Unlike the hero popup, every GET_LIST_HORSE event opens the picker, and
-                        // blockView is not cleared here.
+                        // Unlike the hero popup, every GET_LIST_HORSE event opens the picker.
+                        blockView = false;
                         isSender = true;
                         isReceiver = false;
                         List<int> ignoreHorse = new List<int>();

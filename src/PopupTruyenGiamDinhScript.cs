@@ -59,7 +59,6 @@ public class PopupTruyenGiamDinhScript : GameStateListener
         {
             return;
         }
-        isReceiver = true;
         // A source item has to be chosen first, because it is excluded from the receiver list.
         if (!isSender)
         {

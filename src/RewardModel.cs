@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One reward of a reward list: its kind (creatorType, as the item models use it: 1 usable item,
 /// 2 gem, 3 item, 4 silver, 5 gold, 6 hero soul, 7 star, 8 kungfu, 9 kungfu soul, 10 trophy,
-/// 11 exp), the thing given (resKey; 0 for silver and gold) and the number shown with it
+/// 11 exp, 12 charm), the thing given (resKey; 0 for silver and gold) and the number shown with it
 /// (numb_show: a count, a level or an amount, by kind). parseListReward makes each kind its
 /// subclass (ItemUseReward, GemReward ...), which carries the number in its own field as well.
 /// </summary>
@@ -40,6 +40,7 @@ public class RewardModel : Creator
 				case 9: reward = new KungfuSoulReward(); break;
 				case 10: reward = new TrophyReward(); break;
 				case 11: reward = new ExpReward(); break;
+				case 12: reward = new CophuReward { level = number }; break;
 				default: reward = new RewardModel(); break;
 			}
 			reward.creatorType = (int)bonus[i];

@@ -12,6 +12,16 @@ public class Timer
 	}
 
 	/// <summary>
+	/// A moment given in milliseconds since 1970 (UTC), shown in local time with a DateTime
+	/// pattern: 0 with "dd/MM/yyyy hh:mm tt" in UTC+7 gives "01/01/1970 07:00 AM".
+	/// </summary>
+	public static string getTimeDisplay2(long milliseconds, string format)
+	{
+		DateTime local = DateTimeOffset.FromUnixTimeMilliseconds(milliseconds).LocalDateTime;
+		return local.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
 	/// Seconds shown as a clock of the parts the format names ("hh/mm/ss", "mm/ss", "dd/hh"), two
 	/// digits each, joined by ':', each part followed by its unit when one is given. The first
 	/// part holds all that is above it: 3725 s as "mm/ss" is "62:05". A time below zero shows as

@@ -50,16 +50,37 @@ public class UserModel
 	public ClanModel userClan;
 	public HeroSupport heroSupport = new HeroSupport();
 	public TimeStruct countDownShield;
+	// The talisman upgrade's figures from the login: [0] the price of the protection, [1] the
+	// item 42 one upgrade takes.
+	public CommonVector cophu_config = new CommonVector();
 
 	public Dictionary<int, HeroModel> dataHero = new Dictionary<int, HeroModel>();
 	public Dictionary<int, HeroModel> dataHeroSoul = new Dictionary<int, HeroModel>();
 	public Dictionary<int, SkinModel> dataSkin = new Dictionary<int, SkinModel>();
+	// The player's equipment, gems, kung fu and charms by their own ids (ITEM_LIST, GEM_LIST,
+	// KUNGFU_LIST, COPHU_LIST), and the bag's usable items by item id (ITEM_TUIDO).
+	public Dictionary<int, ItemModel> dataItem = new Dictionary<int, ItemModel>();
+	public Dictionary<int, GemModel> dataGem = new Dictionary<int, GemModel>();
+	public Dictionary<int, KungFuModel> dataKungfu = new Dictionary<int, KungFuModel>();
+	public Dictionary<int, CoPhuModel> dataCophu = new Dictionary<int, CoPhuModel>();
+	public Dictionary<int, ItemUseModel> dataItemUse = new Dictionary<int, ItemUseModel>();
+	// The player's horses by id (a db_horse id: one horse of a kind).
+	public Dictionary<int, HorseModel> dataHorse = new Dictionary<int, HorseModel>();
 	public List<AchievementModel> listAchie = new List<AchievementModel>();
 	// The heroes and items the encyclopedia shows as met (TRA_CUU).
 	public List<int> listHeroActive = new List<int>();
 	public List<int> listItemActive = new List<int>();
 	// The hero whose screens are open.
 	public int currentHeroId;
+	// What the recycle and exchange tools of the bag have chosen, 0 for nothing: the hero (or
+	// item) given up, the one receiving, and the choices of the skill reset, the training pill
+	// refund, the horse point reclaim and the soul stone reclaim.
+	public int currentPhanraId;
+	public int currentReceiverId;
+	public int currentTayKiNangId;
+	public int currentThuHoiBoiduongId;
+	public int currentThuHoiNguaId;
+	public int currentThuHoidaId;
 	public List<string> listMsgSystem = new List<string>();
 	// The eight-trigram formation: the heroes in its slots, then its bonuses, each a JSON array.
 	public List<string> subTeam = new List<string> { "[]", "[]" };
@@ -73,6 +94,11 @@ public class UserModel
 	public bool getAllHorse;
 	public bool getAllScroll;
 	public bool getAllItem;
+	public bool getAllGem;
+	public bool getAllKungfu;
+	public bool getAllItemUse;
+	// The equipment's sell prices are to be asked for again (SELL_ITEM_PRICE).
+	public bool m_isUpdatePriceItem;
 	public bool getStatusAllGame;
 
 	// Badges of the home screen.
@@ -80,6 +106,8 @@ public class UserModel
 	public int newAchie;
 	public int newMission;
 	public int newChatNotify;
+	// The name of the other player of the duel being watched.
+	public string enemyName = string.Empty;
 	public int countUnReadMail;
 	public bool showQuest7Day;
 	public bool showLuckySpin;
@@ -105,9 +133,12 @@ public class UserModel
 	/// </summary>
 	public void parse(UserData data)
 	{
+		baseInfo.id = data.id;
 		baseInfo.screenname = data.name;
 		baseInfo.level = data.level;
 		baseInfo.trophy = data.trophy;
+		baseInfo.gold = data.gold;
+		baseInfo.silver = data.silver;
 		dataHero.Clear();
 		foreach (PbHero hero in data.aHero)
 		{
@@ -127,6 +158,7 @@ public class UserModel
 		newMission = data.newMission;
 		countUnReadMail = data.countUnReadMail;
 		listMsgSystem = new List<string>(data.aMessage);
+		cophu_config = data.cophuConfig;
 	}
 
 	/// <summary>
@@ -159,6 +191,173 @@ public class UserModel
 				HeroModel.parse(hero, true);
 			}
 		}
+		else if (eventId == XConstant.ITEM_LIST)
+		{
+			dataItem.Clear();
+			foreach (PbItem pb in GGHttpRequest.parse<ListPbItem>(data).aItem)
+			{
+				ItemModel item = ItemModel.parse(pb);
+				dataItem[item.id] = item;
+			}
+			getAllItem = true;
+		}
+		else if (eventId == XConstant.GEM_LIST)
+		{
+			// One vector a gem: its id, gem (a db_gem id), level, hero it is set in.
+			dataGem.Clear();
+			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
+			{
+				GemModel gem = GemModel.parse(pb);
+				dataGem[gem.id] = gem;
+			}
+			getAllGem = true;
+		}
+		else if (eventId == XConstant.KUNGFU_LIST)
+		{
+			// One vector a kung fu: its id, kung fu (a db_kungfu id), level, hero who knows it.
+			dataKungfu.Clear();
+			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
+			{
+				KungFuModel kungfu = KungFuModel.parse(pb);
+				dataKungfu[kungfu.id] = kungfu;
+			}
+			getAllKungfu = true;
+		}
+		else if (eventId == XConstant.COPHU_LIST)
+		{
+			// One vector a charm: its id, charm (a db_amulet id), level, hero wearing it, the
+			// percents of its two stats.
+			dataCophu.Clear();
+			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
+			{
+				CoPhuModel cophu = CoPhuModel.parse(pb);
+				dataCophu[cophu.id] = cophu;
+			}
+			getAllCophu = true;
+		}
+		else if (eventId == XConstant.ITEM_TUIDO)
+		{
+			// Pairs of a usable item (a db_useditem id) and how many the player holds.
+			dataItemUse.Clear();
+			List<long> pairs = GGHttpRequest.parse<CommonVector>(data).aLong;
+			for (int i = 0; i + 1 < pairs.Count; i += 2)
+			{
+				ItemUseModel item = new ItemUseModel();
+				item.updateData((int)pairs[i]);
+				item.count = (int)pairs[i + 1];
+				dataItemUse[item.id] = item;
+			}
+			getAllItemUse = true;
+		}
+		else if (eventId == XConstant.GET_LIST_HORSE)
+		{
+			// One vector a horse: its id (a db_horse id), level, stars.
+			dataHorse.Clear();
+			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
+			{
+				HorseModel horse = GGDataBase.DB.getHorse((int)pb.aLong[0]).ShallowCopy();
+				horse.id = (int)pb.aLong[0];
+				horse.resKey = horse.id;
+				horse.level = (int)pb.aLong[1];
+				horse.star = (int)pb.aLong[2];
+				dataHorse[horse.id] = horse;
+			}
+			getAllHorse = true;
+		}
+	}
+
+	public HorseModel getHorse(int id)
+	{
+		HorseModel horse;
+		if (dataHorse.TryGetValue(id, out horse))
+		{
+			return horse;
+		}
+		return new HorseModel();
+	}
+
+	/// <summary>
+	/// The player's piece of equipment of that id; an empty one when there is none.
+	/// </summary>
+	public ItemModel getItem(int id)
+	{
+		ItemModel item;
+		if (dataItem.TryGetValue(id, out item))
+		{
+			return item;
+		}
+		return new ItemModel();
+	}
+
+	public GemModel getGem(int id)
+	{
+		GemModel gem;
+		if (dataGem.TryGetValue(id, out gem))
+		{
+			return gem;
+		}
+		return new GemModel();
+	}
+
+	public KungFuModel getKungFu(int id)
+	{
+		KungFuModel kungfu;
+		if (dataKungfu.TryGetValue(id, out kungfu))
+		{
+			return kungfu;
+		}
+		return new KungFuModel();
+	}
+
+	public CoPhuModel getCophu(int id)
+	{
+		CoPhuModel cophu;
+		if (dataCophu.TryGetValue(id, out cophu))
+		{
+			return cophu;
+		}
+		return new CoPhuModel();
+	}
+
+	/// <summary>
+	/// The usable item of that id in the bag; when the player holds none, a new one of count 0
+	/// that is not kept (setItemUse keeps it).
+	/// </summary>
+	public ItemUseModel getItemUse(int id)
+	{
+		ItemUseModel item;
+		if (dataItemUse.TryGetValue(id, out item))
+		{
+			return item;
+		}
+		item = new ItemUseModel();
+		item.updateData(id);
+		return item;
+	}
+
+	public void setItemUse(ItemUseModel item)
+	{
+		dataItemUse[item.id] = item;
+	}
+
+	public void removeItem(int id)
+	{
+		dataItem.Remove(id);
+	}
+
+	public void removeCophu(int id)
+	{
+		dataCophu.Remove(id);
+	}
+
+	/// <summary>
+	/// Counts an item's charge down by the whole seconds passed since it was last counted, to 0
+	/// at the least.
+	/// </summary>
+	public void updateItemExpTime(ItemModel item)
+	{
+		long passed = Timer.calculatingTimePass(item.timeExp.TimeNow);
+		item.timeExp = item.timeExp - Math.Min(passed, item.timeExp.Time);
 	}
 
 	public HeroModel getHero(int id)
@@ -186,6 +385,16 @@ public class UserModel
 		return new HeroModel();
 	}
 
+	/// <summary>
+	/// The skin of that id the player owns, or null.
+	/// </summary>
+	public SkinModel getSkinHero(int idSkin)
+	{
+		SkinModel skin;
+		dataSkin.TryGetValue(idSkin, out skin);
+		return skin;
+	}
+
 	public void addHero(HeroModel hero)
 	{
 		dataHero[hero.id] = hero;
@@ -201,6 +410,32 @@ public class UserModel
 		hero.level = 1;
 		hero.star = 1;
 		HeroModel.parse(hero, true);
+	}
+
+	/// <summary>
+	/// The souls of a hero the player now holds: hero.soul is the new total, in place of the one
+	/// before.
+	/// </summary>
+	public void addHeroSoul(HeroModel hero)
+	{
+		dataHeroSoul[hero.id] = hero;
+	}
+
+	/// <summary>
+	/// A horse the player now owns, in place of one of the same id.
+	/// </summary>
+	public void addHorse(HorseModel horse)
+	{
+		dataHorse[horse.id] = horse;
+	}
+
+	/// <summary>
+	/// A skin the player now owns, in place of one of the same id (a skin made again only runs
+	/// out later).
+	/// </summary>
+	public void addSkin(SkinModel skin)
+	{
+		dataSkin[skin.id] = skin;
 	}
 
 	/// <summary>

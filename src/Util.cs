@@ -31,9 +31,9 @@ public class Util
 		get { return canvas("CanvasPopup"); }
 	}
 
-	public static Object createPrefab(string path)
+	public static GameObject createPrefab(string path)
 	{
-		return Resources.Load(path);
+		return Resources.Load<GameObject>(path);
 	}
 
 	/// <summary>
@@ -62,6 +62,25 @@ public class Util
 	}
 
 	/// <summary>
+	/// The background of a hero card, in the colour of its class.
+	/// </summary>
+	public static Sprite getSpriteBgrClassType(int classType)
+	{
+		return createSprite("Images/Common/Class/bgr_class_" + classType);
+	}
+
+	// The names of the hero classes, db_hero's "type" 1 to 3.
+	static readonly string[] classNames = { "Dũng tướng", "Hộ vệ", "Mưu sĩ" };
+
+	/// <summary>
+	/// The name of a hero class; empty for a class that has none.
+	/// </summary>
+	public static string getTextClassHero(int classType)
+	{
+		return classType >= 1 && classType <= classNames.Length ? classNames[classType - 1] : string.Empty;
+	}
+
+	/// <summary>
 	/// The card border of a level (db_border's hero borders); an unknown level takes the first.
 	/// </summary>
 	public static Sprite getHeroBorder(int level)
@@ -74,14 +93,66 @@ public class Util
 		return createSprite("Images/Common/Border/border_" + border);
 	}
 
+	/// <summary>
+	/// The border of an item of a quality (db_border's item borders, from quality 1); an unknown
+	/// quality takes the first.
+	/// </summary>
+	public static Sprite getItemBorder(int quality)
+	{
+		int border;
+		if (!GGDataBase.DB.dataBorderItem.TryGetValue(quality, out border))
+		{
+			border = GGDataBase.DB.dataBorderItem.Count > 0 ? GGDataBase.DB.dataBorderItem[1] : 0;
+		}
+		return createSprite("Images/Common/Border/border_" + border);
+	}
+
 	public static Sprite getSpriteHeroHead(int heroId)
 	{
 		return createSprite("Images/Hero/Head/" + heroId);
 	}
 
+	public static Sprite getSpriteHorseCard(int horseId)
+	{
+		return createSprite("Images/Horse/Card/" + horseId);
+	}
+
 	public static Sprite getSpriteHeadHeroSkin(int skinId)
 	{
 		return createSprite("Images/Hero/SkinHead/" + skinId);
+	}
+
+	/// <summary>
+	/// The full picture of a hero, as its card shows it.
+	/// </summary>
+	public static Sprite getSpriteHeroCard(int heroId)
+	{
+		return createSprite("Images/Hero/Card/" + heroId);
+	}
+
+	/// <summary>
+	/// The full picture of a hero in a skin.
+	/// </summary>
+	public static Sprite getSpriteHeroSkin(int skinId)
+	{
+		return createSprite("Images/Hero/Skin/" + skinId);
+	}
+
+	/// <summary>
+	/// The icon of a skill, by the image name of its db_hero entry.
+	/// </summary>
+	public static Sprite createSpriteSkill(string imageName)
+	{
+		return createSprite("Images/Skill/" + imageName);
+	}
+
+	/// <summary>
+	/// True when the hero stands in a slot of the eight-trigram formation, which counts as being
+	/// in battle for the fates of its partners.
+	/// </summary>
+	public static bool checkFateBatQuai(int heroId)
+	{
+		return UserModel.User.hasHero(heroId) && UserModel.User.getHero(heroId).isInBatquai();
 	}
 
 	public static void showGo(GameObject go)
@@ -144,5 +215,92 @@ public class Util
 	public static Sprite createSpriteKungfu(int resKey)
 	{
 		return createSprite("Images/Kungfu/" + resKey);
+	}
+
+	/// <summary>
+	/// The icon of a stat type (0 attack, 1 defence, 2 health, 3 critical, 4 block, 5 accuracy,
+	/// 6 dodge, 7 anger).
+	/// </summary>
+	public static Sprite getSpriteIconByType(int type)
+	{
+		return createSprite("Images/Common/Stat/" + type);
+	}
+
+	/// <summary>
+	/// A talisman's picture, which changes with its level.
+	/// </summary>
+	public static Sprite createSpriteCophu(int resKey, int level)
+	{
+		return createSprite("Images/Cophu/" + resKey + "_" + level);
+	}
+
+	// The names of the stat types, as getSpriteIconByType numbers them.
+	static readonly string[] statNames = { "Tấn công", "Phòng thủ", "Sinh lực", "Chí mạng", "Phòng bạo", "Chính xác", "Né tránh", "Nộ khí" };
+
+	/// <summary>
+	/// The name of a stat type; empty for a type that has none.
+	/// </summary>
+	public static string getNameStart(int type)
+	{
+		return type >= 0 && type < statNames.Length ? statNames[type] : string.Empty;
+	}
+
+	/// <summary>
+	/// The label of the gem inlaid in a piece of equipment, by the item's stat type.
+	/// </summary>
+	public static Sprite getSpriteNameKhamngoc(int type)
+	{
+		return createSprite("Images/Common/Khamngoc/" + type);
+	}
+
+	/// <summary>
+	/// Shows the inlay mark when a gem is inlaid in the item (specPoint above 0).
+	/// </summary>
+	public static void setInlay(GameObject go, ItemModel item)
+	{
+		go.SetActive(item.specPoint > 0);
+	}
+
+	/// <summary>
+	/// Shows the glow of a charged item while its charge runs (timeExp above 0).
+	/// </summary>
+	public static void setFlowing(GameObject go, ItemModel item)
+	{
+		go.SetActive(item.timeExp > 0);
+	}
+
+	// The names of the charm levels, from level 0.
+	static readonly string[] cophuLevels = { "Sơ cấp", "Trung cấp", "Cao cấp", "Thượng cấp", "Thần cấp" };
+
+	/// <summary>
+	/// The name of a charm level; a level past the named ones shows as its number.
+	/// </summary>
+	public static string strLvlCophu(int level)
+	{
+		return level >= 0 && level < cophuLevels.Length ? cophuLevels[level] : level.ToString();
+	}
+
+	/// <summary>
+	/// An amount counted in vạn (ten thousands) once it reaches one, to a tenth, cut not
+	/// rounded: 9500 is "9.500", 15000 "1,5 vạn", 1234567 "123,4 vạn".
+	/// </summary>
+	public static string FormatVan(long number)
+	{
+		if (number < 10000)
+		{
+			return FormatThreeDot(number);
+		}
+		long tenths = number / 1000;
+		string text = FormatThreeDot(tenths / 10);
+		if (tenths % 10 != 0)
+		{
+			text += "," + (tenths % 10);
+		}
+		return text + " vạn";
+	}
+
+	public static Sprite getSpriteKungfu(int resKey)
+	{
+		return createSpriteKungfu(resKey);
 	}
 }

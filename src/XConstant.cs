@@ -178,10 +178,10 @@ public class XConstant
 	public const int USE_ITEM_HP = 172;
 	public const int USE_ITEM_INVENTORY = 173;
 	public const int USE_TEAM = 174;
+	public const int CLAN_INFO = 175;
 
-	public const int UNLOCK_PVP_LV = 10;
-	public const int UNLOCK_LUYENHK_LV = 20;
-	// One level a battle slot.
+	public static readonly int UNLOCK_PVP_LV = 10;
+	public static readonly int UNLOCK_LUYENHK_LV = 20;
 	public static readonly int[] LEVEL_UNLOCK_HERO = { 1, 1, 1, 5, 10, 15, 20, 25, 30, 35 };
 	public static readonly int[] LEVEL_UNLOCK_HUYETTE = { 15, 25, 35 };
 }

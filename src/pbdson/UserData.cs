@@ -55,5 +55,21 @@ namespace pbdson
 
 		[ProtoMember(15)]
 		public List<string> aMessage = new List<string>();
+
+		/// <summary>
+		/// The talisman upgrade's figures: [0] the price of the protection, [1] the item 42 one
+		/// upgrade takes.
+		/// </summary>
+		[ProtoMember(16)]
+		public CommonVector cophuConfig = new CommonVector();
+
+		[ProtoMember(17)]
+		public long silver;
+
+		/// <summary>
+		/// The player's id, the one his chat messages carry.
+		/// </summary>
+		[ProtoMember(18)]
+		public int id;
 	}
 }

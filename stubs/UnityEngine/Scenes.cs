@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement and Resources of the Unity engine. A scene is a block
 // of src/Resources/scenes.txt ("[Name]" then one line an object: "path/of/Object Script ...");
-// Resources.Load reads text files under Resources/ and hands out placeholders for prefabs and art.
+// Resources.Load reads text files under Resources/ and hands out placeholders for prefabs (holding
+// the script named like the prefab, or those Resources/prefabs.txt lists for its path) and art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,6 +93,20 @@ namespace UnityEngine
 		public static void UnloadAsset(Object asset) { }
 
 		/// <summary>
+		/// The scripts a prefab holds: those that Resources/prefabs.txt lists for its path ("path
+		/// Script ..." a line), else the script named like the prefab.
+		/// </summary>
+		static IEnumerable<string> PrefabScripts(string path, string name)
+		{
+			foreach (string line in (ReadText("prefabs") ?? "").Split('\n'))
+			{
+				string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (parts.Length > 1 && parts[0] == path) return parts.Skip(1);
+			}
+			return new[] { name };
+		}
+
+		/// <summary>
 		/// A prefab placeholder: an object named after the last part of the path, holding the script
 		/// of that name when there is one; its root adds, wired, any component asked of it.
 		/// </summary>
@@ -99,11 +114,14 @@ namespace UnityEngine
 		{
 			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
 			GameObject go = new GameObject(Path.GetFileName(path), false) { autoAdd = true };
-			Type script = Player.FindType(go.name);
-			if (script != null && typeof(Component).IsAssignableFrom(script))
+			foreach (string name in PrefabScripts(path, go.name))
 			{
-				Component c = go.AddComponent(script);
-				Wiring.Wire(go, c);
+				Type script = Player.FindType(name);
+				if (script != null && typeof(Component).IsAssignableFrom(script))
+				{
+					Component c = go.AddComponent(script);
+					Wiring.Wire(go, c);
+				}
 			}
 			prefabs[path] = go;
 			return go;

@@ -140,7 +140,6 @@ namespace UnityEngine
 			}
 			finally { Player.building--; }
 			clone.name = source.name + "(Clone)";
-			clone.autoAdd = source.autoAdd;
 			clone.transform.SetParent(parent, worldPositionStays && parent != null);
 			return original is GameObject ? clone : map[original];
 		}
@@ -148,6 +147,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject from, Transform parent, Dictionary<Object, Object> map)
 		{
 			GameObject to = new GameObject(from.name, true);
+			to.autoAdd = from.autoAdd;
 			to.tag = from.tag;
 			to.layer = from.layer;
 			to.SetActive(from.activeSelf);
