@@ -13,4 +13,7 @@ public class Creator : AModel
 	public string desc;
 
 	public int creatorType;
+
+	// The kind of material it is, -1 for a thing that is no material.
+	public int typeMaterial = -1;
 }

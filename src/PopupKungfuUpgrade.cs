@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,17 @@ public class PopupKungfuUpgrade : MonoBehaviour
 	public int id;
 
 	public Action upgradeSuccessCallback;
+
+	// The player's kung fu put in the material slots (KungFuSlot), to be used up by the upgrade.
+	public List<KungFuModel> materials = new List<KungFuModel>();
+
+	/// <summary>
+	/// A material slot gives its kung fu back: it is no longer to be used up.
+	/// </summary>
+	public void subKungFu(KungFuModel kungfu)
+	{
+		materials.Remove(kungfu);
+	}
 
 	public static void ShowYourself(int id, Action upgradeSuccessCallback)
 	{

@@ -66,6 +66,18 @@ public class UserModel
 	public Dictionary<int, ItemUseModel> dataItemUse = new Dictionary<int, ItemUseModel>();
 	// The player's horses by id (a db_horse id: one horse of a kind).
 	public Dictionary<int, HorseModel> dataHorse = new Dictionary<int, HorseModel>();
+	// The rest the bag shows: horse souls (by horse id), horse food and horse equipment (by their
+	// db ids) from GET_LIST_HORSE; skin pieces by skin id (LIST_SKIN_FRAGMENT); appraisal scrolls
+	// and their fragments by scroll id (GIAMDINH_LIST_SCROLL_ITEM); soul stones and stone souls,
+	// one entry a stone and level (STONE_INVENTORY).
+	public Dictionary<int, HorseModel> dataHorseSoul = new Dictionary<int, HorseModel>();
+	public Dictionary<int, HorseFoodModel> dataHorseFood = new Dictionary<int, HorseFoodModel>();
+	public Dictionary<int, HorseEquipModel> dataHorseEquip = new Dictionary<int, HorseEquipModel>();
+	public Dictionary<int, SkinModel> dataSkinSoul = new Dictionary<int, SkinModel>();
+	public Dictionary<int, ScrollModel> dataScroll = new Dictionary<int, ScrollModel>();
+	public Dictionary<int, ScrollFragmentModel> dataScrollFragment = new Dictionary<int, ScrollFragmentModel>();
+	public List<StoneModel> listStone = new List<StoneModel>();
+	public List<StoneModel> listStoneSoul = new List<StoneModel>();
 	public List<AchievementModel> listAchie = new List<AchievementModel>();
 	// The heroes and items the encyclopedia shows as met (TRA_CUU).
 	public List<int> listHeroActive = new List<int>();
@@ -97,6 +109,7 @@ public class UserModel
 	public bool getAllGem;
 	public bool getAllKungfu;
 	public bool getAllItemUse;
+	public bool getAllStone;
 	// The equipment's sell prices are to be asked for again (SELL_ITEM_PRICE).
 	public bool m_isUpdatePriceItem;
 	public bool getStatusAllGame;
@@ -251,18 +264,142 @@ public class UserModel
 		}
 		else if (eventId == XConstant.GET_LIST_HORSE)
 		{
-			// One vector a horse: its id (a db_horse id), level, stars.
+			// One vector a thing of the horse kind, its creatorType first: 101 a horse (its id, a
+			// db_horse id, then level, stars); 19 a horse's souls, 20 a horse food, 21 a horse
+			// equipment (its db id, then how many).
 			dataHorse.Clear();
+			dataHorseSoul.Clear();
+			dataHorseFood.Clear();
+			dataHorseEquip.Clear();
 			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
 			{
-				HorseModel horse = GGDataBase.DB.getHorse((int)pb.aLong[0]).ShallowCopy();
-				horse.id = (int)pb.aLong[0];
-				horse.resKey = horse.id;
-				horse.level = (int)pb.aLong[1];
-				horse.star = (int)pb.aLong[2];
-				dataHorse[horse.id] = horse;
+				int kind = (int)pb.aLong[0];
+				int id = (int)pb.aLong[1];
+				if (kind == 101 || kind == 19)
+				{
+					HorseModel horse = GGDataBase.DB.getHorse(id).ShallowCopy();
+					horse.id = id;
+					horse.resKey = id;
+					horse.creatorType = kind;
+					if (kind == 101)
+					{
+						horse.level = (int)pb.aLong[2];
+						horse.star = (int)pb.aLong[3];
+						dataHorse[id] = horse;
+					}
+					else
+					{
+						horse.numberSoul = (int)pb.aLong[2];
+						dataHorseSoul[id] = horse;
+					}
+				}
+				else if (kind == 20)
+				{
+					HorseFoodModel entry;
+					HorseFoodModel food = GGDataBase.DB.horseFood.TryGetValue(id, out entry) ? entry.ShallowCopy() : new HorseFoodModel();
+					food.id = id;
+					food.resKey = id;
+					food.number = (int)pb.aLong[2];
+					dataHorseFood[id] = food;
+				}
+				else if (kind == 21)
+				{
+					HorseEquipModel entry;
+					HorseEquipModel equip = GGDataBase.DB.horseEquip.TryGetValue(id, out entry) ? entry.ShallowCopy() : new HorseEquipModel();
+					equip.id = id;
+					equip.resKey = id;
+					equip.number = (int)pb.aLong[2];
+					dataHorseEquip[id] = equip;
+				}
 			}
 			getAllHorse = true;
+		}
+		else if (eventId == XConstant.STONE_INVENTORY)
+		{
+			// One vector a stone held at a level: 15 the stones or 16 the stone's souls, the stone
+			// (a db_stone id), its level, how many.
+			listStone.Clear();
+			listStoneSoul.Clear();
+			foreach (CommonVector pb in GGHttpRequest.parse<ListCommonVector>(data).aVector)
+			{
+				int id = (int)pb.aLong[1];
+				StoneModel entry;
+				StoneModel stone = GGDataBase.DB.dataStone.TryGetValue(id, out entry) ? entry.ShallowCopy() : new StoneModel();
+				stone.id = id;
+				stone.resKey = id;
+				stone.creatorType = (int)pb.aLong[0];
+				stone.level = (int)pb.aLong[2];
+				stone.number = (int)pb.aLong[3];
+				if (stone.creatorType == 16)
+				{
+					listStoneSoul.Add(stone);
+				}
+				else
+				{
+					listStone.Add(stone);
+				}
+			}
+			getAllStone = true;
+		}
+		else if (eventId == XConstant.LIST_SKIN_HERO)
+		{
+			// Triples of a skin the player owns (a db_skin id), the seconds it has left, 1 when its
+			// hero wears it.
+			dataSkin.Clear();
+			List<long> skins = GGHttpRequest.parse<CommonVector>(data).aLong;
+			for (int i = 0; i + 2 < skins.Count; i += 3)
+			{
+				SkinModel skin = GGDataBase.DB.getSkin((int)skins[i]).ShallowCopy();
+				skin.id = (int)skins[i];
+				skin.resKey = skin.id;
+				skin.creatorType = 24;
+				skin.expired = skins[i + 1];
+				skin.indexUsed = (int)skins[i + 2];
+				dataSkin[skin.id] = skin;
+			}
+			getAllSkinHero = true;
+		}
+		else if (eventId == XConstant.LIST_SKIN_FRAGMENT)
+		{
+			// Pairs of a skin (a db_skin id) and how many of its pieces the player holds.
+			dataSkinSoul.Clear();
+			List<long> pairs = GGHttpRequest.parse<CommonVector>(data).aLong;
+			for (int i = 0; i + 1 < pairs.Count; i += 2)
+			{
+				SkinModel skin = GGDataBase.DB.getSkin((int)pairs[i]).ShallowCopy();
+				skin.id = (int)pairs[i];
+				skin.resKey = skin.id;
+				skin.creatorType = 23;
+				skin.number = (int)pairs[i + 1];
+				dataSkinSoul[skin.id] = skin;
+			}
+			getAllSkinSoul = true;
+		}
+		else if (eventId == XConstant.GIAMDINH_LIST_SCROLL_ITEM)
+		{
+			// The appraisal scrolls (type 3) and their fragments (type 4) the player holds.
+			dataScroll.Clear();
+			dataScrollFragment.Clear();
+			foreach (PbScroll pb in GGHttpRequest.parse<ListPbScroll>(data).aScroll)
+			{
+				if (pb.type == 3)
+				{
+					ScrollModel scroll = GGDataBase.DB.getScroll(pb.id).ShallowCopy();
+					scroll.id = pb.id;
+					scroll.resKey = pb.id;
+					scroll.number = pb.number;
+					dataScroll[pb.id] = scroll;
+				}
+				else if (pb.type == 4)
+				{
+					ScrollFragmentModel fragment = GGDataBase.DB.getScrollFragment(pb.id).ShallowCopy();
+					fragment.id = pb.id;
+					fragment.resKey = pb.id;
+					fragment.number = pb.number;
+					dataScrollFragment[pb.id] = fragment;
+				}
+			}
+			getAllScroll = true;
 		}
 	}
 
@@ -274,6 +411,108 @@ public class UserModel
 			return horse;
 		}
 		return new HorseModel();
+	}
+
+	/// <summary>
+	/// The souls the player holds of the horse of that id (creatorType 19); when none, a new entry
+	/// of 0 souls that is not kept.
+	/// </summary>
+	public HorseModel getHorseSoul(int id)
+	{
+		HorseModel horse;
+		if (dataHorseSoul.TryGetValue(id, out horse))
+		{
+			return horse;
+		}
+		horse = GGDataBase.DB.getHorse(id).ShallowCopy();
+		horse.id = id;
+		horse.resKey = id;
+		horse.creatorType = 19;
+		horse.numberSoul = 0;
+		return horse;
+	}
+
+	/// <summary>
+	/// The pieces the player holds of the skin of that id (creatorType 23); when none, a new entry
+	/// of 0 pieces that is not kept.
+	/// </summary>
+	public SkinModel getSkinSoul(int id)
+	{
+		SkinModel skin;
+		if (dataSkinSoul.TryGetValue(id, out skin))
+		{
+			return skin;
+		}
+		skin = GGDataBase.DB.getSkin(id).ShallowCopy();
+		skin.id = id;
+		skin.resKey = id;
+		skin.creatorType = 23;
+		skin.number = 0;
+		return skin;
+	}
+
+	/// <summary>
+	/// The bag's lists (ItemUseScene), one for each kind of thing it shows: what the player holds
+	/// at least one of, by id (stones by id then level); the horses, skins and charms owned.
+	/// </summary>
+	public List<object> getListObjItemUse()
+	{
+		return dataItemUse.Values.Where(i => i.count > 0).OrderBy(i => i.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjStone()
+	{
+		return listStone.Where(s => s.number > 0).OrderBy(s => s.id).ThenBy(s => s.level).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjStoneSoul()
+	{
+		return listStoneSoul.Where(s => s.number > 0).OrderBy(s => s.id).ThenBy(s => s.level).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjCophu()
+	{
+		return dataCophu.Values.OrderBy(c => c.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjHorse()
+	{
+		return dataHorse.Values.OrderBy(h => h.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjHorseSoul()
+	{
+		return dataHorseSoul.Values.Where(h => h.numberSoul > 0).OrderBy(h => h.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjHorseEquip()
+	{
+		return dataHorseEquip.Values.Where(e => e.number > 0).OrderBy(e => e.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjHorseFood()
+	{
+		return dataHorseFood.Values.Where(f => f.number > 0).OrderBy(f => f.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjScroll()
+	{
+		return dataScroll.Values.Where(s => s.number > 0).OrderBy(s => s.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjScrollFragment()
+	{
+		return dataScrollFragment.Values.Where(f => f.number > 0).OrderBy(f => f.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjSkinSoul()
+	{
+		return dataSkinSoul.Values.Where(s => s.number > 0).OrderBy(s => s.id).Cast<object>().ToList();
+	}
+
+	public List<object> getListObjSkin()
+	{
+		return dataSkin.Values.OrderBy(s => s.id).Cast<object>().ToList();
 	}
 
 	/// <summary>
