@@ -73,7 +73,8 @@ namespace GameServer
 					Console.Error.WriteLine("GameServer: " + e.Message);
 					context.Response.StatusCode = 400;
 				}
-				context.Response.Close();
+				try { context.Response.Close(); }
+				catch (Exception) { return; }
 			}
 		}
 

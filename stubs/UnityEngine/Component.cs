@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		GameObject owner;
 		internal bool awoken, liveEnabled, started;
+		internal bool wired;   // made by the wiring for a field, not held by the scene or prefab itself
 
 		internal virtual void Attach(GameObject go) { owner = go; }
 		public GameObject gameObject { get { return owner; } }

@@ -1,9 +1,9 @@
 // Stand-in for what a Unity scene or prefab file holds: the references an artist sets in the
 // inspector. Every field that Unity serializes and that is a GameObject, a Transform or a
 // Component gets a child object named after the field, holding that component (a game script of
-// that type already in the same tree is used instead), wired the same way to a fixed depth; an
-// array or List of them gets a fixed number of such children (or the game scripts of that type
-// already in the tree); art gets a blank placeholder.
+// that type that the scene or prefab itself holds in the same tree is used instead), wired the
+// same way to a fixed depth; an array or List of them gets a fixed number of such children (or
+// the game scripts of that type already in the tree); art gets a blank placeholder.
 // Cloner: Instantiate's deep copy of a live object's tree, references inside the tree pointing at
 // the clones.
 using System;
@@ -92,12 +92,13 @@ namespace UnityEngine
 				if (reuse && type.Assembly != engine)
 				{
 					GameObject root = owner.transform.root.gameObject;
-					Component found = root.GetComponentsInChildren(type, true).FirstOrDefault();
+					Component found = root.GetComponentsInChildren(type, true).FirstOrDefault(c => !c.wired);
 					if (found != null) return found;
 				}
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 				GameObject go = Child(owner, name).gameObject;
 				Component comp = go.AddComponent(type);
+				comp.wired = true;
 				Wire(go, comp, type.Assembly == engine ? Math.Max(depth - 1, 1) : depth - 1);
 				return comp;
 			}

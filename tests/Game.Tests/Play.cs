@@ -26,7 +26,7 @@ public sealed class Play : IDisposable
 		GGDataBase.resetData();
 		Player.Boot();
 		Until(() => SceneIs("HomeScene"));
-		Frames(5);
+		Settle();
 	}
 
 	public static bool SceneIs(string name)
