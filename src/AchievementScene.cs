@@ -61,17 +61,13 @@ public class AchievementScene : GameStateListener
     {
         StartCoroutine(tabClicks(data));
     }
-    /// <summary>
-    /// The yield for the same tab does not end the coroutine; the switch and its server request
-    /// still run.
-    /// </summary>
     IEnumerator tabClicks(object data)
     {
         int tabId = (int)data;
 
         if(tabId == currentTab)
         {
-            yield return null;
+            yield break;
         }
         currentTab = tabId;
         for (int i = 0; i < adapter.Count; i++)

@@ -7,6 +7,9 @@ public class BaseInfo
 
 	public string screenname;
 
+	// The hero whose head is the player's avatar.
+	public int idAvatar;
+
 	public int level;
 
 	public int trophy;
@@ -18,5 +21,15 @@ public class BaseInfo
 	// The battles the player can still fight, and the seconds until the next one comes back.
 	public int strength;
 
-	public int strengthCD;
+	public TimeStruct strengthCD;
+
+	// The experience toward the next level, the prestige stars ("uy danh"), the VIP level and the
+	// power of the battle line-up ("lực chiến").
+	public int exp;
+
+	public int uydanh;
+
+	public int vipId;
+
+	public long mLucChien;
 }

@@ -51,11 +51,12 @@ public class BattleModel
 	}
 
 	/// <summary>
-	/// A battle just fought.
+	/// A battle just fought; its outcome goes to BattleResultModel.
 	/// </summary>
 	public void parseData(PbBattleInfo info)
 	{
 		battleInfo = info;
+		BattleResultModel.getInstance().result = info.result;
 		attackerId = info.attackerId;
 		isReplay = false;
 	}

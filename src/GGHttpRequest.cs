@@ -274,6 +274,75 @@ public class GGHttpRequest
 		send(XConstant.CHANGE_NAME, new long[0], newName);
 	}
 
+	/// <summary>
+	/// The full stats of several heroes at once; HERO_FULL_INFO answers, as for one.
+	/// </summary>
+	public void GetFullInforHero(int[] heroIds)
+	{
+		send(XConstant.HERO_FULL_INFO, Array.ConvertAll(heroIds, id => (long)id));
+	}
+
+	/// <summary>
+	/// The first-run choice: the starting hero and the player's name (UPDATE_SCREEN_NAME).
+	/// </summary>
+	public void updateScreenName(int heroId, string name)
+	{
+		send(XConstant.UPDATE_SCREEN_NAME, new long[] { heroId }, name);
+	}
+
+	/// <summary>
+	/// Raises a hero one star, paying with its souls (UPGRADE_HERO_NEW).
+	/// </summary>
+	public void upgradeHeroNew(int heroId)
+	{
+		send(XConstant.UPGRADE_HERO_NEW, heroId);
+	}
+
+	/// <summary>
+	/// The seconds until the next free soul (SOUL_FREE_STATUS), and the free soul of a hero
+	/// (SOUL_FREE_RECEIVE).
+	/// </summary>
+	public void soulFreeStatus()
+	{
+		send(XConstant.SOUL_FREE_STATUS);
+	}
+
+	public void soulFreeReceive(int heroId)
+	{
+		send(XConstant.SOUL_FREE_RECEIVE, heroId);
+	}
+
+	/// <summary>
+	/// A hero's nurture ("bồi dưỡng"): its state (BOIDUONG_STATUS), the pills count nurtures
+	/// cost (BOIDUONG_FEE), count nurtures of type 0 (normal) or 1 (advanced) to accept or not
+	/// (BOIDUONG_CHANGE), the same kept at once (BOIDUONG_QUICK), and keeping the last roll
+	/// (BOIDUONG_ACCEPT).
+	/// </summary>
+	public void getStatusBoiduong(int heroId)
+	{
+		send(XConstant.BOIDUONG_STATUS, heroId);
+	}
+
+	public void getBoiduongFee(int heroId, int count)
+	{
+		send(XConstant.BOIDUONG_FEE, heroId, count);
+	}
+
+	public void changeBoiduong(int heroId, int type, int count)
+	{
+		send(XConstant.BOIDUONG_CHANGE, heroId, type, count);
+	}
+
+	public void boiduongQuick(int heroId, int type, int count)
+	{
+		send(XConstant.BOIDUONG_QUICK, heroId, type, count);
+	}
+
+	public void acceptBoiduong(int heroId)
+	{
+		send(XConstant.BOIDUONG_ACCEPT, heroId);
+	}
+
 	public void getHeroSupportInfo()
 	{
 		send(XConstant.SP_HERO_INFOR);
@@ -287,6 +356,52 @@ public class GGHttpRequest
 	public void rankSilverInfor()
 	{
 		send(XConstant.RANK_SILVER_INFOR);
+	}
+
+	/// <summary>
+	/// Looks for an arena opponent, for the silver a search costs; PVP_FIND brings him.
+	/// </summary>
+	public void pvpFind()
+	{
+		send(XConstant.PVP_FIND);
+	}
+
+	/// <summary>
+	/// Fights the opponent found, of a kind of fight (1 the plain one), with the lent hero or not;
+	/// PVP_BATTLE brings the battle and PVP_RESULT what it changed.
+	/// </summary>
+	public void pvpBattle(int type, bool useSupport)
+	{
+		send(XConstant.PVP_BATTLE, type, useSupport ? 1 : 0);
+	}
+
+	/// <summary>
+	/// The data of the clan mate who lends the player his hero (SP_HERO_INFOR).
+	/// </summary>
+	public void getHeroSpInfor()
+	{
+		getHeroSupportInfo();
+	}
+
+	/// <summary>
+	/// Posts to the clan chat a message of a type (1, asking for a hero to be lent).
+	/// </summary>
+	public void sendClanMessenger(int lastReqTime, int type, string message)
+	{
+		sendClanChat(lastReqTime, type, message);
+	}
+
+	/// <summary>
+	/// The leaderboards' tabs (TOP_LIST_TAB_NAME), and the lists of one tab (TOP_LIST_INFOR).
+	/// </summary>
+	public void topTabName()
+	{
+		send(XConstant.TOP_LIST_TAB_NAME);
+	}
+
+	public void topInfo(int tabId)
+	{
+		send(XConstant.TOP_LIST_INFOR, tabId);
 	}
 
 	public void getAchievement()
@@ -307,6 +422,45 @@ public class GGHttpRequest
 	public void getDiemdanhReward()
 	{
 		send(XConstant.DIEMDANH_REWARD);
+	}
+
+	/// <summary>
+	/// The daily quest: its description, state and skip price (MISSION_DAILY_STATUS answers).
+	/// </summary>
+	public void missionDailyStatus()
+	{
+		send(XConstant.MISSION_DAILY_STATUS);
+	}
+
+	public void missionDailyGet()
+	{
+		send(XConstant.MISSION_DAILY_GET);
+	}
+
+	/// <summary>
+	/// Skips the daily quest in progress for gold, for another one.
+	/// </summary>
+	public void missionDailyNext()
+	{
+		send(XConstant.MISSION_DAILY_NEXT);
+	}
+
+	public void missionDailyReward()
+	{
+		send(XConstant.MISSION_DAILY_REWARD);
+	}
+
+	public void receiveMission(int idMission)
+	{
+		send(XConstant.RECEIVE_MISSION, idMission);
+	}
+
+	/// <summary>
+	/// The recurring quests of the quest screen (QUEST_LIST answers).
+	/// </summary>
+	public void getQuestList()
+	{
+		send(XConstant.QUEST_LIST);
 	}
 
 	public void getItemList()
@@ -558,6 +712,15 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
+	/// Appraises entry boxIndex of the player's item itemId, worn by heroId (0 when none); the
+	/// answer, GIAMDINH_IDENTIFY_ITEM, is the item with its appraisal entries.
+	/// </summary>
+	public void giamDinhIdentifyItem(int heroId, int itemId, int boxIndex)
+	{
+		send(XConstant.GIAMDINH_IDENTIFY_ITEM, heroId, itemId, boxIndex);
+	}
+
+	/// <summary>
 	/// Upgrades talisman id with item 42; protect 1 spends the protection so a failure keeps its
 	/// level.
 	/// </summary>
@@ -615,6 +778,247 @@ public class GGHttpRequest
 	public void FuseEssential(int itemId)
 	{
 		send(XConstant.ESSENTIAL_RESULT, itemId);
+	}
+
+	/// <summary>
+	/// The wine windows of the day (MG_FOOD_STATUS), and the drink of the window open now
+	/// (MG_FOOD_RECEIVE).
+	/// </summary>
+	public void getMGFoodStatus()
+	{
+		send(XConstant.MG_FOOD_STATUS);
+	}
+
+	public void getMGFoodReceive(int type)
+	{
+		send(XConstant.MG_FOOD_RECEIVE, type);
+	}
+
+	/// <summary>
+	/// The events on now (EVENT_LIST), and a gift code to redeem (SEND_GIFTCODE).
+	/// </summary>
+	public void getEventList()
+	{
+		send(XConstant.EVENT_LIST);
+	}
+
+	public void sendGiftCode(string code)
+	{
+		send(XConstant.SEND_GIFTCODE, new long[0], code);
+	}
+
+	/// <summary>
+	/// The soul summons' cooldowns and prices (KINGDOM_SOUL_STATUS), and a summon of type 1 or 2
+	/// (KINGDOM_SOUL_RECEIVE).
+	/// </summary>
+	public void getKingDomSoulStatus()
+	{
+		send(XConstant.KINGDOM_SOUL_STATUS);
+	}
+
+	public void quaySoul(int type)
+	{
+		send(XConstant.KINGDOM_SOUL_RECEIVE, type);
+	}
+
+	/// <summary>
+	/// The blood sacrifice's levels, points and fees (HUYET_TE_STATUS).
+	/// </summary>
+	public void getHuyetteStatus()
+	{
+		send(XConstant.HUYET_TE_STATUS);
+	}
+
+	/// <summary>
+	/// The king and the candidates (CANDIDATE_LIST), and a vote for the candidate of that user id
+	/// (CANDIDATE_VOTE).
+	/// </summary>
+	public void getListCandidate()
+	{
+		send(XConstant.CANDIDATE_LIST);
+	}
+
+	public void voteForOurKing(int userId)
+	{
+		send(XConstant.CANDIDATE_VOTE, userId);
+	}
+
+	/// <summary>
+	/// Recovers a missed event of that kind (RECOVERY_EVENT with the kind; without one it is the
+	/// list of events to recover).
+	/// </summary>
+	public void GetRecoveryEvent(int type)
+	{
+		send(XConstant.RECOVERY_EVENT, type);
+	}
+
+	/// <summary>
+	/// How many of the soul stone resKey at level the player holds (COUNT_USER_STONE).
+	/// </summary>
+	public void getCountStone(int resKey, int level)
+	{
+		send(XConstant.COUNT_USER_STONE, resKey, level);
+	}
+
+	/// <summary>
+	/// The missions that drop the soul stone resKey at level (FIND_STONE_BY_MAP).
+	/// </summary>
+	public void findStoneByMap(int resKey, int level)
+	{
+		send(XConstant.FIND_STONE_BY_MAP, resKey, level);
+	}
+
+	/// <summary>
+	/// The missions that drop the ore oreId (a db_useditem id) (FIND_MATERIAL_BY_MAP).
+	/// </summary>
+	public void findMaterialByMap(int oreId)
+	{
+		send(XConstant.FIND_MATERIAL_BY_MAP, oreId);
+	}
+
+	/// <summary>
+	/// What fusing the soul stone resKey at level, for a hero's slot, takes
+	/// (STONE_SOUL_FUSION_STATUS).
+	/// </summary>
+	public void getStoneFusionStatus(int resKey, int level, int slot)
+	{
+		send(XConstant.STONE_SOUL_FUSION_STATUS, resKey, level, slot);
+	}
+
+	/// <summary>
+	/// Fuses the soul stone resKey at level for a hero's slot (STONE_SOUL_FUSION).
+	/// </summary>
+	public void stoneSoulFusion(int resKey, int level, int slot)
+	{
+		send(XConstant.STONE_SOUL_FUSION, resKey, level, slot);
+	}
+
+	/// <summary>
+	/// Sets the soul stone the player holds into the hero's slot (EQUIP_STONE_TO_SLOT).
+	/// </summary>
+	public void getSLotStone(int heroId, int slot)
+	{
+		send(XConstant.EQUIP_STONE_TO_SLOT, heroId, slot);
+	}
+
+	/// <summary>
+	/// Fuses the elemental material materialId from its ore, in the hero's slot slotPos (ORE_FUSION).
+	/// </summary>
+	public void upgradeOreFusion(int slotPos, int materialId)
+	{
+		send(XConstant.ORE_FUSION, slotPos, materialId);
+	}
+
+	/// <summary>
+	/// Raises a hero's ma-hoa skill one level with one ma-hoa point; the reply is the hero's full
+	/// info (HERO_FULL_INFO).
+	/// </summary>
+	public void heroUpgradeSkill(int heroId, int skillId)
+	{
+		send(XConstant.HERO_UPGRADE_SKILL, heroId, skillId);
+	}
+
+	/// <summary>
+	/// Feeds amount trophies (typeActive 2) or stars (3) into the item itemId (FEED_STARCUP).
+	/// </summary>
+	public void feed_starcup(int itemId, int amount, int typeActive)
+	{
+		send(XConstant.FEED_STARCUP, itemId, amount, typeActive);
+	}
+
+	/// <summary>
+	/// Feeds hero souls into the item itemId: counts[i] souls of hero heroIds[i], sent as the item
+	/// then pairs of hero and count (FEED_SOUL).
+	/// </summary>
+	public void feed_soul(int itemId, int[] heroIds, int[] counts)
+	{
+		List<long> numbers = new List<long> { itemId };
+		for (int i = 0; i < heroIds.Length; i++)
+		{
+			numbers.Add(heroIds[i]);
+			numbers.Add(counts[i]);
+		}
+		send(XConstant.FEED_SOUL, numbers.ToArray());
+	}
+
+	/// <summary>
+	/// Saves the battle line-up's order: pairs of hero id and panel index (ACTION_SORT_CARD).
+	/// </summary>
+	public void SortHeroCard(CommonVector lstSort)
+	{
+		sendSomeRequest(new List<Action> { genAction(XConstant.ACTION_SORT_CARD, lstSort) });
+	}
+
+	/// <summary>
+	/// The saved teams' ids and names (STATUS_SAVE_TEAM).
+	/// </summary>
+	public void GetStatusSaveTeam()
+	{
+		send(XConstant.STATUS_SAVE_TEAM);
+	}
+
+	/// <summary>
+	/// The heroes of one saved team (TEAM_INFO).
+	/// </summary>
+	public void TeamInfo(int teamId)
+	{
+		send(XConstant.TEAM_INFO, teamId);
+	}
+
+	public void ChangeNameTeam(int teamId, string name)
+	{
+		send(XConstant.CHANGE_NAME_TEAM, new long[] { teamId }, name);
+	}
+
+	/// <summary>
+	/// One more saved team, for a yin-yang stone (ADD_TEAM_SLOT).
+	/// </summary>
+	public void AddTeamSlot()
+	{
+		send(XConstant.ADD_TEAM_SLOT);
+	}
+
+	/// <summary>
+	/// Saves the current battle line-up as the team teamId (SAVE_TEAM).
+	/// </summary>
+	public void SaveTeam(int teamId)
+	{
+		send(XConstant.SAVE_TEAM, teamId);
+	}
+
+	/// <summary>
+	/// Puts the saved team teamId in the battle line-up (USE_TEAM).
+	/// </summary>
+	public void UseTeam(int teamId)
+	{
+		send(XConstant.USE_TEAM, teamId);
+	}
+
+	/// <summary>
+	/// The eight-trigram formation's slots, in slot order 0..7: -1 locked, 0 empty, else the hero
+	/// in it (BATQUAI).
+	/// </summary>
+	public void batquai(System.Collections.Hashtable slots)
+	{
+		long[] numbers = new long[slots.Count];
+		for (int i = 0; i < numbers.Length; i++)
+		{
+			numbers[i] = (int)slots[i];
+		}
+		send(XConstant.BATQUAI, numbers);
+	}
+
+	/// <summary>
+	/// The eight-trigram formation's level, its bonuses and its upgrade tiers (STATUS_BATQUAITRAN).
+	/// </summary>
+	public void getStatusBatquaiTran()
+	{
+		send(XConstant.STATUS_BATQUAITRAN);
+	}
+
+	public void upgradeBatquaiTran()
+	{
+		send(XConstant.UPGRADE_BATQUAITRAN);
 	}
 
 	/// <summary>

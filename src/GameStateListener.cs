@@ -28,6 +28,14 @@ public class GameStateListener : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// A reply's message, decoded.
+	/// </summary>
+	protected static T parse<T>(byte[] data)
+	{
+		return GGHttpRequest.parse<T>(data);
+	}
+
 	public void LoadScene(string name, bool fake = false)
 	{
 		SceneManager.LoadScene(name);

@@ -76,6 +76,11 @@ public class HeroModel
 	public bool needUpdate;
 	// True while the soul stones set in the hero must be asked for again (they were reclaimed).
 	public bool isUpdateStone;
+	// The ma-hoa points left to spend, and the hero's ma-hoa skills at their levels: the attack
+	// skills (ids below 101) and the defence skills.
+	public int starPoint;
+	public List<SkillMaHoaModel> lstAtkSkill = new List<SkillMaHoaModel>();
+	public List<SkillMaHoaModel> lstDefSkill = new List<SkillMaHoaModel>();
 
 	/// <summary>
 	/// A player's hero: the db_hero template with the server's level, stars, line-up place and
@@ -97,6 +102,22 @@ public class HeroModel
 		hero.lstSkin = new List<SkinModel>();
 		hero.listItems = new List<ItemModel>();
 		hero.listKungfu = new List<KungFuModel>();
+		hero.starPoint = pb.starPoint;
+		hero.lstAtkSkill = new List<SkillMaHoaModel>();
+		hero.lstDefSkill = new List<SkillMaHoaModel>();
+		for (int i = 0; i + 1 < pb.aSkillMaHoa.Count; i += 2)
+		{
+			SkillMaHoaModel skill = GGDataBase.getInstanse().getSkillMahoa(pb.aSkillMaHoa[i]).ShallowCopy();
+			skill.level = pb.aSkillMaHoa[i + 1];
+			if (skill.id < 101)
+			{
+				hero.lstAtkSkill.Add(skill);
+			}
+			else
+			{
+				hero.lstDefSkill.Add(skill);
+			}
+		}
 		if (mine)
 		{
 			UserModel.User.addHero(hero);

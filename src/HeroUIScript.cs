@@ -11,8 +11,28 @@ public class HeroUIScript : MonoBehaviour
 	private Image m_ImgHero;
 	[SerializeField]
 	private Image m_ImgBorder;
+	[SerializeField]
+	private Image m_ImgMask;
 
 	public int idHero;
+
+	OnPublicDataCallback clickCallback;
+
+	public void onClickCallback(OnPublicDataCallback callback)
+	{
+		clickCallback = callback;
+	}
+
+	/// <summary>
+	/// The tap on the picture: runs the callback, given this picture.
+	/// </summary>
+	public void onClick()
+	{
+		if (clickCallback != null)
+		{
+			clickCallback(this);
+		}
+	}
 
 	public void turnOn()
 	{
@@ -32,10 +52,20 @@ public class HeroUIScript : MonoBehaviour
 	/// <summary>
 	/// type is the picture's kind as the item pictures take it (6 a hero, 100 an avatar); both are
 	/// drawn as the head of hero id. A level of 0 or more shows its border, -1 none. typeMaterial,
-	/// an item's material kind, has no hero picture and is not read.
+	/// an item's material kind, has no hero picture and is not read. isSoul marks the picture of
+	/// the hero's souls with the soul mask.
 	/// </summary>
-	public void setItemAllTexture(int type, int id, int level = -1, int typeMaterial = -1)
+	public void setItemAllTexture(int type, int id, int level = -1, int typeMaterial = -1, bool isSoul = false)
 	{
+		if (isSoul)
+		{
+			m_ImgMask.sprite = Util.createSprite("Images/Common/Icon/mask_soul");
+			Util.showGo(m_ImgMask.gameObject);
+		}
+		else
+		{
+			Util.hideGo(m_ImgMask.gameObject);
+		}
 		m_ImgHero.sprite = Util.getSpriteHeroHead(id);
 		if (level >= 0)
 		{

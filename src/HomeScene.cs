@@ -29,7 +29,7 @@ public class HomeScene : GameStateListener
 
         // Scene-wide static flags are reset here because they outlive the previous scene.
         SwipeDetector.checkNext = true;
-        MiniGameScene.idTabBegin = 0;
+        MiniGameScene.idTabBegin = 1;
         // Status requests are collected into one list so they go out in a single batch send.
         List<pbdson.Action> lstActions = new List<pbdson.Action>();
         lstActions.Add(GGHttpRequest.getInstance().genAction(XConstant.CIVIL_STATUS));

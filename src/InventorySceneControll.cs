@@ -88,10 +88,9 @@ public class InventorySceneControll : GameStateListener
     /// </summary>
     private void TabOnClick(object obj, bool scrollToFirst)
     {
-        currTab = (int)obj;
         // Below the unlock level the tab is refused and the old tab stays current; checkNext is
         // cleared so the swipe does not carry on past the locked tab.
-        if (currTab == TAB_LUYENHK)
+        if ((int)obj == TAB_LUYENHK)
         {
             if (UserModel.getInstance().baseInfo.level < XConstant.UNLOCK_LUYENHK_LV)
             {
@@ -100,6 +99,7 @@ public class InventorySceneControll : GameStateListener
                 return;
             }
         }
+        currTab = (int)obj;
 
         foreach (Transform trans in tabGroup)
         {
@@ -641,8 +641,6 @@ public class InventorySceneControll : GameStateListener
         {
             if (UserModel.getInstance().getAllCophu)
             {
-                // The filtered list is built but not used; every cached charm is shown regardless
-                // of the filter.
                 List<CoPhuModel> lst = PopupListGem.getListCophuByTypeClass(currentFill, currentQuality, true);
                 List<CoPhuModel> listCophu = new List<CoPhuModel>();
                 foreach (var item in UserModel.User.dataCophu)
@@ -650,7 +648,7 @@ public class InventorySceneControll : GameStateListener
                     CoPhuModel m = item.Value;
                     listCophu.Add(m);
                 }
-                fillData(listCophu);
+                fillData(lst);
             }
             else
             {

@@ -10,6 +10,14 @@ public class ItemUIScript : BaseItemUI
 	[SerializeField]
 	private Text m_TxtNum;
 
+	// The player's own thing the icon stands for (its id, not its resKey).
+	public int idItem;
+
+	public void setIdItem(int id)
+	{
+		idItem = id;
+	}
+
 	public void setItemAllTexture(int type, int resKey, int level = -1, int typeMaterial = -1, bool isSoul = false)
 	{
 		ItemTexture texture = parseFromType(type, resKey, level, typeMaterial, isSoul);

@@ -22,8 +22,16 @@ public class ItemUse : MonoBehaviour
 		data = item;
 		count = countOf(item);
 		labelName.text = item.name;
-		// A skin's picture goes by the skin's id, as in its details.
-		iconItem.setItemAllTexture(item.creatorType, item is SkinModel ? item.id : item.resKey);
+		// A skin's picture goes by the skin's id and a stone's border by its level, as in their
+		// details.
+		if (item is StoneModel)
+		{
+			iconItem.setStoneAllTexture(item.creatorType, item.resKey, ((StoneModel)item).level);
+		}
+		else
+		{
+			iconItem.setItemAllTexture(item.creatorType, item is SkinModel ? item.id : item.resKey);
+		}
 		if (count >= 0)
 		{
 			iconItem.fillTextNum(count);
@@ -35,8 +43,9 @@ public class ItemUse : MonoBehaviour
 	}
 
 	/// <summary>
-	/// How many the player holds: of a usable item, of a horse's souls (creatorType 19) or of a
-	/// skin's pieces (creatorType 23); -1 for what is held once, so no number is shown.
+	/// How many the player holds: of a usable item, a stone at its level, a horse's souls
+	/// (creatorType 19), horse food or equipment, an appraisal scroll or its fragments, a skin's
+	/// pieces (creatorType 23); -1 for what is held once (a horse, a skin), so no number is shown.
 	/// </summary>
 	static int countOf(Creator item)
 	{
@@ -51,6 +60,26 @@ public class ItemUse : MonoBehaviour
 		if (item is SkinModel && item.creatorType == 23)
 		{
 			return ((SkinModel)item).number;
+		}
+		if (item is StoneModel)
+		{
+			return ((StoneModel)item).number;
+		}
+		if (item is HorseFoodModel)
+		{
+			return ((HorseFoodModel)item).number;
+		}
+		if (item is HorseEquipModel)
+		{
+			return ((HorseEquipModel)item).number;
+		}
+		if (item is ScrollModel)
+		{
+			return ((ScrollModel)item).number;
+		}
+		if (item is ScrollFragmentModel)
+		{
+			return ((ScrollFragmentModel)item).number;
 		}
 		return -1;
 	}

@@ -55,8 +55,8 @@ public class PanelMG_1 : BasePanel
                 break;
             case -1:
             case 1:
-                onUpdateStatus(index, Side.Left);
                 onUpdateStatus(0, Side.Right);
+                onUpdateStatus(index, Side.Left);
                 break;
             case -2:
             case 2:
@@ -80,8 +80,6 @@ public class PanelMG_1 : BasePanel
         switch (index)
         {
             case 0:
-                // The activity notice flag follows the last side updated, so callers update Right
-                // last.
                 UserModel.User.m_IsnoteHoatdong = false;
                 Util.showGo(text.gameObject);
                 text.text = "Nhận vào lúc " + UIText.StringColor(time, "#a5cc25");

@@ -459,7 +459,8 @@ public class PopupNapHonCupStar : GameStateListener
 
             ItemModel mItem = UserModel.getInstance().getItem(id);
             mItem.timeExp= ((TimeStruct)timeExp);
-
+            progress_soul = 0;
+            listSoulTmp.Clear();
            
             Toast.show("Nạp hồn thành công!", 1.5f);
             if (callback != null)

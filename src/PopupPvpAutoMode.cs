@@ -284,7 +284,7 @@ public class PopupPvpAutoMode : GameStateListener
         {
             isOk = false;
         }
-        if (!checkbox_AttackSameClan.isOn && UserModel.getInstance().userClan.clanname.Equals(pvpModel.clanName))
+        if (!checkbox_AttackSameClan.isOn && UserModel.getInstance().userClan != null && UserModel.getInstance().userClan.clanname.Equals(pvpModel.clanName))
         {
             isOk = false;
         }
@@ -328,7 +328,7 @@ public class PopupPvpAutoMode : GameStateListener
         JSONClass config = new JSONClass();
         // Số lần thách đấu
 
-        if (timesAttackLimit > UserModel.User.baseInfo.strength - timesAttackLimit)
+        if (timesAttackLimit > UserModel.User.baseInfo.strength)
         {
             config.Add("number_attack", new JSONData(UserModel.User.baseInfo.strength));
         }

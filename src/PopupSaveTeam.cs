@@ -48,6 +48,7 @@ public class PopupSaveTeam : GameStateListener {
                 listTeames.value = getSlotByIdTeam(PlayerPrefs.GetInt("USE_TEAM", lstTeamCaches.First().Value.teamId));
                 currOptionId = getSlotByIdTeam(PlayerPrefs.GetInt("USE_TEAM", lstTeamCaches.First().Value.teamId));
             }
+            listTeames.value = currOptionId;
 
             // Slot index is used as an option index, so dropdown order must match the indexSlot
             // order set when teams were added.

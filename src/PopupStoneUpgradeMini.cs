@@ -73,7 +73,7 @@ public class PopupStoneUpgradeMini : GameStateListener
         StoneModel item = (StoneModel)GGDataBase.DB.dataStone[mGem.id].ShallowCopy();
         // numberNgoc is still its default here. The real count arrives later in COUNT_USER_STONE
         // and rewrites this label.
-        labelnumberSohuu.text = "Sở hữu " + numberNgoc + " " + item.name+" cấp "+ item.level ;
+        labelnumberSohuu.text = "Sở hữu " + numberNgoc + " " + item.name+" cấp "+ mGem.level ;
         level.text = "Cấp: " + mGem.level;
         iconStart.sprite = Util.getSpriteIcon(mGem.resKey);
         id = mGem.id;
@@ -122,8 +122,7 @@ public class PopupStoneUpgradeMini : GameStateListener
     }
 
     /// <summary>
-    /// The count request goes out before initData. slotGem and status are set only after initData,
-    /// so initData sees their defaults, including the status 2 check.
+    /// The count request goes out before initData.
     /// </summary>
     public static void ShowYourself(HeroModel hero, StoneModel mGem, int slotGem, int status, string scene_back, OnPublicDataCallback onChangeClickCallback = null)
     {
@@ -133,10 +132,10 @@ public class PopupStoneUpgradeMini : GameStateListener
         obj.transform.SetParent(Util.CanvasPopupPanel);
         var battle = obj.GetComponent<PopupStoneUpgradeMini>();
         GGHttpRequest.getInstance().getCountStone(mGem.resKey, mGem.level);
-        battle.initData(hero, mGem);
         battle.slotGem = slotGem;
         battle.currentType = 15;
         battle.status = status;
+        battle.initData(hero, mGem);
         battle.backScene = scene_back;
     }
     public string backScene = "EquipScene";

@@ -135,7 +135,7 @@ public class PopupStoneUpgradeScript : GameStateListener
         // Name comes from the catalog entry for mGem.id; indexing throws if that id is absent from
         // dataStone.
         StoneModel _stone = (StoneModel)GGDataBase.DB.dataStone[mGem.id].ShallowCopy();
-        labelnumberSohuu.text = "Sở hữu " + m_numberNgoc + " " + _stone.name + " cấp " + _stone.level;
+        labelnumberSohuu.text = "Sở hữu " + m_numberNgoc + " " + _stone.name + " cấp " + mGem.level;
         level.text = "Cấp: " + mGem.level;
         iconStart.sprite = Util.getSpriteIcon(mGem.resKey);
         id = mGem.id;

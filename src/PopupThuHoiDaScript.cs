@@ -212,7 +212,7 @@ public class PopupThuHoiDaScript : GameStateListener
             label_Hon.text = "Hồn:--";
 
             setQtyItem(qty);
-            UserModel.getInstance().currentPhanraId = 0;
+            UserModel.getInstance().currentThuHoidaId = 0;
             // startAnimAction sets blockView; it is cleared again on the next line, so input is
             // not held for the animation.
             startAnimAction();

@@ -203,7 +203,7 @@ public class RankScene : GameStateListener {
 	    if (eventId == XConstant.TOP_PLAYER)
 	    {
 			ListTopUser topUser = GGHttpRequest.parse<ListTopUser>(data);
-			UserModel.getInstance().rankUser.RefreshListTop(currTypeRank);
+			UserModel.getInstance().rankUser.RefreshListTop(10);
 			for (int j = 0; j < topUser.aTop.Count; j ++) {
 				
 				ListUser lUser = topUser.aTop [j];

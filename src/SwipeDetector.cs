@@ -107,12 +107,14 @@ public class SwipeDetector : MonoBehaviour{
     void OnSwipeLeft()
     {
         mMessageIndex = 1;
+        if (isCheckPopup && idTab < maxTab - 1) idTab++;
         Debug.Log("------ swipe left");
     }
 
     void OnSwipeRight()
     {
         mMessageIndex = 2;
+        if (isCheckPopup && idTab > 0) idTab--;
         Debug.Log("------ swipe right");
     }
     void OnSwipeTop()

@@ -84,6 +84,8 @@ public class UserModel
 	public List<int> listItemActive = new List<int>();
 	// The hero whose screens are open.
 	public int currentHeroId;
+	// The scene the line-up screen goes on to once its new order is saved.
+	public string nextScene = "HomeScene";
 	// What the recycle and exchange tools of the bag have chosen, 0 for nothing: the hero (or
 	// item) given up, the one receiving, and the choices of the skill reset, the training pill
 	// refund, the horse point reclaim and the soul stone reclaim.
@@ -93,6 +95,15 @@ public class UserModel
 	public int currentThuHoiBoiduongId;
 	public int currentThuHoiNguaId;
 	public int currentThuHoidaId;
+	// The stone (its resKey and level) or usable item whose drop maps were asked for, and how
+	// many the player holds of how many it takes, for the drop-map list (PopupMapByStone).
+	public int m_idStone;
+	public int m_levelStone;
+	public int m_idItem;
+	public int m_StoneHave;
+	public int m_StoneMax;
+	// The campaign's map and mission the player is at.
+	public MapNowModel mapNow = new MapNowModel();
 	public List<string> listMsgSystem = new List<string>();
 	// The eight-trigram formation: the heroes in its slots, then its bonuses, each a JSON array.
 	public List<string> subTeam = new List<string> { "[]", "[]" };
@@ -136,6 +147,14 @@ public class UserModel
 
 	public MiniQuayDo miniQuayDo;
 	public MiniUongRuou miniUongRuou;
+	// The soul summons' cooldowns and prices, asked for again once their time runs out; the blood
+	// sacrifice's status, null until HUYET_TE_STATUS comes.
+	public MiniChieuHon miniChieuHon = new MiniChieuHon();
+	public MiniHuyetTe miniHuyetTe;
+
+	// The arena rank the player's trophies hold (0 for none), and the leaderboards' lists by tab.
+	public int rankCup;
+	public RankModel rankUser = new RankModel();
 
 	// Request id to the ticks (DateTime.Now.Ticks) at which its cached answer runs out.
 	Dictionary<int, long> dataCache = new Dictionary<int, long>();
@@ -152,6 +171,13 @@ public class UserModel
 		baseInfo.trophy = data.trophy;
 		baseInfo.gold = data.gold;
 		baseInfo.silver = data.silver;
+		baseInfo.strength = data.strength;
+		baseInfo.strengthCD = data.strengthCD;
+		baseInfo.exp = data.exp;
+		baseInfo.uydanh = data.uydanh;
+		baseInfo.vipId = data.vip;
+		baseInfo.mLucChien = data.lucChien;
+		rankCup = data.rankCup;
 		dataHero.Clear();
 		foreach (PbHero hero in data.aHero)
 		{
@@ -172,6 +198,10 @@ public class UserModel
 		countUnReadMail = data.countUnReadMail;
 		listMsgSystem = new List<string>(data.aMessage);
 		cophu_config = data.cophuConfig;
+		if (data.subTeam.Count >= 2)
+		{
+			subTeam = new List<string>(data.subTeam);
+		}
 	}
 
 	/// <summary>
@@ -374,6 +404,29 @@ public class UserModel
 				dataSkinSoul[skin.id] = skin;
 			}
 			getAllSkinSoul = true;
+		}
+		else if (eventId == XConstant.HUYET_TE_STATUS)
+		{
+			// The fees in heroes and in souls, then three numbers a figure, one a stat (attack,
+			// defence, health): the levels, the points gathered, the points a level adds, the points
+			// the next level takes.
+			List<long> status = GGHttpRequest.parse<CommonVector>(data).aLong;
+			MiniHuyetTe huyetTe = new MiniHuyetTe();
+			huyetTe.feeHero = (int)status[0];
+			huyetTe.feeSoul = (int)status[1];
+			huyetTe.levelHT = new int[3];
+			huyetTe.pointHT = new int[3];
+			huyetTe.addPointHT = new int[3];
+			huyetTe.requirePointHT = new int[3];
+			for (int i = 0; i < 3; i++)
+			{
+				huyetTe.levelHT[i] = (int)status[2 + i];
+				huyetTe.pointHT[i] = (int)status[5 + i];
+				huyetTe.addPointHT[i] = (int)status[8 + i];
+				huyetTe.requirePointHT[i] = (int)status[11 + i];
+			}
+			huyetTe.setLastRequestTime();
+			miniHuyetTe = huyetTe;
 		}
 		else if (eventId == XConstant.GIAMDINH_LIST_SCROLL_ITEM)
 		{
@@ -642,13 +695,13 @@ public class UserModel
 	/// <summary>
 	/// A hero just called from its souls: level 1, one star, not in battle.
 	/// </summary>
-	public void addHero(int heroId)
+	public HeroModel addHero(int heroId)
 	{
 		PbHero hero = new PbHero();
 		hero.heroId = heroId;
 		hero.level = 1;
 		hero.star = 1;
-		HeroModel.parse(hero, true);
+		return HeroModel.parse(hero, true);
 	}
 
 	/// <summary>
@@ -678,6 +731,15 @@ public class UserModel
 	}
 
 	/// <summary>
+	/// Puts the hero in the battle line-up, at place number.
+	/// </summary>
+	public void setHeroToBattle(HeroModel hero, int number)
+	{
+		hero.isBattle = true;
+		hero.number = number;
+	}
+
+	/// <summary>
 	/// The heroes in the battle line-up; in slot order unless sort is false.
 	/// </summary>
 	public List<HeroModel> getHeroBattle(bool sort = true)
@@ -700,6 +762,15 @@ public class UserModel
 	public void setDataCache(int id, long seconds)
 	{
 		dataCache[id] = DateTime.Now.Ticks + seconds * TimeSpan.TicksPerSecond;
+	}
+
+	/// <summary>
+	/// As setDataCache(id, seconds): the leaderboards pass a third argument, always null, and keep
+	/// their lists by tab id alone.
+	/// </summary>
+	public void setDataCache(int id, long seconds, object param)
+	{
+		setDataCache(id, seconds);
 	}
 
 	/// <summary>

@@ -172,6 +172,70 @@ public class Util
 	}
 
 	/// <summary>
+	/// A text cut to fit maxLen characters: a longer one keeps its start and ends in "...", so
+	/// ("Thiên Long Hội", 8) is "Thiên...".
+	/// </summary>
+	public static string SpilitString(string text, int maxLen)
+	{
+		if (text == null || text.Length <= maxLen)
+		{
+			return text;
+		}
+		return text.Substring(0, System.Math.Max(0, maxLen - 3)) + "...";
+	}
+
+	/// <summary>
+	/// The icon of the currency a price is in (a creatorType: 4 silver, 5 gold), as the item icons
+	/// draw it.
+	/// </summary>
+	public static Sprite CreateSpriteTypePrice(int priceType)
+	{
+		return createSprite("Images/Common/Icon/item_" + priceType);
+	}
+
+	// The arena's rank tiers, three divisions each from rank 1 (rank 0 is none); ranks past the
+	// last division stay in the last tier.
+	static readonly string[] rankNames = { "Đồng", "Bạc", "Vàng", "Bạch kim", "Kim cương", "Cao thủ" };
+
+	static int rankTier(int rank)
+	{
+		return System.Math.Min((rank - 1) / 3, rankNames.Length - 1);
+	}
+
+	/// <summary>
+	/// The name of a rank's tier: rank 4 is "Bạc"; rank 0 or less is "Chưa có hạng".
+	/// </summary>
+	public static string getRankName(int rank)
+	{
+		return rank > 0 ? rankNames[rankTier(rank)] : "Chưa có hạng";
+	}
+
+	/// <summary>
+	/// The division of a rank within its tier, from 1: rank 4 is 1, rank 6 is 3; empty for no rank.
+	/// </summary>
+	public static string getRankNumber(int rank)
+	{
+		return rank > 0 ? (rank - 3 * rankTier(rank)).ToString() : string.Empty;
+	}
+
+	/// <summary>
+	/// The icon of a rank's tier (tier 0 for no rank), small or full size.
+	/// </summary>
+	public static Sprite getRankIcon(int rank, bool small = true)
+	{
+		int tier = rank > 0 ? rankTier(rank) + 1 : 0;
+		return createSprite("Images/Rank/" + (small ? "Small/" : string.Empty) + "rank_" + tier);
+	}
+
+	/// <summary>
+	/// True for no text, or only spaces.
+	/// </summary>
+	public static bool IsStringEmpty(string text)
+	{
+		return string.IsNullOrWhiteSpace(text);
+	}
+
+	/// <summary>
 	/// A number with its thousands set apart by dots: 1234567 is "1.234.567".
 	/// </summary>
 	public static string FormatThreeDot(long number)
@@ -297,6 +361,66 @@ public class Util
 			text += "," + (tenths % 10);
 		}
 		return text + " vạn";
+	}
+
+	/// <summary>
+	/// The picture of a hero's soul stone at its level.
+	/// </summary>
+	public static Sprite getSpriteStone(int resKey, int level)
+	{
+		return createSprite("Images/Stone/" + resKey + "_" + level);
+	}
+
+	/// <summary>
+	/// The small icon by a soul stone's star count: a stone's own (its resKey) or the one the
+	/// server names.
+	/// </summary>
+	public static Sprite getSpriteIcon(int key)
+	{
+		return createSprite("Images/Stone/icon_" + key);
+	}
+
+	/// <summary>
+	/// The icon of a ma-hoa (devil mode) skill, in colour when active, grey when not.
+	/// </summary>
+	public static Sprite getSpriteDevilMode(int skillId, bool active)
+	{
+		return createSprite("Images/DevilMode/" + skillId + (active ? string.Empty : "_gray"));
+	}
+
+	/// <summary>
+	/// A talisman item (ids 33 to 41) is a talisman type (1 to 3, a db_amulet id) at a level (1 to
+	/// 3): ids go up by one a type and by three a level, so 37 is type 2 at level 2.
+	/// </summary>
+	public static int getCophuId(int itemId)
+	{
+		return (itemId - 33) % 3 + 1;
+	}
+
+	public static int getLvlCophu(int itemId)
+	{
+		return (itemId - 33) / 3 + 1;
+	}
+
+	/// <summary>
+	/// The picture of a talisman type, whatever its level.
+	/// </summary>
+	public static Sprite createSpriteCophu2(int cophuId)
+	{
+		return createSprite("Images/Cophu/" + cophuId);
+	}
+
+	public static string getNameCophu(int cophuId)
+	{
+		return GGDataBase.getInstanse().getCophu(cophuId).name;
+	}
+
+	/// <summary>
+	/// The stat types (1-based) a talisman type raises.
+	/// </summary>
+	public static System.Collections.Generic.List<int> getTypeCophu(int cophuId)
+	{
+		return GGDataBase.getInstanse().getCophu(cophuId).point_type;
 	}
 
 	public static Sprite getSpriteKungfu(int resKey)

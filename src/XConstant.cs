@@ -179,9 +179,16 @@ public class XConstant
 	public const int USE_ITEM_INVENTORY = 173;
 	public const int USE_TEAM = 174;
 	public const int CLAN_INFO = 175;
+	public const int MISSION_DAILY_GET = 176;
+	public const int MISSION_DAILY_NEXT = 177;
+	public const int RECEIVE_MISSION = 178;
+	public const int QUEST_LIST = 179;
+	public const int FIND_MATERIAL_BY_MAP = 180;
+	public const int HERO_UPGRADE_SKILL = 181;
+	public const int UPGRADE_HERO_NEW = 182;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;
 	public static readonly int[] LEVEL_UNLOCK_HERO = { 1, 1, 1, 5, 10, 15, 20, 25, 30, 35 };
-	public static readonly int[] LEVEL_UNLOCK_HUYETTE = { 15, 25, 35 };
+	public static readonly int[] LEVEL_UNLOCK_HUYETTE = { 10, 25, 35 };
 }

@@ -18,5 +18,11 @@ namespace pbdson
 
 		[ProtoMember(3)]
 		public List<PbHero> aTeam2 = new List<PbHero>();
+
+		/// <summary>
+		/// How the battle ended.
+		/// </summary>
+		[ProtoMember(4)]
+		public PbBattleResult result = new PbBattleResult();
 	}
 }

@@ -35,5 +35,21 @@ namespace pbdson
 
 		[ProtoMember(9)]
 		public int stoneLevel;
+
+		/// <summary>
+		/// The ma-hoa points left to spend, and the hero's ma-hoa skills as pairs of skill (a
+		/// db_newSkill id) and level.
+		/// </summary>
+		[ProtoMember(10)]
+		public int starPoint;
+
+		[ProtoMember(11)]
+		public System.Collections.Generic.List<int> aSkillMaHoa = new System.Collections.Generic.List<int>();
+
+		/// <summary>
+		/// The hero's panel in a saved team's line-up (USE_TEAM).
+		/// </summary>
+		[ProtoMember(12)]
+		public int position;
 	}
 }

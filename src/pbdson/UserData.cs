@@ -71,5 +71,38 @@ namespace pbdson
 		/// </summary>
 		[ProtoMember(18)]
 		public int id;
+
+		/// <summary>
+		/// The battles the player can still fight and the seconds until the next comes back; the
+		/// experience, prestige stars, VIP level and line-up power; the arena rank his trophies
+		/// hold (0 for none).
+		/// </summary>
+		[ProtoMember(19)]
+		public int strength;
+
+		[ProtoMember(20)]
+		public long strengthCD;
+
+		[ProtoMember(21)]
+		public int exp;
+
+		[ProtoMember(22)]
+		public int uydanh;
+
+		[ProtoMember(23)]
+		public int vip;
+
+		[ProtoMember(24)]
+		public long lucChien;
+
+		[ProtoMember(25)]
+		public int rankCup;
+
+		/// <summary>
+		/// The eight-trigram formation, two JSON arrays: the state of its eight slots (-1 locked, 0
+		/// empty, else the hero in it), then its bonus percents by type.
+		/// </summary>
+		[ProtoMember(26)]
+		public List<string> subTeam = new List<string>();
 	}
 }

@@ -26,6 +26,12 @@ namespace UnityEngine
 		public bool interactable { get; set; } = true;
 		public bool blocksRaycasts { get; set; } = true;
 		public bool ignoreParentGroups { get; set; }
+
+		/// <summary>A group faded out (alpha below 1) shows its alpha, since its objects are not seen.</summary>
+		internal override string Describe()
+		{
+			return alpha < 1f ? "Alpha: " + alpha.ToString(System.Globalization.CultureInfo.InvariantCulture) : null;
+		}
 	}
 
 	public static class RectTransformUtility

@@ -1,7 +1,10 @@
 // Stand-in for UnityEngine.SceneManagement and Resources of the Unity engine. A scene is a block
-// of src/Resources/scenes.txt ("[Name]" then one line an object: "path/of/Object Script ...");
-// Resources.Load reads text files under Resources/ and hands out placeholders for prefabs (holding
-// the script named like the prefab, or those Resources/prefabs.txt lists for its path) and art.
+// of src/Resources/scenes.txt ("[Name]" then one line an object: "path/of/Object Script ...", a
+// script followed by the values its inspector sets, "field=value" or field="two words"; an empty
+// value leaves a reference empty); Resources.Load reads text files under Resources/ and hands out
+// placeholders for prefabs (holding the script named like the prefab, or those
+// Resources/prefabs.txt lists for its path, and the children it lists under that path,
+// "path/Child Script ...") and art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,6 +117,7 @@ namespace UnityEngine
 		{
 			if (prefabs.TryGetValue(path, out GameObject cached) && cached != null) return cached;
 			GameObject go = new GameObject(Path.GetFileName(path), false) { autoAdd = true };
+			List<(GameObject, Component)> children = PrefabChildren(path, go);
 			foreach (string name in PrefabScripts(path, go.name))
 			{
 				Type script = Player.FindType(name);
@@ -123,8 +127,46 @@ namespace UnityEngine
 					Wiring.Wire(go, c);
 				}
 			}
+			foreach ((GameObject child, Component c) in children) Wiring.Wire(child, c);
 			prefabs[path] = go;
 			return go;
+		}
+
+		/// <summary>
+		/// The children of a prefab that Resources/prefabs.txt lists under its path ("path/Child/Path
+		/// Script ..." a line), for the code that finds them by path; made before the prefab's
+		/// scripts are wired, so that a field named like one of them refers to it.
+		/// </summary>
+		static List<(GameObject, Component)> PrefabChildren(string path, GameObject root)
+		{
+			List<(GameObject, Component)> scripts = new List<(GameObject, Component)>();
+			foreach (string line in (ReadText("prefabs") ?? "").Split('\n'))
+			{
+				string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (parts.Length == 0 || !parts[0].StartsWith(path + "/")) continue;
+				Transform t = root.transform;
+				foreach (string part in parts[0].Substring(path.Length + 1).Split('/'))
+				{
+					Transform next = t.Find(part);
+					if (next == null)
+					{
+						GameObject child = new GameObject(part, false);
+						child.transform.SetParent(t, false);
+						Player.List(child);
+						next = child.transform;
+					}
+					t = next;
+				}
+				foreach (string name in parts.Skip(1))
+				{
+					Type script = Player.FindType(name);
+					if (script != null && typeof(Component).IsAssignableFrom(script))
+					{
+						scripts.Add((t.gameObject, t.gameObject.GetComponent(script) ?? t.gameObject.AddComponent(script)));
+					}
+				}
+			}
+			return scripts;
 		}
 	}
 }

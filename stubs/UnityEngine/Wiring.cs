@@ -1,9 +1,10 @@
 // Stand-in for what a Unity scene or prefab file holds: the references an artist sets in the
 // inspector. Every field that Unity serializes and that is a GameObject, a Transform or a
-// Component gets a child object named after the field, holding that component (a game script of
-// that type that the scene or prefab itself holds in the same tree is used instead), wired the
-// same way to a fixed depth; an array or List of them gets a fixed number of such children (or
-// the game scripts of that type already in the tree); art gets a blank placeholder.
+// Component gets a child object named after the field (the scene's listed child of that name when
+// there is one), holding that component (a game script of that type that the scene or prefab
+// itself holds in the same tree is used instead), wired the same way to a fixed depth; an array
+// or List of them gets a fixed number of such children (or the game scripts of that type already
+// in the tree, or the children listed as field_0, field_1 ...); art gets a blank placeholder.
 // Cloner: Instantiate's deep copy of a live object's tree, references inside the tree pointing at
 // the clones.
 using System;
@@ -49,6 +50,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in SerializedFields(c.GetType()))
 				{
+					if (Player.Inspected(c, f.Name)) continue;
 					Type ft = f.FieldType;
 					Type et = ElementType(ft);
 					if (et != null && typeof(Object).IsAssignableFrom(et))
@@ -57,7 +59,10 @@ namespace UnityEngine
 						if (cur != null && cur.Count > 0) continue;
 						Component[] existing = typeof(Component).IsAssignableFrom(et) && et.Assembly != engine
 							? owner.transform.root.gameObject.GetComponentsInChildren(et, true) : new Component[0];
-						int count = existing.Length > 0 ? existing.Length : ArrayLength;
+						// Children that the scene or prefab lists as field_0, field_1 ... are the whole array.
+						int listedCount = 0;
+						while (Player.Listed(owner, f.Name + "_" + listedCount) != null) listedCount++;
+						int count = existing.Length > 0 ? existing.Length : listedCount > 0 ? listedCount : ArrayLength;
 						IList list = ft.IsArray ? (IList)Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(ft);
 						for (int i = 0; i < count; i++)
 						{
@@ -78,6 +83,22 @@ namespace UnityEngine
 
 		static Object Make(GameObject owner, string name, Type type, int depth, bool reuse)
 		{
+			// A child of that name that the scene lists is the object the field refers to.
+			Transform listed = Player.Listed(owner, name);
+			if (listed != null)
+			{
+				if (type == typeof(GameObject)) { listed.gameObject.autoAdd = true; return listed.gameObject; }
+				if (type == typeof(Transform) || type == typeof(RectTransform)) return listed;
+				if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+				{
+					Component held = listed.GetComponent(type);
+					if (held != null) return held;
+					Component added = listed.gameObject.AddComponent(type);
+					added.wired = true;
+					Wire(listed.gameObject, added, type.Assembly == engine ? Math.Max(depth - 1, 1) : depth - 1);
+					return added;
+				}
+			}
 			if (type == typeof(GameObject))
 			{
 				// A GameObject field often holds a prefab (a list's cell): like a prefab placeholder,

@@ -14,7 +14,7 @@ public class LoginTests
 			Assert.Equal(2, UserModel.User.getHeroBattle().Count);
 			Assert.Equal("Trần Vũ", UserModel.User.getHeroBattle()[1].name);
 			Assert.Equal(7, UserModel.User.userClan.clanId);
-			Assert.Equal(3, GGDataBase.DB.dataHero.Count);
+			Assert.Equal("Lạc Phong", GGDataBase.DB.getHero(1).name);
 		}
 	}
 }

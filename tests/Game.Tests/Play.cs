@@ -63,7 +63,7 @@ public sealed class Play : IDisposable
 	public static void Settle()
 	{
 		Stopwatch watch = Stopwatch.StartNew();
-		while (watch.Elapsed.TotalSeconds < 0.4)
+		while (watch.Elapsed.TotalSeconds < 0.6)
 		{
 			Player.Frame(1f / 30f);
 			Thread.Sleep(10);
