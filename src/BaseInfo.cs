@@ -7,8 +7,14 @@ public class BaseInfo
 
 	public string screenname;
 
+	// The account's login name.
+	public string username;
+
 	// The hero whose head is the player's avatar.
 	public int idAvatar;
+
+	// The medal the player wears.
+	public int idMedal;
 
 	public int level;
 

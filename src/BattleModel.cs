@@ -23,6 +23,49 @@ public class BattleModel
 
 	public string backScene = string.Empty;
 
+	public const int BATTLE_EPISODE = battle.dependence.BattleConfig.BATTLE_EPISODE;
+
+	public const int BATTLE_PVP = battle.dependence.BattleConfig.BATTLE_PVP;
+
+	// The kind of battle (BattleConfig's BATTLE_* numbers) and, in PvP, the silver a fallen enemy
+	// hero brings.
+	public int battleType;
+
+	public long silverPerHero;
+
+	// The battle as it is played out; modeType 0 the default mode.
+	public battle.common.DefaultMode mode;
+
+	public int modeType;
+
+	// Per slot of each team, 1 once the hero has fallen in the scene.
+	public int[] lstTeamDead1 = new int[battle.common.DefaultMode.TEAM_SIZE];
+
+	public int[] lstTeamDead2 = new int[battle.common.DefaultMode.TEAM_SIZE];
+
+	public bool isWin;
+
+	// The player's settings, kept across battles (saveSetting): skills cast by themselves and the
+	// speed (1, 2 or 4); mustAuto when the battle allows no manual skills.
+	public bool autoSkill;
+
+	public bool mustAuto;
+
+	public float speedGame = 1f;
+
+	BattleModel()
+	{
+		autoSkill = UnityEngine.PlayerPrefs.GetInt("battle_auto_skill", 0) == 1;
+		speedGame = UnityEngine.PlayerPrefs.GetInt("battle_speed", 1);
+	}
+
+	public void saveSetting()
+	{
+		UnityEngine.PlayerPrefs.SetInt("battle_auto_skill", autoSkill ? 1 : 0);
+		UnityEngine.PlayerPrefs.SetInt("battle_speed", (int)speedGame);
+		UnityEngine.PlayerPrefs.Save();
+	}
+
 	public static BattleModel getInstance()
 	{
 		if (instance == null)
@@ -59,6 +102,13 @@ public class BattleModel
 		BattleResultModel.getInstance().result = info.result;
 		attackerId = info.attackerId;
 		isReplay = false;
+		battleType = info.battleType;
+		silverPerHero = info.silverPerHero;
+		mode = battle.dependence.BattleUtil.getBattleSimulate();
+		mode.initTeams(info);
+		modeType = 0;
+		lstTeamDead1 = new int[battle.common.DefaultMode.TEAM_SIZE];
+		lstTeamDead2 = new int[battle.common.DefaultMode.TEAM_SIZE];
 	}
 
 	/// <summary>

@@ -9,6 +9,11 @@ public class BattleResultModel
 
 	public PbBattleResult result = new PbBattleResult();
 
+	// In a campaign battle, the mission fought, and whether it was one already passed.
+	public int stageId;
+
+	public bool isReAttackMission;
+
 	public static BattleResultModel getInstance()
 	{
 		if (instance == null)

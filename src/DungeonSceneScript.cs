@@ -581,6 +581,7 @@ public class DungeonSceneScript : BasePanel
                 pbdson.CommonVector vectorHeroChoose = lcv.aVector[2]; // idHeroChoose + hpHeroChoose
                 pbdson.CommonVector vectorItem = lcv.aVector[3];
                 pbdson.CommonVector vectorItemNew = lcv.aVector[4];
+                lstCardChoose.Clear();
                 // Seven or more vectors carry the awards. Otherwise the award list is emptied, so
                 // no stale award popup opens after a result.
                 if (lcv.aVector.Count >= 7)

@@ -485,6 +485,7 @@ public class EditorClanScene : GameStateListener
 
         // Resets to the first team without validation. The current panel contents are discarded,
         // not saved.
+        m_IgnoreNextDropValueChanged = mDropTeam.value != 0;
         mDropTeam.value = 0;
         OnDropBoxValueChange(false);
     }

@@ -142,12 +142,12 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
-	/// The name of the telephone network the device's SIM is on; empty on a device without one,
-	/// as this host is.
+	/// The name of the telephone network the device's SIM is on: the setting SIM_OPERATOR
+	/// (environment variable), empty on a device without one.
 	/// </summary>
 	public static string GetNetworkOperatorName()
 	{
-		return string.Empty;
+		return Environment.GetEnvironmentVariable("SIM_OPERATOR") ?? string.Empty;
 	}
 
 	/// <summary>
@@ -211,6 +211,22 @@ public class GGHttpRequest
 	public void getClanInfo(long clanId)
 	{
 		send(XConstant.CLAN_INFO, clanId);
+	}
+
+	/// <summary>
+	/// The clan-war teams the leader saved for that clan (CLAN_SAVED_FORMATION answers).
+	/// </summary>
+	public void clanEventBattleInfor(long clanId)
+	{
+		send(XConstant.CLAN_SAVED_FORMATION, clanId);
+	}
+
+	/// <summary>
+	/// Saves the clan leader's five clan-war teams, given as the editor's JSON.
+	/// </summary>
+	public void clanSaveLeaderFormationSelected(string jsonFormation)
+	{
+		send(XConstant.CLAN_SAVE_LEADER_FORMATION, new long[0], jsonFormation);
 	}
 
 	/// <summary>
@@ -586,6 +602,90 @@ public class GGHttpRequest
 	public void transferIdentifyItem(int fromId, int toId)
 	{
 		send(XConstant.TRANSFER_IDENTIFY_ITEM, fromId, toId);
+	}
+
+	/// <summary>
+	/// The kingdom war's status of the player (KINGDOMWAR_HOME_STATUS) and of the castles
+	/// (KINGDOMWAR_TOWER_STATUS).
+	/// </summary>
+	public void getStatusHomeKingdomWar()
+	{
+		send(XConstant.KINGDOMWAR_HOME_STATUS);
+	}
+
+	public void getStatusTownKingdomWar()
+	{
+		send(XConstant.KINGDOMWAR_TOWER_STATUS);
+	}
+
+	public void getHelpKingdomWar()
+	{
+		send(XConstant.KINGDOMWAR_HELP);
+	}
+
+	/// <summary>
+	/// Marches along the castles to enter, in order (MOVE_KINGDOM); cancelPlayerMove stops the
+	/// march (CANCEL_MOVE_KINGDOM).
+	/// </summary>
+	public void movePlayerMe(List<long> castleIds)
+	{
+		send(XConstant.MOVE_KINGDOM, castleIds.ToArray());
+	}
+
+	public void cancelPlayerMove()
+	{
+		send(XConstant.CANCEL_MOVE_KINGDOM);
+	}
+
+	/// <summary>
+	/// Buys one attack turn (BUY_ATK_KINGDOMWAR) or one defend turn (BUY_DEF_KINGDOMWAR) for gold.
+	/// </summary>
+	public void buyAtkKingdomwar()
+	{
+		send(XConstant.BUY_ATK_KINGDOMWAR);
+	}
+
+	public void buyDefKingdomwar()
+	{
+		send(XConstant.BUY_DEF_KINGDOMWAR);
+	}
+
+	/// <summary>
+	/// Harvests the castle the player stands in (MINE_KINGDOMWAR) with the given kind of harvest.
+	/// </summary>
+	public void mineKingdomwar(int type)
+	{
+		send(XConstant.MINE_KINGDOMWAR, type);
+	}
+
+	/// <summary>
+	/// Sets the clan's focus castle (CIVIL_FOCUS_CASTLE).
+	/// </summary>
+	public void focusKingdomwar(int idCastle)
+	{
+		send(XConstant.CIVIL_FOCUS_CASTLE, idCastle);
+	}
+
+	/// <summary>
+	/// The fight at a castle: attackers, defenders and the nations' points (BATTLE_STATUS).
+	/// </summary>
+	public void getBattleStatus(int idCastle)
+	{
+		send(XConstant.BATTLE_STATUS, idCastle);
+	}
+
+	/// <summary>
+	/// The town defence's reward once it is over (THUTHANH_REWARD), or giving the defence up
+	/// (THUTHANH_CANCEL) in the given way.
+	/// </summary>
+	public void getReward()
+	{
+		send(XConstant.THUTHANH_REWARD);
+	}
+
+	public void cancelProtect(DEFEND_CANCEL_TYPE type)
+	{
+		send(XConstant.THUTHANH_CANCEL, (long)type);
 	}
 
 	/// <summary>
@@ -1019,6 +1119,72 @@ public class GGHttpRequest
 	public void upgradeBatquaiTran()
 	{
 		send(XConstant.UPGRADE_BATQUAITRAN);
+	}
+
+	/// <summary>
+	/// The dungeon duel ("song đấu"): its state (STATUS_DUNGEON), the five heroes of the team
+	/// (CHOOSE_HEROES), the one of them that fights (CHOOSE_HERO_BATTLE), a potion drunk by a
+	/// hero (USE_ITEM_HP), the potions and boosts again (UPDATE_ITEM_POTION), the next fight
+	/// (BATTLE_DUNGEON), the last fight's result (RESULT_DUNGEON) and the leaderboard (TOP_SONGDAU).
+	/// </summary>
+	public void getStatusDungeon()
+	{
+		send(XConstant.STATUS_DUNGEON);
+	}
+
+	public void chooseHeroNew(List<int> heroIds)
+	{
+		send(XConstant.CHOOSE_HEROES, heroIds.ConvertAll(id => (long)id).ToArray());
+	}
+
+	public void chooseHeroBattle(int heroId)
+	{
+		send(XConstant.CHOOSE_HERO_BATTLE, heroId);
+	}
+
+	public void useItemHp(int itemId, int heroId)
+	{
+		send(XConstant.USE_ITEM_HP, itemId, heroId);
+	}
+
+	public void UpdateItemPotion()
+	{
+		send(XConstant.UPDATE_ITEM_POTION);
+	}
+
+	public void getBattleDungeon()
+	{
+		send(XConstant.BATTLE_DUNGEON);
+	}
+
+	public void resultDungeon()
+	{
+		send(XConstant.RESULT_DUNGEON);
+	}
+
+	public void topDungeon()
+	{
+		send(XConstant.TOP_SONGDAU);
+	}
+
+	/// <summary>
+	/// The dungeon's merchants: the offers of shop merchantId, type 0 the one the merchant met
+	/// brings, 1 the shop's whole list (LIST_MERCHANT); buying an offer (BUY_MERCHANT); sending
+	/// the merchant met away (CANCEL_MERCHANT).
+	/// </summary>
+	public void getListMerchant(int merchantId, int type)
+	{
+		send(XConstant.LIST_MERCHANT, merchantId, type);
+	}
+
+	public void buyMerchant(int idShop, int idItem, int type)
+	{
+		send(XConstant.BUY_MERCHANT, idShop, idItem, type);
+	}
+
+	public void cancelMerchant()
+	{
+		send(XConstant.CANCEL_MERCHANT);
 	}
 
 	/// <summary>

@@ -81,6 +81,9 @@ public class HeroModel
 	public int starPoint;
 	public List<SkillMaHoaModel> lstAtkSkill = new List<SkillMaHoaModel>();
 	public List<SkillMaHoaModel> lstDefSkill = new List<SkillMaHoaModel>();
+	// The clan member who owns the hero (clan-war editor): his user name and the name shown.
+	public string m_UsernameOwner = string.Empty;
+	public string m_ScreennameOwner = string.Empty;
 
 	/// <summary>
 	/// A player's hero: the db_hero template with the server's level, stars, line-up place and

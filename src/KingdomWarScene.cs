@@ -202,10 +202,10 @@ public class KingdomWarScene : GameStateListener
             BuildingKingdom buildingItem = scrollRectMap.content.transform.GetChild(i).gameObject.GetComponent<BuildingKingdom>();
             if (buildingItem != null)
             {
+                buildingItem.buildId = j;
                 fillDataBuild(mMap.Nodes[j], buildingItem,false);
                 // Stores the building's world position on its node for later use.
                 mMap.Nodes[j].mPos = buildingItem.transform.position;
-                buildingItem.buildId = j;
                 lstBuilding.Add(j, buildingItem);
                 j++;
                 buildingItem.onMineClickCB = (object _data2) =>
@@ -435,7 +435,7 @@ public class KingdomWarScene : GameStateListener
             }
 
             lstSolderGoReal1 = lstSolderGo2.OrderByDescending(obj => obj.pointFrom1.y).ToList();
-            for (int i = lstSolderGoReal1.Count - 1; i > 0; i--)
+            for (int i = lstSolderGoReal1.Count - 1; i >= 0; i--)
             {
                 lstSolderGoReal1[i].transform.SetAsLastSibling();
             }
@@ -1040,7 +1040,7 @@ public class KingdomWarScene : GameStateListener
         else if (eventId == XConstant.KINGDOMWAR_HOME_STATUS)
         {
             ListCommonVector cmLst = GGHttpRequest.parse<ListCommonVector>(data);
-            if (cmLst.aVector.Count >= 3)
+            if (cmLst.aVector.Count >= 5)
             {
                 // Vector 0 holds status, seconds left, nation, attack fee, defend fee, castle
                 // under attack, nation-change flag and seconds per edge. Vector 1 holds turn
@@ -1058,7 +1058,7 @@ public class KingdomWarScene : GameStateListener
                 bossClan = (int)cm5.aLong[3];
                 int status = (int)cm.aLong[0];
                 myNation = (int)cm.aLong[2];
-                if (cm4.aString.Count > 0)
+                if (cm4.aString.Count > 1)
                 {
                     string name = cm4.aString[0];
                     string message = cm4.aString[1];
@@ -1550,10 +1550,7 @@ public class KingdomWarScene : GameStateListener
             // is passed to the reward popup.
             if (data1.aLong.Count >= 4)
             {
-                data1.aLong.Remove(0);
-                data1.aLong.Remove(0);
-                data1.aLong.Remove(0);
-                data1.aLong.Remove(0);
+                data1.aLong.RemoveRange(0, 4);
                 PopupGif.ShowYourself(data1);
             }
         }

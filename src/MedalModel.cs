@@ -5,4 +5,9 @@ public class MedalModel
 	public string nameMedal;
 
 	public string descMedal;
+
+	// 1 the player holds it (countdown: seconds left, -1 for ever, 0 run out), 0 not yet.
+	public int status;
+
+	public long countdown;
 }

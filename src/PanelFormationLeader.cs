@@ -210,10 +210,7 @@ public class PanelFormationLeader : MonoBehaviour
             RectTransform slotRtf = goSlot.GetComponent<RectTransform>();
             Vector2 slotAnchoredPos = slotRtf.anchoredPosition;
             float distToSlot = Vector2.Distance(pointDrop, slotAnchoredPos);
-            // A slot within 70 units always replaces the current pick even when it is farther than
-            // the best so far, so with several slots inside 70 the last one in list order wins.
-            // With at least one slot present, slotIdx is never -1.
-            if (distToSlot < minDistanceToSlot || distToSlot < maxCheckDistance)
+            if (distToSlot < minDistanceToSlot && distToSlot < maxCheckDistance)
             {
                 minDistanceToSlot = distToSlot;
                 slotIdx = goSlot.GetComponent<SlotFormation>().m_SlotIndex;

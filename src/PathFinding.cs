@@ -156,10 +156,8 @@ public class PathFinding
 
                     // Only buildings owned by Type are entered, so the route never crosses other
                     // owners' ground.
-                    if (childNode.owner == Type)
+                    if (childNode.owner == Type && (childNode.NearestToStart == null || node.MinCostToStart + cnn.Cost < childNode.MinCostToStart))
                     {
-                        // Overwritten whenever a cheaper or costlier parent reaches it first; a
-                        // later pop wins only if still unvisited.
                         childNode.MinCostToStart = (node.MinCostToStart + cnn.Cost);
                         childNode.NearestToStart = node;
                         prioQueue.Add(childNode);

@@ -41,7 +41,7 @@ public class PopupChooseHeroDungeon : GameStateListener {
     public void saveListHero() {
         if (lstHeroSelected.Count>=5) {
             PopupConfirm.showYourSelf("Bạn có chắc chắn muốn lưu đội hình không? ", "Đồng ý", "Hủy", delegate(object obj) {
-                GGHttpRequest.getInstance().chooseHeroNew();
+                GGHttpRequest.getInstance().chooseHeroNew(lstHeroSelected);
                 Destroy(gameObject);
             }, null, null, null);
         } else {

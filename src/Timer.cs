@@ -22,6 +22,14 @@ public class Timer
 	}
 
 	/// <summary>
+	/// A moment in milliseconds since 1970 as its local time of day and date, "HH:mm dd/MM".
+	/// </summary>
+	public static string getTimeDisplay(long milliseconds)
+	{
+		return getTimeDisplay2(milliseconds, "HH:mm dd/MM");
+	}
+
+	/// <summary>
 	/// Seconds shown as a clock of the parts the format names ("hh/mm/ss", "mm/ss", "dd/hh"), two
 	/// digits each, joined by ':', each part followed by its unit when one is given. The first
 	/// part holds all that is above it: 3725 s as "mm/ss" is "62:05". A time below zero shows as

@@ -104,9 +104,14 @@ public class UserModel
 	public int m_StoneMax;
 	// The campaign's map and mission the player is at.
 	public MapNowModel mapNow = new MapNowModel();
+	// The effects the home screen is to play when the player is back (a new map opened ...).
+	public UserEventEffect eventEffect = new UserEventEffect();
 	public List<string> listMsgSystem = new List<string>();
 	// The eight-trigram formation: the heroes in its slots, then its bonuses, each a JSON array.
 	public List<string> subTeam = new List<string> { "[]", "[]" };
+
+	// The dungeon: a fight was fought and its result is still to be shown.
+	public bool isShowHqDungeon;
 
 	// A list already loaded once is not asked for again.
 	public bool getAllHero;
@@ -151,6 +156,14 @@ public class UserModel
 	// sacrifice's status, null until HUYET_TE_STATUS comes.
 	public MiniChieuHon miniChieuHon = new MiniChieuHon();
 	public MiniHuyetTe miniHuyetTe;
+	// The town defence ("thủ thành"): its options and the town being defended.
+	public MiniThuThanh miniThuThanh = new MiniThuThanh();
+	// The arena contest ("lôi đài"); showResult whether its result is to be shown (after a loss).
+	public MiniLoiDai miniLoiDai = new MiniLoiDai();
+	// The kingdom war's help text, asked for once (KINGDOMWAR_HELP); empty until then.
+	public string helpKingDomWar = string.Empty;
+	// Whether the battle scene may be skipped; a kingdom war battle is watched through.
+	public bool isCheckSkip;
 
 	// The arena rank the player's trophies hold (0 for none), and the leaderboards' lists by tab.
 	public int rankCup;
@@ -158,6 +171,20 @@ public class UserModel
 
 	// Request id to the ticks (DateTime.Now.Ticks) at which its cached answer runs out.
 	Dictionary<int, long> dataCache = new Dictionary<int, long>();
+
+	/// <summary>
+	/// Moves the campaign to that mission, and to the map that holds it (a mission no map holds
+	/// leaves the map as it is).
+	/// </summary>
+	public void setCurrentMapMission(int idMission)
+	{
+		mapNow.idMission = idMission;
+		MapModel map = GGDataBase.getInstanse().getMapByMission(idMission);
+		if (map.dataMission.ContainsKey(idMission))
+		{
+			mapNow.idMap = map.id;
+		}
+	}
 
 	/// <summary>
 	/// The login's answer: the player's figures, heroes, clan, lent hero, shield, badges and

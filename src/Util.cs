@@ -31,6 +31,14 @@ public class Util
 		get { return canvas("CanvasPopup"); }
 	}
 
+	/// <summary>
+	/// The kingdom war map's scrolled content, which holds the castles and the marching soldiers.
+	/// </summary>
+	public static Transform CanvasMapPanel
+	{
+		get { return canvas("MapContent"); }
+	}
+
 	public static GameObject createPrefab(string path)
 	{
 		return Resources.Load<GameObject>(path);
@@ -128,6 +136,36 @@ public class Util
 	public static Sprite getSpriteHeroCard(int heroId)
 	{
 		return createSprite("Images/Hero/Card/" + heroId);
+	}
+
+	/// <summary>
+	/// The picture a hero's battle card shows while its special state (a changed avatar) lasts.
+	/// </summary>
+	public static Sprite getSpriteHeroCardSpecial(int heroId)
+	{
+		return createSprite("Images/Hero/CardSpecial/" + heroId);
+	}
+
+	/// <summary>
+	/// A boss is a fighter the hero table does not list: a monster of the maps, not a hero a
+	/// player can hold.
+	/// </summary>
+	public static bool isBoss(int heroId)
+	{
+		return !GGDataBase.getInstanse().dataHero.ContainsKey(heroId);
+	}
+
+	/// <summary>
+	/// A battle effect's prefab, by its path in the effect name table.
+	/// </summary>
+	public static Object getEffectPrefab(string path)
+	{
+		return Resources.Load<GameObject>("Prefabs/Effect/" + path);
+	}
+
+	public static Sprite createSpriteMedal(int idMedal)
+	{
+		return createSprite("Images/Medal/" + idMedal);
 	}
 
 	/// <summary>
@@ -241,6 +279,11 @@ public class Util
 	public static string FormatThreeDot(long number)
 	{
 		return number.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture).Replace(',', '.');
+	}
+
+	public static void tweenLocalPosition(Transform target, Vector3 to, float duration)
+	{
+		tweenLocalPosition(target, to, duration, GoEaseType.Linear);
 	}
 
 	public static void tweenLocalPosition(Transform target, Vector3 to, float duration, GoEaseType ease, OnPublicDataCallback onComplete = null, object data = null)

@@ -54,6 +54,7 @@ public class XConstant
 	public const int CLAN_EVENT_LIST_MEMBER = 48;
 	public const int CLAN_RECIEVE_TROOP = 49;
 	public const int CLAN_SAVED_FORMATION = 50;
+	public const int CLAN_SAVE_LEADER_FORMATION = 1501;
 	public const int CONVERT_TO_ESSENTIAL = 51;
 	public const int COPHU_LIST = 52;
 	public const int COPHU_NANGCAP = 53;
@@ -186,6 +187,8 @@ public class XConstant
 	public const int FIND_MATERIAL_BY_MAP = 180;
 	public const int HERO_UPGRADE_SKILL = 181;
 	public const int UPGRADE_HERO_NEW = 182;
+	public const int THUTHANH_REWARD = 183;
+	public const int THUTHANH_CANCEL = 184;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;

@@ -24,5 +24,15 @@ namespace pbdson
 		/// </summary>
 		[ProtoMember(4)]
 		public PbBattleResult result = new PbBattleResult();
+
+		/// <summary>
+		/// The kind of battle (BattleConfig's BATTLE_* numbers) and, in PvP, the silver each
+		/// fallen enemy hero brings.
+		/// </summary>
+		[ProtoMember(5)]
+		public int battleType;
+
+		[ProtoMember(6)]
+		public long silverPerHero;
 	}
 }

@@ -15,5 +15,15 @@ namespace pbdson
 
 		[ProtoMember(2)]
 		public List<long> aBonus = new List<long>();
+
+		/// <summary>
+		/// Each team's figures, three numbers a hero: hero id, the damage it dealt, the damage it
+		/// took.
+		/// </summary>
+		[ProtoMember(3)]
+		public List<long> team1Statistic = new List<long>();
+
+		[ProtoMember(4)]
+		public List<long> team2Statistic = new List<long>();
 	}
 }

@@ -144,6 +144,15 @@ namespace UnityEngine.UI
 			RefreshShownValue();
 		}
 
+		/// <summary>The chosen option, then all of them.</summary>
+		internal override string Describe()
+		{
+			if (optionList.Count == 0) return null;
+			List<string> texts = new List<string>();
+			foreach (OptionData o in optionList) texts.Add(o.text);
+			return "Dropdown: \"" + optionList[Mathf.Clamp(chosen, 0, optionList.Count - 1)].text + "\" of " + string.Join(" | ", texts);
+		}
+
 		/// <summary>Puts the chosen option's text in captionText.</summary>
 		public void RefreshShownValue()
 		{

@@ -1,10 +1,11 @@
 // Stand-in for UnityEngine.SceneManagement and Resources of the Unity engine. A scene is a block
 // of src/Resources/scenes.txt ("[Name]" then one line an object: "path/of/Object Script ...", a
 // script followed by the values its inspector sets, "field=value" or field="two words"; an empty
-// value leaves a reference empty); Resources.Load reads text files under Resources/ and hands out
+// value leaves a reference empty; an event's "onValueChanged=Type.Method" is its persistent call,
+// a Dropdown's options="A|B" its options); Resources.Load reads text files under Resources/ and hands out
 // placeholders for prefabs (holding the script named like the prefab, or those
 // Resources/prefabs.txt lists for its path, and the children it lists under that path,
-// "path/Child Script ...") and art.
+// "path/Child Script field=value ...") and art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -142,8 +143,8 @@ namespace UnityEngine
 			List<(GameObject, Component)> scripts = new List<(GameObject, Component)>();
 			foreach (string line in (ReadText("prefabs") ?? "").Split('\n'))
 			{
-				string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				if (parts.Length == 0 || !parts[0].StartsWith(path + "/")) continue;
+				List<string> parts = Player.SplitArgs(line.Trim().Replace('\t', ' '));
+				if (parts.Count == 0 || !parts[0].StartsWith(path + "/")) continue;
 				Transform t = root.transform;
 				foreach (string part in parts[0].Substring(path.Length + 1).Split('/'))
 				{
@@ -157,12 +158,21 @@ namespace UnityEngine
 					}
 					t = next;
 				}
+				Component last = null;
 				foreach (string name in parts.Skip(1))
 				{
+					// "field=value": a value the prefab sets on the script named before it.
+					int eq = name.IndexOf('=');
+					if (eq > 0)
+					{
+						if (last != null) Player.SetInspectorValue(last, name.Substring(0, eq), name.Substring(eq + 1));
+						continue;
+					}
 					Type script = Player.FindType(name);
 					if (script != null && typeof(Component).IsAssignableFrom(script))
 					{
-						scripts.Add((t.gameObject, t.gameObject.GetComponent(script) ?? t.gameObject.AddComponent(script)));
+						last = t.gameObject.GetComponent(script) ?? t.gameObject.AddComponent(script);
+						scripts.Add((t.gameObject, last));
 					}
 				}
 			}

@@ -1,8 +1,9 @@
 // Stand-in for what a Unity scene or prefab file holds: the references an artist sets in the
 // inspector. Every field that Unity serializes and that is a GameObject, a Transform or a
 // Component gets a child object named after the field (the scene's listed child of that name when
-// there is one), holding that component (a game script of that type that the scene or prefab
-// itself holds in the same tree is used instead), wired the same way to a fixed depth; an array
+// there is one, else a listed object of that name deeper in the tree), holding that component (a
+// game script of that type that the scene or prefab itself holds in the same tree is used
+// instead), wired the same way to a fixed depth; an array
 // or List of them gets a fixed number of such children (or the game scripts of that type already
 // in the tree, or the children listed as field_0, field_1 ...); art gets a blank placeholder.
 // Cloner: Instantiate's deep copy of a live object's tree, references inside the tree pointing at
@@ -84,7 +85,7 @@ namespace UnityEngine
 		static Object Make(GameObject owner, string name, Type type, int depth, bool reuse)
 		{
 			// A child of that name that the scene lists is the object the field refers to.
-			Transform listed = Player.Listed(owner, name);
+			Transform listed = Player.Listed(owner, name) ?? Player.ListedBelow(owner, name);
 			if (listed != null)
 			{
 				if (type == typeof(GameObject)) { listed.gameObject.autoAdd = true; return listed.gameObject; }

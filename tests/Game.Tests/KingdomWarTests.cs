@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using pbdson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The kingdom war's rules: the march's shortest path over the player's own castles, and the town
+/// defence's log.
+/// </summary>
+public class KingdomWarTests
+{
+	static Map Kingdom()
+	{
+		return GXMLParser.parseMapKingdom();
+	}
+
+	static List<int> Path(Map map, int from, int to, int nation)
+	{
+		PathFinding path = new PathFinding(map, map.Nodes[from - 1], map.Nodes[to - 1], nation);
+		List<int> ids = path.GetShortestPathAstart().Select(n => n.id).ToList();
+		path.resetFinding();
+		return ids;
+	}
+
+	[Fact]
+	public void TheMarchTakesTheShortestPathOverTheNationsOwnCastles()
+	{
+		Map map = Kingdom();
+		foreach (Node n in map.Nodes)
+		{
+			n.owner = 1;
+		}
+		// Castle 3 borders the start; castle 2, popped first, must not take it over.
+		Assert.Equal(new List<int> { 1, 3 }, Path(map, 1, 3, 1));
+		Assert.Equal(new List<int> { 1, 3, 5 }, Path(map, 1, 5, 1));
+		// A castle of another nation is not crossed: around it, or no way at all.
+		map.Nodes[2].owner = 2;
+		Assert.Equal(new List<int> { 1, 2, 4, 5 }, Path(map, 1, 5, 1));
+		map.Nodes[3].owner = 2;
+		Assert.Empty(Path(map, 1, 5, 1));
+		// Nor is a foreign castle the end of a march.
+		Assert.Empty(Path(map, 1, 3, 1));
+	}
+
+	[Fact]
+	public void TheDefenceLogTellsARaidFromAFailedOne()
+	{
+		GameObject go = new GameObject("log");
+		ItemHistoryDef row = go.AddComponent<ItemHistoryDef>();
+		row.info = new GameObject("info").AddComponent<Text>();
+		row.time = new GameObject("time").AddComponent<Text>();
+		row.initData(new DefenseLog { screenname = "Lưu Bị", silver = 1200, time = 0 });
+		Assert.Equal("<color=#eeba0c>Lưu Bị</color> cướp <color=#eeba0c>1200</color> bạc", row.info.text);
+		Assert.Equal(Timer.getTimeDisplay2(0, "HH:mm dd/MM"), row.time.text);
+		row.initData(new DefenseLog { screenname = "Lưu Bị", silver = 0 });
+		Assert.Equal("<color=#eeba0c>Lưu Bị</color> cướp thất bại", row.info.text);
+	}
+}
