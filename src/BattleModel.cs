@@ -104,6 +104,11 @@ public class BattleModel
 		isReplay = false;
 		battleType = info.battleType;
 		silverPerHero = info.silverPerHero;
+		// The attacker's team is the player's unless the screen named it.
+		if (nameTeam1.Length == 0)
+		{
+			nameTeam1 = UserModel.getInstance().baseInfo.screenname;
+		}
 		mode = battle.dependence.BattleUtil.getBattleSimulate();
 		mode.initTeams(info);
 		modeType = 0;

@@ -15,7 +15,6 @@ public class CardHeroFormation : MonoBehaviour, IBeginDragHandler, IDragHandler,
 	public Text labelNote;
 	public Text labelOrder;
 	public Text labelHp;
-	public GameObject m_GoInfo;
 	public Text labelInfo;
 
 	[HideInInspector]
@@ -69,7 +68,7 @@ public class CardHeroFormation : MonoBehaviour, IBeginDragHandler, IDragHandler,
 
 	public void ShowHeroInfo(bool show)
 	{
-		m_GoInfo.SetActive(show);
+		labelInfo.gameObject.SetActive(show);
 	}
 
 	public void SetCardPosition(Vector2 position)
@@ -89,7 +88,6 @@ public class CardHeroFormation : MonoBehaviour, IBeginDragHandler, IDragHandler,
 			return;
 		}
 		mDragging = true;
-		transform.SetAsLastSibling();
 	}
 
 	public void OnDrag(PointerEventData eventData)

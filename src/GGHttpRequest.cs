@@ -638,6 +638,90 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
+	/// Asks for the opponent of the player's attack on a castle (BATTLE_SHOW_PLAYER).
+	/// </summary>
+	public void showBattle(int castleId)
+	{
+		send(XConstant.BATTLE_SHOW_PLAYER, castleId);
+	}
+
+	/// <summary>
+	/// Fights the opponent of a castle battle (CIVIL_WAR_BATTLE); -2 tells that the castle is taken.
+	/// </summary>
+	public void WarBattleNpc(int castleId, int oppId)
+	{
+		send(XConstant.CIVIL_WAR_BATTLE, castleId, oppId);
+	}
+
+	/// <summary>
+	/// Leaves the castle battle screen (QUIT_BATTLE_KINGDOMWAR).
+	/// </summary>
+	public void quitBattle()
+	{
+		send(XConstant.QUIT_BATTLE_KINGDOMWAR);
+	}
+
+	/// <summary>
+	/// The kingdom-war team (TEAM_STATUS), the team loaded from the line-up (TEAM_SAVE) and its
+	/// new order, pairs of hero id and slot (TEAM_SORT).
+	/// </summary>
+	public void getTeamStatus()
+	{
+		send(XConstant.TEAM_STATUS);
+	}
+
+	public void getTeamSave()
+	{
+		send(XConstant.TEAM_SAVE);
+	}
+
+	public void SortHeroCardKingdomWar(CommonVector order)
+	{
+		sendSomeRequest(new List<Action> { genAction(XConstant.TEAM_SORT, order) });
+	}
+
+	/// <summary>
+	/// The kingdom-war ranking of a nation (USER_RANK_TOP): type 1 today's, 0 the season's.
+	/// </summary>
+	public void getRankTop(int type, int nation)
+	{
+		send(XConstant.USER_RANK_TOP, type, nation);
+	}
+
+	/// <summary>
+	/// The kingdom-war rewards table (AWARD_KINGDOMWAR): type 1 one player's, 0 all; and its help
+	/// (KINGDOMWAR_HELP_AWARD).
+	/// </summary>
+	public void getAwardKingdomWar(int type)
+	{
+		send(XConstant.AWARD_KINGDOMWAR, type);
+	}
+
+	public void getHelpAwardKingdomWar()
+	{
+		send(XConstant.KINGDOMWAR_HELP_AWARD);
+	}
+
+	/// <summary>
+	/// The player's military rank (CIVIL_MILITARY_STATUS), one rank's buff and salary
+	/// (CIVIL_MILITARY_STATUS_VIEW) and the salary claim (CIVIL_MILITARY_RECEIVE).
+	/// </summary>
+	public void getStatusChientich()
+	{
+		send(XConstant.CIVIL_MILITARY_STATUS);
+	}
+
+	public void getStatusChientichView(int level)
+	{
+		send(XConstant.CIVIL_MILITARY_STATUS_VIEW, level);
+	}
+
+	public void receiveBongloc()
+	{
+		send(XConstant.CIVIL_MILITARY_RECEIVE);
+	}
+
+	/// <summary>
 	/// Buys one attack turn (BUY_ATK_KINGDOMWAR) or one defend turn (BUY_DEF_KINGDOMWAR) for gold.
 	/// </summary>
 	public void buyAtkKingdomwar()

@@ -66,6 +66,11 @@ public class HeroModel
 	// Its index among the battle heroes, and its place in the line-up.
 	public int number;
 	public int slotNumber;
+	// Its place in the kingdom-war team, and its attack, defence and health there (TEAM_STATUS).
+	public int slotNumberKingdomWar;
+	public int atkWar;
+	public int defWar;
+	public int hpWar;
 	public int idSkin;
 	// The level of the soul stones set in the hero, which picks its card border.
 	public int stone_level;

@@ -18,18 +18,18 @@ public class ItemRankKingdomwar: MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The rank text shows mIndex, which is also the id handed to the profile popup on click. The
+	/// The rank text shows mIndex; the player id is handed to the profile popup on click. The
 	/// clan name is always hidden.
 	/// </summary>
-	public void ShowInfo(ItemRankKingDomWarModel topDungeonPlayer) {
+	public void ShowInfo(ItemRankKingdomWarModel topDungeonPlayer) {
 		this.m_TextPlayerName.text = topDungeonPlayer.name;
 		this.m_TextNuoc.text = "Nước: " + topDungeonPlayer.mNuoc;
 		this.m_TextDiem.text = "Điểm: " + topDungeonPlayer.point;
 		this.m_HeroHead.SetHero(topDungeonPlayer.avaId);
 		this.m_TextClanName.gameObject.SetActive (false);
 		
-		this.m_PlayerId = topDungeonPlayer.mIndex;
-		this.m_TextRank.text = this.m_PlayerId + "";
+		this.m_PlayerId = topDungeonPlayer.uId;
+		this.m_TextRank.text = topDungeonPlayer.mIndex + "";
 	}
 	public void CellClick() {
 	    Debug.Log("ID PLAYER: " + m_PlayerId);

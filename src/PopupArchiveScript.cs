@@ -103,10 +103,6 @@ public class PopupArchiveScript : GameStateListener
         GGHttpRequest.getInstance().getStatusChientich();
     }
 
-    /// <summary>
-    /// Status is never changed from 0 in this class, so the request is sent only if something else
-    /// sets it.
-    /// </summary>
     public void receiveBongloc()
     {
         if (status == 0)
@@ -172,6 +168,7 @@ public class PopupArchiveScript : GameStateListener
             int requestHonor = (int)cMyChar.aLong[3];
             int perBuff = (int)cMyChar.aLong[4];
             string chucQuan = cMyChar.aString[0];
+            status = (int)cMyChar.aLong[5];
             levelShow = currentLevel;
             // fill data len giao dien
             fillData(chucQuan, perBuff, quality, curHonor, requestHonor);

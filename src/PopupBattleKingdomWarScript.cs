@@ -74,8 +74,7 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 	/// </summary>
 	public void battleOpp(int indexMySolder,int indexOppSolder,int indexWin,bool isShowBattle){
 		List<Vector2> point=new List<Vector2>();
-		// This guard uses >=, so an index equal to Count still gets through to the indexer.
-		if(lstErmySolder.Count>=indexOppSolder&&lstMySolder.Count>=indexMySolder){
+		if(indexOppSolder>=0&&indexMySolder>=0&&lstErmySolder.Count>indexOppSolder&&lstMySolder.Count>indexMySolder){
 			Vector2 oppPostion=new Vector2(lstErmySolder[indexOppSolder].transform.position.x,lstErmySolder[indexOppSolder].transform.position.y);
 			currentOppSolder=oppPostion;
 			point.Add(oppPostion);
@@ -181,7 +180,7 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 	/// </summary>
 	private IEnumerator showDefNotHide(int indexDef,bool isWin){
 		isShowPlayAtk=false;
-		if(lstErmySolder.Count>=indexDef){
+		if(indexDef>=0&&lstErmySolder.Count>indexDef){
 			List<Vector2> point1=new List<Vector2>();
 			Vector2 oppPostion=new Vector2(lstErmySolder[indexDef].transform.position.x,lstErmySolder[indexDef].transform.position.y);
 			currentOppSolder=oppPostion;
@@ -239,7 +238,7 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 	private IEnumerator showAtkNotHide(int indexAtk,bool isWin){
 		Debug.Log("BBBB");
 		isShowPlayAtk=false;
-		if(lstMySolder.Count>=indexAtk){
+		if(indexAtk>=0&&lstMySolder.Count>indexAtk){
 			Debug.Log("CCCC");
 			List<Vector2> point1=new List<Vector2>();
 			Vector2 mypostion=new Vector2(lstMySolder[indexAtk].transform.position.x,lstMySolder[indexAtk].transform.position.y);

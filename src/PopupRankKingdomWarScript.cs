@@ -61,7 +61,6 @@ public class PopupRankKingdomWarScript : GameStateListener {
 			});
 		}
 		this.tabClicks(TAB_ONE);
-		initData();
 		// Set currentFills to match the caption so the fillterData call below finds them equal and
 		// does not reload. currentFill was already set by showYourself before Start ran.
 		if (currentFill == 1) {

@@ -189,6 +189,7 @@ public class XConstant
 	public const int UPGRADE_HERO_NEW = 182;
 	public const int THUTHANH_REWARD = 183;
 	public const int THUTHANH_CANCEL = 184;
+	public const int QUIT_BATTLE_KINGDOMWAR = 185;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;

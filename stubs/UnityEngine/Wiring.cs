@@ -63,6 +63,7 @@ namespace UnityEngine
 						// Children that the scene or prefab lists as field_0, field_1 ... are the whole array.
 						int listedCount = 0;
 						while (Player.Listed(owner, f.Name + "_" + listedCount) != null) listedCount++;
+						if (listedCount > 0) existing = new Component[0];
 						int count = existing.Length > 0 ? existing.Length : listedCount > 0 ? listedCount : ArrayLength;
 						IList list = ft.IsArray ? (IList)Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(ft);
 						for (int i = 0; i < count; i++)

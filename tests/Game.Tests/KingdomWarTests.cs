@@ -25,6 +25,22 @@ public class KingdomWarTests
 	}
 
 	[Fact]
+	public void TheMapShowsTheCastlesAndTheMarchGoesTheShortestWay()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("call HomeScene.kingdomClick");
+			Play.Until(() => Play.Show().Contains("statusRoad  Text: \"Đang ở thành: Kinh Thành\""));
+			Play.Until(() => Play.Show().Contains("Castle_6/txt_timeCoundownAtk  Text: \"Thủ thành còn: 00:1"));
+			string screen = Play.Show();
+			Assert.Contains("Castle_4/txt_Owner  Text: \"Thuộc: <color=blue>Ngụy</color>\"", screen);
+			Assert.Contains("txt_NumberAtk  Text: \"3\"", screen);
+			play.Do("call Canvas/Map/MapContent/Castle_5:BuildingKingdom.onMoveClick");
+			Play.Until(() => Play.Show().Contains("statusRoad  Text: \"Kinh Thành>Thành Tây>Thành Nam\""));
+		}
+	}
+
+	[Fact]
 	public void TheMarchTakesTheShortestPathOverTheNationsOwnCastles()
 	{
 		Map map = Kingdom();

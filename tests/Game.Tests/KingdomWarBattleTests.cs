@@ -1,0 +1,125 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The kingdom war's castle battle, its team, ranking and military rank, through the player and
+/// the server stand-in; then the ranking row's rule.
+/// </summary>
+public class KingdomWarBattleTests
+{
+	const string Battle = "CanvasPopup/PopupBattleKingofWar(Clone)/";
+	const string Team = "CanvasPopup/PopupChangeHeroKingofWar(Clone)/";
+
+	static string Card(int panel)
+	{
+		return Team + "lstPanel_" + panel + "/" + panel + "/card";
+	}
+
+	static void OpenKingdom(Play play)
+	{
+		play.Do("call HomeScene.kingdomClick");
+		Play.Until(() => Play.Show().Contains("statusRoad  Text: \"Đang ở thành: Kinh Thành\""));
+	}
+
+	[Fact]
+	public void ACastleBattleShowsBothSidesAndTheAttackIsFought()
+	{
+		using (Play play = new Play())
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.Battle 4");
+			Play.Until(() => Play.Show().Contains("txt_Name  Text: \"Hạ Hầu Đôn\""));
+			string screen = Play.Show();
+			Assert.Contains(Battle + "txt_number_def  Text: \"Số quân công: 5\"", screen);
+			Assert.Contains(Battle + "txt_number_def2  Text: \"Số quân thủ: 3\"", screen);
+			Assert.Contains(Battle + "txt_Point2  Text: \"Ngụy: 40 điểm\"", screen);
+			Assert.Contains(Battle + "nation2  Text: \"<color=yellow>Ngụy</color>\"", screen);
+			// Three attackers and two defenders, one soldier each.
+			Assert.Equal(5, screen.Split('\n').Count(l => l.StartsWith(Battle + "Content/PanelCenter/Mid/solder(Clone)/txt_Name")));
+			play.Do("call PopupBattleKingdomWarScript.battleShowPlayer");
+			// The player's soldier charges; the fight itself is played by the battle scene.
+			Play.Until(() => Play.SceneIs("BattleScene"));
+		}
+	}
+
+	[Fact]
+	public void AFallenCastleClosesTheBattle()
+	{
+		JObject world = Play.World();
+		world["BATTLE_PLAYER"]["value"]["aVector"][1] = new JObject();
+		using (Play play = new Play(world))
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.Battle 4");
+			Play.Until(() => Play.Show().Contains("Toast/m_TxtUI  Text: \"Thành đã được chiếm!\""));
+			Play.Settle();
+			Assert.DoesNotContain(Battle, Play.Show());
+		}
+	}
+
+	[Fact]
+	public void TheTeamTheRankingAndTheMilitaryRankComeFromTheServer()
+	{
+		JObject world = Play.World();
+		// A rank not reached yet: its salary cannot be claimed.
+		world["CIVIL_MILITARY_STATUS"]["value"]["aVector"][0]["aLong"][5] = 0;
+		using (Play play = new Play(world))
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.dantran");
+			string screen = Play.Show();
+			// Laid out by the kingdom-war slots, numbered by filled panels.
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/5", screen);
+			Assert.Contains(Card(2) + "/imgHero  Image: Images/Hero/Card/1", screen);
+			Assert.Contains(Card(2) + "/imgNumber  Image: Images/SortCardScene/2", screen);
+			Assert.Contains(Team + "labelAtk  Text: \"2100\"", screen);
+			Play.Frames(2);
+			play.Do("call " + Card(0) + ":SortCardKingdomWar.OnBeginDrag 0,0");
+			play.Do("call " + Card(2) + ":SortCardKingdomWar.OnPointerEnter 0,0");
+			play.Do("call " + Card(0) + ":SortCardKingdomWar.OnEndDrag 0,0");
+			// The cards swap panels: hero 1 now leads.
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
+			play.Do("call PopupChangeHeroKingofWarScript.onSortHeroCardDone");
+			Assert.Contains("Toast/m_TxtUI  Text: \"Lưu đội hình thành công!\"", Play.Show());
+			play.Do("call PopupChangeHeroKingofWarScript.CloseClick");
+
+			play.Do("call KingdomWarScene.rankClick");
+			screen = Play.Show();
+			// Each player once, with their place and nation.
+			Assert.Single(screen.Split('\n'), l => l.EndsWith("m_TextPlayerName  Text: \"Tiểu Long\""));
+			Assert.Contains("m_TextRank  Text: \"2\"", screen);
+			Assert.Contains("m_TextNuoc  Text: \"Nước: Ngô\"", screen);
+			play.Do("call PopupRankKingdomWarScript.closeClick");
+
+			play.Do("call KingdomWarScene.chucquanClick");
+			screen = Play.Show();
+			Assert.Contains("txt_DiemChienTich  Text: \"350/500\"", screen);
+			Assert.Contains("m_TfBonus/ItemReward(Clone)/m_TxtNumber  Text: \"x5.000\"", screen);
+			play.Do("call PopupArchiveScript.receiveBongloc");
+			Assert.DoesNotContain("PopupGif(Clone)", Play.Show());
+		}
+	}
+
+	[Fact]
+	public void ARankingRowShowsThePlayersPlaceAndNation()
+	{
+		GameObject go = new GameObject("row");
+		ItemRankKingdomwar row = go.AddComponent<ItemRankKingdomwar>();
+		row.m_TextPlayerName = new GameObject("name").AddComponent<Text>();
+		row.m_TextClanName = new GameObject("clan").AddComponent<Text>();
+		row.m_TextRank = new GameObject("rank").AddComponent<Text>();
+		row.m_TextNuoc = new GameObject("nuoc").AddComponent<Text>();
+		row.m_TextDiem = new GameObject("diem").AddComponent<Text>();
+		row.m_HeroHead = new GameObject("head").AddComponent<HeroHeadScript>();
+		row.m_HeroHead.imgHead = new GameObject("imgHead").AddComponent<Image>();
+		row.m_HeroHead.imgBorder = new GameObject("imgBorder").AddComponent<Image>();
+		row.ShowInfo(new ItemRankKingdomWarModel(3002, 7, 720, "Tiểu Long", 2));
+		Assert.Equal("7", row.m_TextRank.text);
+		Assert.Equal("Nước: Ngụy", row.m_TextNuoc.text);
+		Assert.Equal("Điểm: 720", row.m_TextDiem.text);
+		Assert.False(row.m_TextClanName.gameObject.activeSelf);
+	}
+}
