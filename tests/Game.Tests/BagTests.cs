@@ -65,16 +65,6 @@ public class BagTests
 		}
 	}
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
-	static bool Shown(string path)
-	{
-		return Line(Play.Show(), path) != null;
-	}
-
 	/// <summary>
 	/// The cells of a list (content, the path its cells are cloned under), in order: each its name,
 	/// then its number when it shows one.
@@ -160,7 +150,7 @@ public class BagTests
 			Assert.Equal(new[] { "Quyển Giám Định Sơ 1", "Mảnh Quyển Giám Định Sơ 6" }, BagGrid());
 			Tap("call " + Bag + "tabGroups/Tab_6:TabScript.onClick");
 			Assert.Equal(new[] { "Chiến Bào Đỏ 10", "Áo Lông Hạc 4", "Giáp Bạc" }, BagGrid());
-			Assert.False(Shown(Bag + "tipEmpty"));
+			Assert.False(Play.Shown(Bag + "tipEmpty"));
 		}
 		JObject world = Play.World();
 		world["GET_LIST_HORSE"]["value"]["aVector"] = new JArray();
@@ -168,7 +158,7 @@ public class BagTests
 		{
 			OpenBag(play, 4);
 			Assert.Empty(BagGrid());
-			Assert.True(Shown(Bag + "tipEmpty"));
+			Assert.True(Play.Shown(Bag + "tipEmpty"));
 		}
 	}
 
@@ -180,7 +170,7 @@ public class BagTests
 		{
 			OpenBag(play, 1);
 			UseFromBag(play, "Rương Đồng");
-			Play.Until(() => Shown("CanvasPopup/PopupGif(Clone)"));
+			Play.Until(() => Play.Shown("CanvasPopup/PopupGif(Clone)"));
 			string screen = Play.Show();
 			Assert.Contains("PopupGif(Clone)/title  Text: \"Mở rương\"", screen);
 			Assert.Contains("m_TxtNumber  Text: \"x2.000\"", screen);
@@ -206,7 +196,7 @@ public class BagTests
 			OpenBag(play, 1);
 			Tap("call " + Bag + "viewList/m_ScrollRect/content/HeroCard:ItemUse.itemClick");
 			play.Do("call PopupItemView.UseItem");
-			Assert.Contains("Trần Vũ", Line(Play.Show(), "CanvasPopup/HeroCall(Clone)/labelName"));
+			Assert.Contains("Trần Vũ", Play.Line(Play.Show(), "CanvasPopup/HeroCall(Clone)/labelName"));
 			Assert.Equal(17, UserModel.User.getHeroSoul(2).soul);
 			play.Do("call PopupItemView.UseItemX10");
 			Assert.Equal(new long[] { 2 }, server.Sent(XConstant.CALL_CARD_HERO).Single());
@@ -250,7 +240,7 @@ public class BagTests
 			Tap("call " + choices + "[0]:ItemRewardController.onClick");
 			play.Do("call PopupViewItemChoose.onChoose");
 			Assert.Equal(new long[] { 63, 1, 1, 1 }, server.Sent(XConstant.USE_ITEM_INVENTORY).Single());
-			Play.Until(() => Shown("CanvasPopup/PopupGif(Clone)"));
+			Play.Until(() => Play.Shown("CanvasPopup/PopupGif(Clone)"));
 			Assert.Contains("PopupGif(Clone)/title  Text: \"Quà tự chọn\"", Play.Show());
 			Assert.Equal(1, UserModel.User.getItemUse(63).count);
 		}

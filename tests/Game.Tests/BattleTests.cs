@@ -12,10 +12,6 @@ using Xunit;
 /// </summary>
 public class BattleTests
 {
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
 
 	[Fact]
 	public void APvpFightIsPlayedToItsStatisticsAndGoesBackToTheArena()
@@ -41,7 +37,7 @@ public class BattleTests
 			Assert.Contains("team2/teamName  Text: \"Hắc Phong\"", screen);
 			// The fight's figures: each hero's damage dealt and taken, the highest first.
 			HeroBattleEntity[] mine = BattleModel.getInstance().mode.getTeam(true);
-			string top = Line(screen, "CanvasPopup/PopupBattleStats(Clone)/team1/lstHero_0/iconHero");
+			string top = Play.Line(screen, "CanvasPopup/PopupBattleStats(Clone)/team1/lstHero_0/iconHero");
 			Assert.NotNull(top);
 			Assert.Equal(BattleModel.getInstance().mode.getTeamWin() == 1, BattleModel.getInstance().isWin);
 			Assert.Equal(BattleModel.getInstance().lstTeamDead1.Count(d => d == 1), mine.Count(h => h != null && !h.isAlive()));

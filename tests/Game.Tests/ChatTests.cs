@@ -15,11 +15,6 @@ public class ChatTests
 	const string Content = Popup + "scrollView/m_ScrollRect/content/";
 	const string Cell = Content + "m_CellPrefabs_0(Clone)";
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
 	/// <summary>The senders' names of the list's cells, in order.</summary>
 	static List<string> Senders()
 	{
@@ -43,7 +38,7 @@ public class ChatTests
 	static void CloseChat()
 	{
 		UnityEngine.Player.Execute("call PopupChatControl.CloseOnClick");
-		Play.Until(() => Line(Play.Show(), Popup.TrimEnd('/')) == null);
+		Play.Until(() => Play.Line(Play.Show(), Popup.TrimEnd('/')) == null);
 	}
 
 	[Fact]
@@ -66,8 +61,8 @@ public class ChatTests
 			Assert.Contains(Cell + "/name1  Text: \"Thanh Xà\"", screen);
 			Assert.Contains(Cell + "/name2  Text: \"Hắc Phong\"", screen);
 			string duel = screen.Substring(screen.LastIndexOf(Cell + "  Image"));
-			Assert.NotNull(Line(duel, Cell + "/mask2"));
-			Assert.Null(Line(duel, Cell + "/mask1"));
+			Assert.NotNull(Play.Line(duel, Cell + "/mask2"));
+			Assert.Null(Play.Line(duel, Cell + "/mask1"));
 
 			play.Do("call " + Cell + "[1]:ChatItem.ItemOnClick");
 			PopupAccountBriefInfo brief = UnityEngine.Object.FindObjectOfType<PopupAccountBriefInfo>();
@@ -140,7 +135,7 @@ public class ChatTests
 			play.Do("type " + Popup + "input_chat Tôi không nhận được quà nạp.");
 			play.Do("call PopupChatControl.onSendClick");
 			Assert.Equal(new[] { "GM", "Tiểu Long" }, Senders());
-			Assert.Null(Line(Play.Show(), Popup + "LoaPanel"));
+			Assert.Null(Play.Line(Play.Show(), Popup + "LoaPanel"));
 		}
 	}
 
@@ -153,7 +148,7 @@ public class ChatTests
 			OpenChat(play);
 			play.Do("call PopupChatControl.ChallengeClick");
 			play.Do("call PopupChatConfirmControl.ChallengeClick");
-			Assert.NotNull(Line(Play.Show(), "CanvasPopup/PopupChatConfirm(Clone)"));
+			Assert.NotNull(Play.Line(Play.Show(), "CanvasPopup/PopupChatConfirm(Clone)"));
 			Assert.Equal(3, Senders().Count);
 			play.Do("type CanvasPopup/PopupChatConfirm(Clone)/input_chat Ai dám đấu với ta?");
 			play.Do("call PopupChatConfirmControl.ChallengeClick");
@@ -181,9 +176,9 @@ public class ChatTests
 		using (Play play = new Play())
 		{
 			OpenChat(play);
-			Assert.Null(Line(Play.Show(), Popup + "TabGroup/Tab_4"));
+			Assert.Null(Play.Line(Play.Show(), Popup + "TabGroup/Tab_4"));
 			play.Do("call " + Popup + "TabGroup/Tab_1:TabScript.onClick");
-			Assert.Null(Line(Play.Show(), Popup.TrimEnd('/')));
+			Assert.Null(Play.Line(Play.Show(), Popup.TrimEnd('/')));
 
 			Environment.SetEnvironmentVariable("SIM_OPERATOR", "Viettel");
 			TextWriter console = Console.Out;

@@ -13,7 +13,7 @@ public class DungeonTests
 
 	static bool Shown(string screen, string path)
 	{
-		return screen.Split('\n').Any(l => l.StartsWith(path + " ") || l == path);
+		return Play.Line(screen, path) != null;
 	}
 
 	static void OpenDungeon(Play play)

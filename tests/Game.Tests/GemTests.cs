@@ -13,12 +13,7 @@ public class GemTests
 
 	static string Line(string path)
 	{
-		return Play.Show().Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
-	static bool Shown(string path)
-	{
-		return Line(path) != null;
+		return Play.Line(Play.Show(), path);
 	}
 
 	static string Text(string path)
@@ -134,7 +129,7 @@ public class GemTests
 			Play.Settle();
 			Assert.Equal("Cấp: 3", Text("CanvasPopup/PopupGemInfo(Clone)/level"));
 			play.Do("call PopupGemInfor.changeGem");
-			Assert.False(Shown("CanvasPopup/PopupGemInfo(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupGemInfo(Clone)"));
 			Assert.Equal(2, Object.FindObjectOfType<PopupListGem>().slotEquip);
 			Assert.Equal(new[] { "Ngọc Hồng", "Ngọc Lục" }, Texts("CanvasPopup/PopupListGem(Clone)" + Cells, "labelName"));
 
@@ -161,13 +156,13 @@ public class GemTests
 			Assert.Equal("Đá Hồn Hỏa cấp 3", Text(fusion + "m_TxtName"));
 			Assert.Equal("3/3", Text(fusion + "m_Slot1/m_TxtNum"));
 			Assert.Equal("12/10", Text(fusion + "m_Slot2/m_TxtNum"));
-			Assert.False(Shown(fusion + "m_Slot3"));
+			Assert.False(Play.Shown(fusion + "m_Slot3"));
 
 			play.Do("call PopupUpgradeSoulStone.fuse");
 			Assert.Equal("Sở hữu 1 Đá Hồn Hỏa cấp 3", Text(popup + "labelnumberSohuu"));
 			Assert.Equal("Khảm", Text(popup + "Action_btn"));
 			play.Do("call PopupStoneUpgradeScript.upgradeGem");
-			Assert.False(Shown("CanvasPopup/PopupStoneInfo(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupStoneInfo(Clone)"));
 		}
 	}
 
@@ -192,7 +187,7 @@ public class GemTests
 			rows.First(r => r.m_TxtMission.text == "Ải 2").onClick();
 			Play.Settle();
 			Assert.Equal("Đồi Lạc Thủy - Ải 2", Text("CanvasPopup/PopupMapMission(Clone)/m_TxtName"));
-			Assert.False(Shown("CanvasPopup/PopupStoneInfo(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupStoneInfo(Clone)"));
 			Assert.True(WorldMapScene.toUpgradeStone);
 			Assert.Equal(2, WorldMapScene.idMissionUpgrade);
 		}
@@ -218,7 +213,7 @@ public class GemTests
 			ore.fillData(120, 121, 50, 50, "Ghép từ 50 quặng hỏa", 1);
 			Assert.Equal("Ghép", ore.txt_Nhan.text);
 			play.Do("call PopupUpgradeNguyenToScript.clickGhepNguyenTo");
-			Assert.False(Shown("CanvasPopup/PopupUpgradeNguyenToScript(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupUpgradeNguyenToScript(Clone)"));
 		}
 	}
 
@@ -237,13 +232,13 @@ public class GemTests
 			Assert.Equal("Quy Phù", Text("CanvasPopup/PopupUpgradeCophu(Clone)/lAmuletName"));
 			Tap("call PopupUpgradeCophu.onClose");
 			Assert.Equal(502, upgraded);
-			Assert.False(Shown("CanvasPopup/PopupCophuInfo(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupCophuInfo(Clone)"));
 
 			play.Do("call Popup_Ghep_Cophu.showYourSelf 37 12 8");
 			string open = "CanvasPopup/Cophu_open(Clone)/";
 			Assert.Equal("Quy Phù", Text(open + "m_name"));
 			Assert.Equal("12%", Text(open + "m_point1"));
-			Assert.True(Shown(open + "obj_icon"));
+			Assert.True(Play.Shown(open + "obj_icon"));
 		}
 	}
 
@@ -326,7 +321,7 @@ public class GemTests
 			Play.Settle();
 			Assert.Equal("NÂNG CẤP", Text("CanvasPopup/PopupHelpUpgrade(Clone)/Title"));
 			Tap("call PopupHelpUpgrade.btnClose");
-			Assert.False(Shown("CanvasPopup/PopupHelpUpgrade(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupHelpUpgrade(Clone)"));
 		}
 	}
 
@@ -370,7 +365,7 @@ public class GemTests
 			Assert.Equal("4/5", Text(fusion + "m_Slot3/m_TxtNum"));
 			Tap("call PopupUpgradeSoulStone.fuse");
 			Assert.Equal("Không đủ nguyên liệu để ghép!", Toast());
-			Assert.True(Shown("CanvasPopup/PopupUpgradeSoulStone(Clone)"));
+			Assert.True(Play.Shown("CanvasPopup/PopupUpgradeSoulStone(Clone)"));
 			Assert.Equal("Ghép", Text("CanvasPopup/PopupStoneInfo(Clone)/Action_btn"));
 		}
 	}
@@ -388,7 +383,7 @@ public class GemTests
 			// Level 0 gives nothing yet, and its first level the skill's point.
 			Assert.Equal("Tăng 0% công", Text(popup + "m_TxtDesc1"));
 			Assert.Equal("Tăng 2.5% công", Text(popup + "m_TxtDesc2"));
-			Assert.False(Shown(popup + "m_GoUpgrade"));
+			Assert.False(Play.Shown(popup + "m_GoUpgrade"));
 			Tap("call PopupMahoaInfo.onBtnClick upgrade");
 			Assert.Equal("Tướng Lạc Phong hiện tại không có điểm ma hóa nào!", Toast());
 		}
@@ -409,7 +404,7 @@ public class GemTests
 			PopupMahoaInfo.showYourSelf(true, 1, top);
 			Play.Frames(15);
 			Assert.Equal("Đã đạt cấp tối đa", Text(popup + "m_TxtDesc2"));
-			Assert.False(Shown(popup + "m_GoUpgrade"));
+			Assert.False(Play.Shown(popup + "m_GoUpgrade"));
 			Tap("call PopupMahoaInfo.onBtnClick close");
 			Play.Frames(15);
 
@@ -417,7 +412,7 @@ public class GemTests
 			PopupMahoaInfo.showYourSelf(false, 1, hero.lstDefSkill[0]);
 			Play.Frames(15);
 			Assert.Equal("", Text(popup + "m_TxtPointLeft"));
-			Assert.False(Shown(popup + "m_GoUpgrade"));
+			Assert.False(Play.Shown(popup + "m_GoUpgrade"));
 		}
 	}
 

@@ -6,14 +6,6 @@ using Xunit;
 /// </summary>
 public class HomeRulesTests
 {
-	static bool Shown(string path)
-	{
-		foreach (string line in Play.Show().Split('\n'))
-		{
-			if (line == path || line.StartsWith(path + " ")) return true;
-		}
-		return false;
-	}
 
 	[Fact]
 	public void BadgesStayOffBelowTheirThresholds()
@@ -29,10 +21,10 @@ public class HomeRulesTests
 		world["DIEMDANH_STATUS"]["value"]["aLong"][0] = 1;
 		using (new Play(world))
 		{
-			Assert.False(Shown("Canvas/HomeScene/m_note_thuan"));
-			Assert.False(Shown("Canvas/HomeScene/m_note_hoatdong"));
-			Assert.False(Shown("Canvas/HomeScene/inbox_notify"));
-			Assert.False(Shown("Canvas/HomeScene/achievement_notify"));
+			Assert.False(Play.Shown("Canvas/HomeScene/m_note_thuan"));
+			Assert.False(Play.Shown("Canvas/HomeScene/m_note_hoatdong"));
+			Assert.False(Play.Shown("Canvas/HomeScene/inbox_notify"));
+			Assert.False(Play.Shown("Canvas/HomeScene/achievement_notify"));
 			Assert.False(UserModel.User.m_IsnoteRen);
 		}
 	}
@@ -44,8 +36,8 @@ public class HomeRulesTests
 		world["CIVIL_STATUS"]["value"]["aLong"] = new JArray(2);
 		using (new Play(world))
 		{
-			Assert.True(Shown("Canvas/HomeScene/btnKingDom"));
-			Play.Until(() => !Shown("Canvas/HomeScene/btnKingDom"), 5);
+			Assert.True(Play.Shown("Canvas/HomeScene/btnKingDom"));
+			Play.Until(() => !Play.Shown("Canvas/HomeScene/btnKingDom"), 5);
 			Assert.Contains("timeKingdomDisplay  Text: \"00:00:00\"", Play.Show());
 		}
 	}
@@ -71,8 +63,8 @@ public class HomeRulesTests
 		world["LOGIN"]["value"]["level"] = 9;
 		using (Play play = new Play(world))
 		{
-			Assert.False(Shown("Canvas/HomeScene/btnTrophy"));
-			Assert.False(Shown("Canvas/HomeScene/shield"));
+			Assert.False(Play.Shown("Canvas/HomeScene/btnTrophy"));
+			Assert.False(Play.Shown("Canvas/HomeScene/shield"));
 			play.Do("call MenuBottomScript.pvpBtnClicked");
 			Assert.True(Play.SceneIs("HomeScene"));
 			Assert.Contains("Text: \"Bạn cần đạt cấp độ 10\"", Play.Show());

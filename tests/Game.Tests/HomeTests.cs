@@ -10,16 +10,6 @@ public class HomeTests
 {
 	const string Slots = "Canvas/HomeScene/m_HSHeroes/m_HeroEquip_";
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
-	static bool Shown(string path)
-	{
-		return Line(Play.Show(), path) != null;
-	}
-
 	[Fact]
 	public void HomeShowsTheStatusBatchBadgesHeroesAndMessages()
 	{
@@ -34,14 +24,14 @@ public class HomeTests
 			Assert.Matches("timeKingdomDisplay  Text: \"01:(29:5\\d|30:00)\"", screen);
 			Assert.Matches("protectedTimeDisplay  Text: \"00:59:5\\d|01:00:00\"", screen);
 			Assert.Contains("gift_box_notify  Text: \"2\"", screen);
-			Assert.NotNull(Line(screen, "Canvas/HomeScene/inbox_notify"));
-			Assert.NotNull(Line(screen, "Canvas/HomeScene/achievement_notify"));
-			Assert.NotNull(Line(screen, "Canvas/HomeScene/m_note_thuan"));
-			Assert.NotNull(Line(screen, "Canvas/HomeScene/m_note_hoatdong"));
-			Assert.Null(Line(screen, "Canvas/HomeScene/mission_notify"));
+			Assert.NotNull(Play.Line(screen, "Canvas/HomeScene/inbox_notify"));
+			Assert.NotNull(Play.Line(screen, "Canvas/HomeScene/achievement_notify"));
+			Assert.NotNull(Play.Line(screen, "Canvas/HomeScene/m_note_thuan"));
+			Assert.NotNull(Play.Line(screen, "Canvas/HomeScene/m_note_hoatdong"));
+			Assert.Null(Play.Line(screen, "Canvas/HomeScene/mission_notify"));
 			Assert.Contains(Slots + "0/m_TxtName  Text: \"Lạc Phong\"", screen);
 			Assert.Contains(Slots + "1/m_TxtName  Text: \"Trần Vũ\"", screen);
-			Assert.NotNull(Line(screen, Slots + "2/m_GoAdd"));
+			Assert.NotNull(Play.Line(screen, Slots + "2/m_GoAdd"));
 			Assert.Contains(Slots + "5/m_TxtLock  Text: \"Cấp 15\"", screen);
 			Assert.Contains("m_TxtMessage  Text: \"Bảo trì lúc 2 giờ sáng thứ Hai.\"", screen);
 		}
@@ -65,7 +55,7 @@ public class HomeTests
 		{
 			play.Do("call HomeScene.onGifBox");
 			Assert.Contains("Text: \"Bạn không có phần thưởng nào\"", Play.Show());
-			Assert.False(Shown("CanvasPopup/PopupGif(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupGif(Clone)"));
 		}
 	}
 
@@ -128,7 +118,7 @@ public class HomeTests
 			string screen = Play.Show();
 			foreach (string popup in new[] { "PopupShield", "PopupTimeInGame", "PopupLuckySpin", "PopupCommission", "PopupGameEvents" })
 			{
-				Assert.NotNull(Line(screen, "CanvasPopup/" + popup + "(Clone)"));
+				Assert.NotNull(Play.Line(screen, "CanvasPopup/" + popup + "(Clone)"));
 			}
 			Assert.Contains("m_TxtResult  Text: \"Thanh toán không thành công!\"", screen);
 

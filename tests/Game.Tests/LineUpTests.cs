@@ -21,11 +21,6 @@ public class LineUpTests
 		return Scene + "lstPanel_" + panel + "/" + panel + "/card";
 	}
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
 	static Play OpenLineUp(JObject world = null)
 	{
 		Play play = new Play(world);
@@ -114,7 +109,7 @@ public class LineUpTests
 			Tap("call PopupSaveTeam.InputFieldChangedEvent");
 			screen = Play.Show();
 			Assert.Contains(Teams + "editNameTeam  InputField: \"Đội công\"", screen);
-			Assert.Null(Line(screen, "CanvasPopup/PopupConfirm(Clone)"));
+			Assert.Null(Play.Line(screen, "CanvasPopup/PopupConfirm(Clone)"));
 
 			Tap("type " + Teams + "editNameTeam Đội mạnh");
 			Tap("call PopupSaveTeam.InputFieldChangedEvent");
@@ -150,9 +145,9 @@ public class LineUpTests
 		using (Play play = OpenLineUp())
 		{
 			Tap("call SortCardScene.onClickKhacChe");
-			Assert.NotNull(Line(Play.Show(), "CanvasPopup/PopupKhacChe(Clone)"));
+			Assert.NotNull(Play.Line(Play.Show(), "CanvasPopup/PopupKhacChe(Clone)"));
 			Tap("call PopupKhacChe.onClose");
-			Assert.Null(Line(Play.Show(), "CanvasPopup/PopupKhacChe(Clone)"));
+			Assert.Null(Play.Line(Play.Show(), "CanvasPopup/PopupKhacChe(Clone)"));
 		}
 	}
 
@@ -167,7 +162,7 @@ public class LineUpTests
 			Assert.Contains(BatQuai + "objHero_0/BG/item  Image: Images/HomeScene/plus", screen);
 			Assert.Contains(BatQuai + "objHero_1/BG/item  Image: Images/HomeScene/lock", screen);
 			Assert.Contains(BatQuai + "txtBlock_1  Text: \"LV20\"", screen);
-			Assert.NotNull(Line(screen, BatQuai + "objHelp"));
+			Assert.NotNull(Play.Line(screen, BatQuai + "objHelp"));
 
 			Tap("call PopupBatQuaiScript.heroClick1");
 			Assert.Contains("Toast/m_TxtUI  Text: \"Bạn phải đạt level 20 để mở ô bát quái này!\"", Play.Show());
@@ -180,13 +175,13 @@ public class LineUpTests
 			Assert.Contains(BatQuai + "ltype_0  Text: \"5%\"", screen);
 			Assert.Contains(BatQuai + "stype_1  Image: Images/Common/Icon/icon_mau", screen);
 			Assert.Contains(BatQuai + "ltype_1  Text: \"3%\"", screen);
-			Assert.Null(Line(screen, BatQuai + "objHelp"));
+			Assert.Null(Play.Line(screen, BatQuai + "objHelp"));
 			Assert.Equal("[3,-1,-1,-1,-1,-1,-1,-1]", UserModel.User.subTeam[0].Replace(" ", ""));
 
 			// A hero in the formation is not offered again; the clear button takes it out.
 			Tap("call PopupBatQuaiScript.heroClick0");
 			screen = Play.Show();
-			Assert.NotNull(Line(screen, "CanvasPopup/PopupListHeroBatQuai(Clone)"));
+			Assert.NotNull(Play.Line(screen, "CanvasPopup/PopupListHeroBatQuai(Clone)"));
 			Assert.DoesNotContain("PopupListHeroBatQuai(Clone)/" + PickerCell + "/NameHero  Text: \"Hoàng Lân\"", screen);
 			play.Do("call PopupListHeroBatQuai.onClickGho");
 			Assert.Contains(BatQuai + "objHero_0/BG/item  Image: Images/HomeScene/plus", Play.Show());
@@ -216,15 +211,15 @@ public class LineUpTests
 			play.Do("call SortCardScene.CacheTeamClick");
 			string screen = Play.Show();
 			Assert.Contains(Teams + "listTeames/captionText  Text: \"<Trống...>\"", screen);
-			Assert.Null(Line(screen, Teams + "btn_Save"));
-			Assert.Null(Line(screen, Teams + "btn_Use"));
+			Assert.Null(Play.Line(screen, Teams + "btn_Save"));
+			Assert.Null(Play.Line(screen, Teams + "btn_Use"));
 
 			play.Do("call SortCardScene.onClickBatQuai");
 			screen = Play.Show();
 			// The bonuses the login brings: type 3 is health.
 			Assert.Contains(BatQuai + "stype_0  Image: Images/Common/Icon/icon_mau", screen);
 			Assert.Contains(BatQuai + "ltype_0  Text: \"4%\"", screen);
-			Assert.Null(Line(screen, BatQuai + "objHelp"));
+			Assert.Null(Play.Line(screen, BatQuai + "objHelp"));
 
 			// Level 25 reaches slot 1's level 20: the slot still needs a stone.
 			Tap("call PopupBatQuaiScript.heroClick1");
@@ -233,8 +228,8 @@ public class LineUpTests
 			Tap("call PopupBatQuaiScript.heroClick0");
 			play.Do("call CanvasPopup/PopupListHeroBatQuai(Clone)/" + PickerCell + ":CardHeroItemScript.onClick");
 			screen = Play.Show();
-			Assert.NotNull(Line(screen, BatQuai + "objHelp"));
-			Assert.Null(Line(screen, BatQuai + "stype_0"));
+			Assert.NotNull(Play.Line(screen, BatQuai + "objHelp"));
+			Assert.Null(Play.Line(screen, BatQuai + "stype_0"));
 			Assert.Contains(BatQuai + "ani  Spine: Idle", screen);
 			Assert.Equal("[0,0,0,0,0,0,0,0]", UserModel.User.subTeam[1].Replace(" ", ""));
 		}

@@ -13,16 +13,6 @@ public class MiniGameTests
 	const string Panels = "Canvas/MiniGameScene/m_TfParent/";
 	const string Candidates = Panels + "PanelMG_5/scrollView/m_ScrollRect/content/m_CellPrefabs_0(Clone)";
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
-	static bool Shown(string path)
-	{
-		return Line(Play.Show(), path) != null;
-	}
-
 	static string OpenTab(Play play, int index)
 	{
 		return play.Do("call " + Tab + "[" + index + "]:TabMiniGameScript.onClick");
@@ -37,14 +27,14 @@ public class MiniGameTests
 			string screen = Play.Show();
 			Assert.Contains(Tab + "/m_TxtName  Text: \"Uống Rượu\"", screen);
 			Assert.Contains(Tab + "/m_TxtName  Text: \"Bầu Vua\"", screen);
-			Assert.NotNull(Line(screen, Panels + "PanelMG_1/m_GoGetLeft"));
+			Assert.NotNull(Play.Line(screen, Panels + "PanelMG_1/m_GoGetLeft"));
 			Assert.Contains("PanelMG_1/m_TxtTimeRight  Text: \"Nhận vào lúc <color=#a5cc25>18h00 - 19h00</color>\"", screen);
 			Assert.True(UserModel.User.m_IsnoteHoatdong);
 
 			play.Do("call PanelMG_1.onClickBtn left");
 			screen = Play.Show();
 			Assert.Contains("PanelMG_1/m_TxtTimeLeft  Text: \"Đã nhận\"", screen);
-			Assert.Null(Line(screen, Panels + "PanelMG_1/m_GoGetLeft"));
+			Assert.Null(Play.Line(screen, Panels + "PanelMG_1/m_GoGetLeft"));
 			Assert.Contains("Thể lực : <color=red>30</color> Điểm", screen);
 			Assert.Equal(30, UserModel.User.baseInfo.strength);
 			Assert.False(UserModel.User.m_IsnoteHoatdong);
@@ -64,8 +54,8 @@ public class MiniGameTests
 			UserModel.User.miniUongRuou.setLastRequestTime();
 			OpenTab(play, 1);
 			OpenTab(play, 0);
-			Assert.True(Shown(Panels + "PanelMG_1/m_GoGetRight"));
-			Assert.False(Shown(Panels + "PanelMG_1/m_GoGetLeft"));
+			Assert.True(Play.Shown(Panels + "PanelMG_1/m_GoGetRight"));
+			Assert.False(Play.Shown(Panels + "PanelMG_1/m_GoGetLeft"));
 			Assert.True(UserModel.User.m_IsnoteHoatdong);
 
 			UserModel.User.miniUongRuou = new MiniUongRuou(-1);
@@ -82,7 +72,7 @@ public class MiniGameTests
 			OpenTab(play, 1);
 			OpenTab(play, 0);
 			Assert.Equal(1, UserModel.User.miniUongRuou.index);
-			Assert.True(Shown(Panels + "PanelMG_1/m_GoGetLeft"));
+			Assert.True(Play.Shown(Panels + "PanelMG_1/m_GoGetLeft"));
 		}
 	}
 
@@ -96,7 +86,7 @@ public class MiniGameTests
 			play.Do("load BattlegroundScene");
 			Assert.Equal(1, MiniGameScene.idTabBegin);
 			play.Do("call PanelMG_2.sendGiftCode");
-			Assert.False(Shown("CanvasPopup/PopupGif(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupGif(Clone)"));
 
 			play.Do("type " + Panels + "PanelMG_2/inputGiftCode TANTHU2024");
 			play.Do("call PanelMG_2.sendGiftCode");
@@ -122,14 +112,14 @@ public class MiniGameTests
 			play.Do("call PanelChieuHon.quaySoul3");
 			Assert.Contains("Bạn đã chắc chắn chiêu hồn với <color=#ffff00>120</color> vàng?", Play.Show());
 			play.Do("call PopupConfirm.onButton2Click");
-			Assert.False(Shown("CanvasPopup/SoulReceive(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/SoulReceive(Clone)"));
 
 			play.Do("call PanelChieuHon.quaySoul1");
 			string screen = Play.Show();
 			string names = "Hoàng Lân, " + GGDataBase.DB.getHero(4).name;
 			Assert.Contains("SoulReceive(Clone)/m_TxtHeroes  Text: \"" + names + "\"", screen);
-			Assert.Null(Line(screen, Panels + "PanelMG_3/btnSoul1"));
-			Assert.NotNull(Line(screen, Panels + "PanelMG_3/btnSoulGold1"));
+			Assert.Null(Play.Line(screen, Panels + "PanelMG_3/btnSoul1"));
+			Assert.NotNull(Play.Line(screen, Panels + "PanelMG_3/btnSoulGold1"));
 			Assert.Equal(86400, UserModel.User.miniChieuHon.time1.Time);
 
 			// The status is asked for again only once its ten seconds have run out.
@@ -152,17 +142,17 @@ public class MiniGameTests
 			// A tab past the last one opens the first.
 			MiniGameScene.idTabBegin = 9;
 			play.Do("load BattlegroundScene");
-			Assert.True(Shown(Panels + "PanelMG_1"));
+			Assert.True(Play.Shown(Panels + "PanelMG_1"));
 			OpenTab(play, 3);
 			string screen = Play.Show();
 			Assert.Contains("PanelMG_4/m_TxtLvls_0  Text: \"Cấp độ: 2\"", screen);
 			Assert.Contains("PanelMG_4/m_TxtPoints_0  Text: \"30\"", screen);
 			Assert.Contains("PanelMG_4/m_TxtLvls_1  Text: \"Chưa kích hoạt\"", screen);
-			Assert.Null(Line(screen, Panels + "PanelMG_4/m_GoPoints_1"));
+			Assert.Null(Play.Line(screen, Panels + "PanelMG_4/m_GoPoints_1"));
 
 			play.Do("call PanelHuyetTe.onBtnClick def");
 			Assert.Contains("Text: \"Bạn cần phải đạt cấp 25\"", Play.Show());
-			Assert.False(Shown("CanvasPopup/PopupSacrifice(Clone)"));
+			Assert.False(Play.Shown("CanvasPopup/PopupSacrifice(Clone)"));
 
 			// The hero and soul lists come first, then the popup of that stat.
 			play.Do("call PanelHuyetTe.onBtnClick atk");

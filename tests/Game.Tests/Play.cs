@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -73,6 +74,17 @@ public sealed class Play : IDisposable
 	public static string Show()
 	{
 		return Player.Show();
+	}
+
+	/// <summary>The line of the screen for the object at that path, or null when it is not shown.</summary>
+	public static string Line(string screen, string path)
+	{
+		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
+	}
+
+	public static bool Shown(string path)
+	{
+		return Line(Show(), path) != null;
 	}
 
 	public void Dispose()

@@ -12,16 +12,6 @@ public class PvpTests
 {
 	const string Auto = "CanvasPopup/PopupPvpAutoMode(Clone)";
 
-	static string Line(string screen, string path)
-	{
-		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(path + " ") || l == path);
-	}
-
-	static bool Shown(string path)
-	{
-		return Line(Play.Show(), path) != null;
-	}
-
 	/// <summary>A typed command that sends nothing, then two frames.</summary>
 	static void Tap(string command)
 	{
@@ -73,8 +63,8 @@ public class PvpTests
 			Tap("call PopupConfirm.onButton1Click");
 			play.Do("call PvpScene.pvpFind");
 			screen = Play.Show();
-			Assert.NotNull(Line(screen, "Canvas/PvpScene/contentSecond"));
-			Assert.Null(Line(screen, "Canvas/PvpScene/contentFirst"));
+			Assert.NotNull(Play.Line(screen, "Canvas/PvpScene/contentSecond"));
+			Assert.Null(Play.Line(screen, "Canvas/PvpScene/contentFirst"));
 			Assert.Contains("labelNameEnemy  Text: \"Hắc Phong\"", screen);
 			Assert.Contains("labelClanEnemy  Text: \"Liên minh: Bạch Mã Bang\"", screen);
 			Assert.Contains("lbLCEnemy  Text: \"LC: 18.250\"", screen);
@@ -98,14 +88,14 @@ public class PvpTests
 			// Back in the arena the opponent fought is not shown again.
 			play.Do("load PvpScene");
 			screen = Play.Show();
-			Assert.Null(Line(screen, "Canvas/PvpScene/contentSecond"));
+			Assert.Null(Play.Line(screen, "Canvas/PvpScene/contentSecond"));
 			Assert.Contains("contentFirst/labelSilverMe  Text: \"25.550\"", screen);
-			Assert.Null(Line(screen, "CanvasPopup/PopupConfirm(Clone)"));
+			Assert.Null(Play.Line(screen, "CanvasPopup/PopupConfirm(Clone)"));
 
 			Tap("call PvpScene.showHelpCup");
 			play.Do("call FindBattle.recieveSilver");
 			screen = Play.Show();
-			Assert.NotNull(Line(screen, "CanvasPopup/PopupHelpCup(Clone)"));
+			Assert.NotNull(Play.Line(screen, "CanvasPopup/PopupHelpCup(Clone)"));
 			Assert.Contains("PopupTrophyInfor(Clone)/m_TxtTotalSilverRank  Text: \"30.000\"", screen);
 		}
 	}
@@ -119,7 +109,7 @@ public class PvpTests
 		{
 			play.Do("call PvpScene.pvpFind");
 			Assert.Contains("Text: \"Bạn không đủ bạc để khiêu chiến\"", Play.Show());
-			Assert.False(Shown("Canvas/PvpScene/contentSecond"));
+			Assert.False(Play.Shown("Canvas/PvpScene/contentSecond"));
 		}
 		world = Play.World();
 		world["LOGIN"]["value"]["strength"] = 0;
@@ -146,7 +136,7 @@ public class PvpTests
 		{
 			Tap("call PvpScene.pvpAuto");
 			Assert.Contains("Text: \"Yêu cầu Vip 5 trở lên và cấp 70 trở lên mới có thể tham gia.\"", Play.Show());
-			Assert.False(Shown(Auto));
+			Assert.False(Play.Shown(Auto));
 		}
 		JObject world = AutoWorld();
 		world["LOGIN"]["value"]["strength"] = 3;
@@ -189,12 +179,12 @@ public class PvpTests
 			Play.Settle();
 			Play.Settle();
 			Play.Settle();
-			Assert.False(Shown(Auto + "/gridReward/m_ScrollRect/content/m_CellPrefabs_0(Clone)"));
+			Assert.False(Play.Shown(Auto + "/gridReward/m_ScrollRect/content/m_CellPrefabs_0(Clone)"));
 
 			// Stopping asks first; "Có" goes back to the settings.
 			Tap("call PopupPvpAutoMode.ActionClick");
 			Tap("call PopupConfirm.onButton2Click");
-			Assert.True(Shown(Auto + "/panelSetting"));
+			Assert.True(Play.Shown(Auto + "/panelSetting"));
 			Tap("type " + Auto + "/cup_Input 20");
 			play.Do("call PopupPvpAutoMode.ActionClick");
 			Play.Until(() => Play.Show().Contains("status_txt  Text: \"Hoàn thành!\""), 5);
