@@ -130,29 +130,38 @@ public class PanelLiendau : BasePanel {
 				Debug.Log("------- Type Team at panel lien dau: " + typeTeam);
 				if (typeTeam == 1) {
 					// Fill 
-					m_LstHeroTeamDef.Clear();
-					for (int i = 0; i < 3; i++) {
-						List<HeroModel> lstHeroModel = new List<HeroModel>();
-
-						foreach(pbdson.PbHero pbHero in lstUserData[i].aHero) {
-							// Slot and combat stats are copied from the league data over the
-							// parsed hero, so league values take precedence.
-							HeroModel hModel = HeroModel.parse(pbHero, false);
-							hModel.slotNumber = pbHero.position;
-							hModel.atk = pbHero.attack;
-							hModel.def = pbHero.defense;
-							hModel.hp = pbHero.hp;
-							hModel.anger = pbHero.anger;
-							lstHeroModel.Add(hModel);
-						}
-						m_LstHeroTeamDef.Add(lstHeroModel);
-					}
+					m_LstHeroTeamDef = ParseTeams(lstUserData);
 
 					m_GroupMain.GetComponent<GroupLienDauMain>().LoadTeamDef();
 					m_GroupDef.GetComponent<GroupLienDauDef>().LoadTeamDef();
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The three teams of a LIENDAU_GET_LIST_TEAM reply.
+	/// </summary>
+	public static List<List<HeroModel>> ParseTeams(List<UserData> lstUserData)
+	{
+		List<List<HeroModel>> lstTeam = new List<List<HeroModel>>();
+		for (int i = 0; i < 3; i++) {
+			List<HeroModel> lstHeroModel = new List<HeroModel>();
+
+			foreach(pbdson.PbHero pbHero in lstUserData[i].aHero) {
+				// Slot and combat stats are copied from the league data over the
+				// parsed hero, so league values take precedence.
+				HeroModel hModel = HeroModel.parse(pbHero, false);
+				hModel.slotNumber = pbHero.position;
+				hModel.atk = pbHero.attack;
+				hModel.def = pbHero.defense;
+				hModel.hp = pbHero.hp;
+				hModel.anger = pbHero.anger;
+				lstHeroModel.Add(hModel);
+			}
+			lstTeam.Add(lstHeroModel);
+		}
+		return lstTeam;
 	}
 
 	// Update is called once per frame

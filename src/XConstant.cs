@@ -190,6 +190,7 @@ public class XConstant
 	public const int THUTHANH_REWARD = 183;
 	public const int THUTHANH_CANCEL = 184;
 	public const int QUIT_BATTLE_KINGDOMWAR = 185;
+	public const int LIENDAU_SAVE_TEAM = 186;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;

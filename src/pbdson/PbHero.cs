@@ -51,5 +51,20 @@ namespace pbdson
 		/// </summary>
 		[ProtoMember(12)]
 		public int position;
+
+		/// <summary>
+		/// The hero's stats in a league team (LIENDAU_GET_LIST_TEAM).
+		/// </summary>
+		[ProtoMember(13)]
+		public int attack;
+
+		[ProtoMember(14)]
+		public int defense;
+
+		[ProtoMember(15)]
+		public int hp;
+
+		[ProtoMember(16)]
+		public int anger;
 	}
 }

@@ -43,7 +43,7 @@ public class GameDataTests
 		Assert.Equal(1000, silver.numb_show);
 
 		// db_minigame: the tabs in file order, and the spin rewards.
-		Assert.Equal(new string[] { "Uống Rượu", "Quà Tặng", "Chiêu Hồn", "Huyết Tế", "Bầu Vua", "Song Đấu" }, db.dataMiniGame.tabMiniGame.Values);
+		Assert.Equal(new string[] { "Uống Rượu", "Quà Tặng", "Chiêu Hồn", "Huyết Tế", "Bầu Vua", "Song Đấu", "Liên Đấu" }, db.dataMiniGame.tabMiniGame.Values);
 		Assert.Equal("Thủ Thành", db.dataMiniGame.tabBattleground[2]);
 		Assert.Equal("Luyện Binh", db.dataMiniGame.tabQuanDoanh[2]);
 		Assert.Equal(new int[] { 1, 2, 3 }, db.dataMiniGame.rollReward[1]);
