@@ -200,6 +200,11 @@ public class PvpScene : GameStateListener
 		if (UserModel.getInstance ().countDownShield > 0) {
 			PopupConfirm.showYourSelf ("Thách đấu sẽ làm mất khiên bảo vệ của bạn", "Đóng", string.Empty, null, null, null, null );
 		}
+
+		// Back from a fight whose result came (PVP_RESULT): its popup, until closed.
+		if (PvpResultModel.getInstance ().isShow) {
+			Util.createPrefabWithParent ("Prefabs/PvpScene/PopupPvp", Util.CanvasPopupPanel).GetComponent<PopupPvp> ().initDataPvp ();
+		}
 	}
 
 	/// <summary>

@@ -39,11 +39,18 @@ public class BattleTests
 			HeroBattleEntity[] mine = BattleModel.getInstance().mode.getTeam(true);
 			string top = Play.Line(screen, "CanvasPopup/PopupBattleStats(Clone)/team1/lstHero_0/iconHero");
 			Assert.NotNull(top);
-			Assert.Equal(BattleModel.getInstance().mode.getTeamWin() == 1, BattleModel.getInstance().isWin);
+			// The shipped fight is the attacker's on the client, as on the server (teamWin 1).
+			Assert.Equal(1, BattleModel.getInstance().mode.getTeamWin());
+			Assert.True(BattleModel.getInstance().isWin);
 			Assert.Equal(BattleModel.getInstance().lstTeamDead1.Count(d => d == 1), mine.Count(h => h != null && !h.isAlive()));
 
 			play.Do("call PopupBattleStats.onClickBack");
 			Assert.True(Play.SceneIs("PvpScene"));
+			// PVP_RESULT's gains: 1200 silver, 24 trophies.
+			Assert.Contains("CanvasPopup/PopupPvp(Clone)/silver  Text: \"1200\"", Play.Show());
+			Assert.Contains("CanvasPopup/PopupPvp(Clone)/cup  Text: \"24\"", Play.Show());
+			play.Do("call PopupPvp.close");
+			Assert.False(PvpResultModel.getInstance().isShow);
 		}
 	}
 
