@@ -14,7 +14,7 @@ public class ItemRankDungeonScript : MonoBehaviour {
 	    
 	}
 	/// <summary>
-	/// mIndex is used both as the rank text and as the player id opened on click.
+	/// mIndex is the rank shown; userId is the player opened on click.
 	/// </summary>
 	public void ShowInfo(PopupTopDungeonScript.TopDungeonPlayer topDungeonPlayer)
     {    
@@ -22,7 +22,7 @@ public class ItemRankDungeonScript : MonoBehaviour {
         m_TextAi.text = "Vòng: " +  topDungeonPlayer.mAi;
         m_HeroHead.SetHero(topDungeonPlayer.avaId);
 		m_TextClanName.gameObject.SetActive(false);
-		m_PlayerId = topDungeonPlayer.mIndex;
+		m_PlayerId = topDungeonPlayer.userId;
 		m_TextRank.text = topDungeonPlayer.mIndex + string.Empty;
     }
     public void CellClick()

@@ -404,7 +404,7 @@ public class KingdomWarScene : GameStateListener
                 {
                     if (data.pointTo1.y > data.pointFrom1.y)
                     {
-                        if (data.pointTo1.x > data.pointFrom1.y)
+                        if (data.pointTo1.x > data.pointFrom1.x)
                         {
                             lstSolderGo1.Add(data);
                         }
@@ -415,7 +415,7 @@ public class KingdomWarScene : GameStateListener
                     }
                     else
                     {
-                        if (data.pointTo1.x > data.pointFrom1.y)
+                        if (data.pointTo1.x > data.pointFrom1.x)
                         {
                             lstSolderGo2.Add(data);
                         }

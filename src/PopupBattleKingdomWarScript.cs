@@ -148,11 +148,11 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 			point.Add(currentOppSolder);
 			List<float> du1=new List<float>();
 			du1.Add(2);
-			lstErmySolder[index1].fillSolder(lstMyOpp[index1].sceneName,point,du1);
-			lstErmySolder[index1].runSolder();
+			lstErmySolder[index2].fillSolder(lstMyOpp[index2].sceneName,point,du1);
+			lstErmySolder[index2].runSolder();
 			yield return new WaitForSeconds(2.5f);
-			lstErmySolder[index1].pointFrom1=currentOppSolder;
-			lstErmySolder[index1].idleSolder();
+			lstErmySolder[index2].pointFrom1=currentOppSolder;
+			lstErmySolder[index2].idleSolder();
 		}else{
 			lstErmySolder[index2].encounter();
 			yield return new WaitForSeconds(0.9f);
@@ -165,7 +165,7 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 			point.Add(currentMySolder);
 			List<float> du1=new List<float>();
 			du1.Add(2);
-			lstMySolder[index1].fillSolder(lstMySo[index2].sceneName,point,du1);
+			lstMySolder[index1].fillSolder(lstMySo[index1].sceneName,point,du1);
 			lstMySolder[index1].runSolder();
 			yield return new WaitForSeconds(2.5f);
 			lstMySolder[index1].pointFrom1=currentMySolder;

@@ -259,7 +259,7 @@ public class PopupChangeHeroKingofWarScript : GameStateListener
         // Type, slot number and slot index are kept until the equip reply arrives, since that
         // reply carries only the hero.
         heroEquipInfo.type = 1;
-        heroEquipInfo.slotNumber = heroNow.slotNumber;
+        heroEquipInfo.slotNumber = heroNow.slotNumberKingdomWar;
         heroEquipInfo.slotIndex = heroNow.number;
         Debug.Log(idHero + " " + heroEquipInfo.slotNumber);
         // The request is sent only with a valid slot and a positive hero id.
@@ -397,7 +397,7 @@ public class PopupChangeHeroKingofWarScript : GameStateListener
             PbHero hero = GGHttpRequest.parse<PbHero>(data);
             HeroModel mHero = HeroModel.parse(hero, true);
             mHero.number = heroEquipInfo.slotIndex;
-            mHero.slotNumber = heroEquipInfo.slotNumber;
+            mHero.slotNumberKingdomWar = heroEquipInfo.slotNumber;
             mHero.isBattle = true;
             mHero.makeAllFateUpdate();
             UserModel.User.addHero(mHero);
@@ -411,7 +411,7 @@ public class PopupChangeHeroKingofWarScript : GameStateListener
             }
             fillData(mHero.id);
             Debug.Log(mHero.slotNumber);
-            updateHeroToSlot(mHero.slotNumber, mHero);
+            updateHeroToSlot(mHero.slotNumberKingdomWar, mHero);
             // Resets the equip state so a later reply does not reuse this slot.
             heroEquipInfo = (PopupHeroEquip.HeroEquipStruct)"default";
         }

@@ -14,6 +14,7 @@ public class PopupTopDungeonScript : GameStateListener
 	public class TopDungeonPlayer
 	{
 		public int mIndex;
+		public int userId;
 		public string mAi = string.Empty;
 		public string name = string.Empty;
 		public int avaId;
@@ -72,7 +73,7 @@ public class PopupTopDungeonScript : GameStateListener
 				int level = (int)topUserInfo.aLong[2];
                 string screenName = topUserInfo.aString[0];
 				
-				lstTop.Add(new TopDungeonPlayer(userId,level,  screenName,avaId));
+				lstTop.Add(new TopDungeonPlayer(i + 1,level,  screenName,avaId) { userId = userId });
 
 			}
 			m_ScrollViewPool.setAdapter(lstTop, force: true);

@@ -87,6 +87,23 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TheLeaderboardRanksThePlayersInTheServersOrder()
+	{
+		using (Play play = new Play())
+		{
+			OpenDungeon(play);
+			play.Do("call DungeonSceneScript.rankTopClick");
+			string screen = Play.Show();
+			const string Row = "CanvasPopup/PopupTopDungeon(Clone)/m_ScrollViewPool/m_ScrollRect/content/m_CellPrefabs_0(Clone)";
+			Assert.Contains(Row + "/m_TextPlayerName  Text: \"Bạch Hổ\"", screen);
+			Assert.Contains(Row + "/m_TextRank  Text: \"1\"", screen);
+			Assert.Contains(Row + "/m_TextRank  Text: \"3\"", screen);
+			play.Do("call " + Row + ":ItemRankDungeonScript.CellClick");
+			Assert.True(Play.Shown("CanvasPopup/PopupAccountBriefInfo(Clone)"));
+		}
+	}
+
+	[Fact]
 	public void AMerchantsOfferIsBoughtWithGoldOrRefused()
 	{
 		using (Play play = new Play(WorldWithStatus(2)))

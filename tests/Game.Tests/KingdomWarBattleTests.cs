@@ -76,12 +76,19 @@ public class KingdomWarBattleTests
 			Assert.Contains(Card(2) + "/imgHero  Image: Images/Hero/Card/1", screen);
 			Assert.Contains(Card(2) + "/imgNumber  Image: Images/SortCardScene/2", screen);
 			Assert.Contains(Team + "labelAtk  Text: \"2100\"", screen);
+			// Hero 1 (war panel 2, line-up slot 0) replaced by hero 3: the new hero takes panel 2.
+			play.Do("call PopupChangeHeroKingofWarScript.fillData 1");
+			play.Do("call PopupChangeHeroKingofWarScript.btnClick changeHero");
+			play.Do("call CanvasPopup/PopupListHero(Clone)/m_VPool/m_ScrollRect/content/m_CellPrefabs_0(Clone):CardHeroItemScript.onClick");
+			screen = Play.Show();
+			Assert.Contains(Card(2) + "/imgHero  Image: Images/Hero/Card/3", screen);
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/5", screen);
 			Play.Frames(2);
 			play.Do("call " + Card(0) + ":SortCardKingdomWar.OnBeginDrag 0,0");
 			play.Do("call " + Card(2) + ":SortCardKingdomWar.OnPointerEnter 0,0");
 			play.Do("call " + Card(0) + ":SortCardKingdomWar.OnEndDrag 0,0");
-			// The cards swap panels: hero 1 now leads.
-			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
+			// The cards swap panels: hero 3 now leads.
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/3", Play.Show());
 			play.Do("call PopupChangeHeroKingofWarScript.onSortHeroCardDone");
 			Assert.Contains("Toast/m_TxtUI  Text: \"Lưu đội hình thành công!\"", Play.Show());
 			play.Do("call PopupChangeHeroKingofWarScript.CloseClick");
