@@ -22,10 +22,15 @@ public class ClanWarEditorModel  {
     public static ClanWarEditorModel instance;
 
     /// <summary>
-    /// Every model starts with exactly five empty teams.
+    /// Every model starts with exactly five empty teams, for the player's own clan.
     /// </summary>
     public ClanWarEditorModel()
     {
+        if (UserModel.User.userClan != null)
+        {
+            clanID = (int)UserModel.User.userClan.clanId;
+            clanName = UserModel.User.userClan.clanname;
+        }
         lstTeam.Add(new ClanTeam());
         lstTeam.Add(new ClanTeam());
         lstTeam.Add(new ClanTeam());

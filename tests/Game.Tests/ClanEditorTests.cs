@@ -100,6 +100,8 @@ public class ClanEditorTests
 			Pick(2, 1, 0);
 			string screen = Play.Show();
 			Assert.Contains(Dropdown + "  Dropdown: \"Đội 1\" of Đội 1 | Đội 2 | Đội 3 | Đội 4 | Đội 5", screen);
+			// The player's own clan, from the login.
+			Assert.Contains(Scene + "labelClanName  Text: \"Thiên Long Hội\"", screen);
 			Assert.Equal("1 Trần Vũ (Thanh Vân)", Team());
 
 			Tap("call EditorClanScene.ButtonSaveClick");
