@@ -37,6 +37,9 @@ public class KingdomWarTests
 			Assert.Contains("txt_NumberAtk  Text: \"3\"", screen);
 			play.Do("call Canvas/Map/MapContent/Castle_5:BuildingKingdom.onMoveClick");
 			Play.Until(() => Play.Show().Contains("statusRoad  Text: \"Kinh Thành>Thành Tây>Thành Nam\""));
+			// The player's soldier has left the capital (0,0) on the road to Thành Tây (400,300).
+			Vector2 at = Object.FindObjectOfType<KingdomWarScene>().mySolder.solder.GetComponent<RectTransform>().anchoredPosition;
+			Assert.True(at.x > 0 && at.y > 0 && System.Math.Abs(at.x * 3 - at.y * 4) < 1);
 		}
 	}
 
