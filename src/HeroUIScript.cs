@@ -1,38 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// A hero's picture: the head of a hero or of an avatar (avatars are hero heads), with the card
-/// border of its level when one is given.
+/// border of its level when one is given; a tap runs the callback, as for an item's icon.
 /// </summary>
-public class HeroUIScript : MonoBehaviour
+public class HeroUIScript : BaseItemUI
 {
-	[SerializeField]
-	private Image m_ImgHero;
-	[SerializeField]
-	private Image m_ImgBorder;
-	[SerializeField]
-	private Image m_ImgMask;
-
 	public int idHero;
-
-	OnPublicDataCallback clickCallback;
-
-	public void onClickCallback(OnPublicDataCallback callback)
-	{
-		clickCallback = callback;
-	}
-
-	/// <summary>
-	/// The tap on the picture: runs the callback, given this picture.
-	/// </summary>
-	public void onClick()
-	{
-		if (clickCallback != null)
-		{
-			clickCallback(this);
-		}
-	}
 
 	public void turnOn()
 	{
@@ -66,7 +40,7 @@ public class HeroUIScript : MonoBehaviour
 		{
 			Util.hideGo(m_ImgMask.gameObject);
 		}
-		m_ImgHero.sprite = Util.getSpriteHeroHead(id);
+		m_ImgItem.sprite = Util.getSpriteHeroHead(id);
 		if (level >= 0)
 		{
 			m_ImgBorder.sprite = Util.getHeroBorder(level);
