@@ -1028,6 +1028,24 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
+	/// The league's attack teams against that opponent (LIENDAU_GET_LIST_TEAM 2; the reply carries
+	/// 2 back in gold).
+	/// </summary>
+	public void getTeamAtkLienDau(string opponent)
+	{
+		send(XConstant.LIENDAU_GET_LIST_TEAM, new long[] { 2 }, opponent);
+	}
+
+	/// <summary>
+	/// Saves a league team (LIENDAU_SAVE_TEAM): its kind (1 defence, 2 attack), its tab, then the id
+	/// and slot of each hero; an attack team also names its opponent.
+	/// </summary>
+	public void saveTeamLienDau(List<long> numbers, string opponent)
+	{
+		send(XConstant.LIENDAU_SAVE_TEAM, numbers.ToArray(), opponent == null ? new string[0] : new string[] { opponent });
+	}
+
+	/// <summary>
 	/// Recovers a missed event of that kind (RECOVERY_EVENT with the kind; without one it is the
 	/// list of events to recover).
 	/// </summary>

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The league's attack teams against an opponent: his name and, on each tab, his team's heroes
 /// beside the player's attack team on sword slots. LoadTeamAtk asks the server for the attack teams
-/// (LIENDAU_GET_LIST_TEAM 2, the opponent); the reply carries 2 back in gold.
+/// against him.
 /// </summary>
 public class GroupLienDauAttack : GroupLienDauTeams
 {
@@ -33,10 +33,7 @@ public class GroupLienDauAttack : GroupLienDauTeams
 
 	public void LoadTeamAtk()
 	{
-		pbdson.CommonVector cv = new pbdson.CommonVector();
-		cv.aLong.Add(TypeTeam);
-		cv.aString.Add(m_OppUsername);
-		GGHttpRequest.Http.sendSomeRequest(new List<pbdson.Action> { GGHttpRequest.Http.genAction(XConstant.LIENDAU_GET_LIST_TEAM, cv) });
+		GGHttpRequest.Http.getTeamAtkLienDau(m_OppUsername);
 	}
 
 	protected override void ShowTeam()

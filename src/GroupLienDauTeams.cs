@@ -4,8 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A group of the league panel that edits three teams, a tab each: the tab's team on the formation
 /// panel (drag to arrange), the hero picker to change its heroes (those of the other teams marked
-/// with their team), and save (LIENDAU_SAVE_TEAM: the kind of team, the tab, then the id and slot
-/// of each hero; an attack team also names the opponent).
+/// with their team), and save (GGHttpRequest.saveTeamLienDau).
 /// </summary>
 public abstract class GroupLienDauTeams : GameStateListener
 {
@@ -95,18 +94,12 @@ public abstract class GroupLienDauTeams : GameStateListener
 
 	public void ButtonSaveClick()
 	{
-		pbdson.CommonVector cv = new pbdson.CommonVector();
-		cv.aLong.Add(TypeTeam);
-		cv.aLong.Add(m_CurrentTabIdx);
+		List<long> numbers = new List<long> { TypeTeam, m_CurrentTabIdx };
 		foreach (HeroModel hero in m_PanelFormation.GetTeamFormation().m_ListHeroInTeam)
 		{
-			cv.aLong.Add(hero.id);
-			cv.aLong.Add(hero.slotNumber);
+			numbers.Add(hero.id);
+			numbers.Add(hero.slotNumber);
 		}
-		if (m_OppUsername != null)
-		{
-			cv.aString.Add(m_OppUsername);
-		}
-		GGHttpRequest.Http.sendSomeRequest(new List<pbdson.Action> { GGHttpRequest.Http.genAction(XConstant.LIENDAU_SAVE_TEAM, cv) });
+		GGHttpRequest.Http.saveTeamLienDau(numbers, m_OppUsername);
 	}
 }
