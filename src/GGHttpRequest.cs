@@ -914,6 +914,14 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
+	/// Refines one talisman from material itemId (33 to 41).
+	/// </summary>
+	public void CophuTinhluyen(int itemId)
+	{
+		send(XConstant.COPHU_TINHLUYEN, itemId);
+	}
+
+	/// <summary>
 	/// Sells the player's pieces of equipment of these ids; the reply ITEM_SELL holds the new
 	/// silver total.
 	/// </summary>
@@ -1011,6 +1019,18 @@ public class GGHttpRequest
 	public void getHuyetteStatus()
 	{
 		send(XConstant.HUYET_TE_STATUS);
+	}
+
+	/// <summary>
+	/// Gives heroes and the souls of heroes for the blood sacrifice's stat type: type, how many
+	/// heroes, the heroes' ids, then the souls' hero ids (all of each one's souls).
+	/// </summary>
+	public void huyetTe(int type, List<int> heroIds, List<int> soulIds)
+	{
+		List<long> numbers = new List<long> { type, heroIds.Count };
+		numbers.AddRange(heroIds.ConvertAll(id => (long)id));
+		numbers.AddRange(soulIds.ConvertAll(id => (long)id));
+		send(XConstant.HUYET_TE, numbers.ToArray());
 	}
 
 	/// <summary>

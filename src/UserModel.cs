@@ -434,9 +434,9 @@ public class UserModel
 		}
 		else if (eventId == XConstant.HUYET_TE_STATUS)
 		{
-			// The fees in heroes and in souls, then three numbers a figure, one a stat (attack,
-			// defence, health): the levels, the points gathered, the points a level adds, the points
-			// the next level takes.
+			// The gold a hero given costs and a soul given, then three numbers a figure, one a stat
+			// (attack, defence, health): the levels, the points gathered, the points a level adds,
+			// the points the next level takes.
 			List<long> status = GGHttpRequest.parse<CommonVector>(data).aLong;
 			MiniHuyetTe huyetTe = new MiniHuyetTe();
 			huyetTe.feeHero = (int)status[0];

@@ -376,7 +376,7 @@ public class Util
 		go.SetActive(item.timeExp > 0);
 	}
 
-	// The names of the charm levels, from level 0.
+	// The names of the charm levels, from level 1 (the level of a charm refined from items 33 to 35).
 	static readonly string[] cophuLevels = { "Sơ cấp", "Trung cấp", "Cao cấp", "Thượng cấp", "Thần cấp" };
 
 	/// <summary>
@@ -384,7 +384,7 @@ public class Util
 	/// </summary>
 	public static string strLvlCophu(int level)
 	{
-		return level >= 0 && level < cophuLevels.Length ? cophuLevels[level] : level.ToString();
+		return level >= 1 && level <= cophuLevels.Length ? cophuLevels[level - 1] : level.ToString();
 	}
 
 	/// <summary>

@@ -191,6 +191,8 @@ public class XConstant
 	public const int THUTHANH_CANCEL = 184;
 	public const int QUIT_BATTLE_KINGDOMWAR = 185;
 	public const int LIENDAU_SAVE_TEAM = 186;
+	public const int COPHU_TINHLUYEN = 2121;
+	public const int HUYET_TE = 2122;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;
