@@ -188,6 +188,30 @@ public class BagTests
 	}
 
 	[Fact]
+	public void ARefiningMaterialMakesItsTalismanAndWithoutOneNothingIsSent()
+	{
+		using (Play play = new Play())
+		using (Recorder server = new Recorder(play.Server))
+		{
+			OpenBag(play, 1);
+			UseFromBag(play, "Quy Phù Tinh Luyện II");
+			const string popup = "CanvasPopup/PopupMakeCophu(Clone)/";
+			Assert.Contains(popup + "m_TxtCophuLevel  Text: \"Cấp độ: Trung cấp\"", Play.Show());
+			play.Do("call PopupMakeCophu.makeClick");
+			Assert.Equal(new long[] { 37 }, server.Sent(XConstant.COPHU_TINHLUYEN).Single());
+			string screen = Play.Show();
+			Assert.Contains("CanvasPopup/Cophu_open(Clone)/m_name  Text: \"Quy Phù\"", screen);
+			Assert.Contains("CanvasPopup/Cophu_open(Clone)/m_point2  Text: \"8%\"", screen);
+			Assert.Contains(popup + "m_TxtItemNum  Text: \"0\"", screen);
+			Assert.False(UserModel.User.getAllCophu);
+
+			play.Do("call PopupMakeCophu.makeClick");
+			Assert.Contains("Text: \"Bạn không đủ nguyên liệu để tinh luyện!\"", Play.Show());
+			Assert.Single(server.Sent(XConstant.COPHU_TINHLUYEN));
+		}
+	}
+
+	[Fact]
 	public void HeroCardsShieldWineCombosAndTheTrigramSlotAreUsed()
 	{
 		using (Play play = new Play())

@@ -163,6 +163,45 @@ public class MiniGameTests
 	}
 
 	[Fact]
+	public void ASacrificeGivesTheChosenHeroesAndSoulsForItsFeeAndRefillsThePanel()
+	{
+		using (Play play = new Play())
+		{
+			MiniGameScene.idTabBegin = 4;
+			play.Do("load BattlegroundScene");
+			play.Do("call PanelHuyetTe.onBtnClick atk");
+			const string popup = "CanvasPopup/PopupSacrifice(Clone)/";
+			const string cell = "CanvasPopup/PopupListHero(Clone)/m_VPool/m_ScrollRect/content/m_CellPrefabs_0(Clone):CardHeroItemScript.onClick";
+			Assert.Contains(popup + "m_TxtPoint  Text: \"40/100\"", Play.Show());
+			play.Do("call PopupSacrifice.onBtnClick sacrifice");
+			Assert.Contains("Text: \"Bạn phải chọn tướng hoặc tàn hồn để huyết tế!\"", Play.Show());
+
+			// Hoàng Lân (the first hero out of battle) and Bảo Ngọc's 12 souls: 50 + 20 gold.
+			play.Do("call PopupSacrifice.onBtnClick hero");
+			play.Do("call " + cell);
+			play.Do("call PopupSacrifice.onBtnClick soul");
+			play.Do("call " + cell);
+			string screen = Play.Show();
+			Assert.Contains(popup + "m_TxtSouls  Text: \"Bảo Ngọc x12\"", screen);
+			Assert.Contains(popup + "m_TxtFee  Text: \"70\"", screen);
+			UserModel.User.baseInfo.gold = 60;
+			play.Do("call PopupSacrifice.onBtnClick sacrifice");
+			Assert.Contains("Text: \"Bạn không đủ vàng!\"", Play.Show());
+			UserModel.User.baseInfo.gold = 500;
+			play.Do("call PopupSacrifice.onBtnClick sacrifice");
+			play.Do("call PopupConfirm.onButton1Click");
+			Assert.Contains(popup + "m_TxtPoint  Text: \"15/100\"", Play.Show());
+			Assert.Equal(430, UserModel.User.baseInfo.gold);
+			Assert.False(UserModel.User.hasHero(3));
+
+			play.Do("call PopupSacrifice.onBtnClick close");
+			screen = Play.Show();
+			Assert.Contains("PanelMG_4/m_TxtLvls_0  Text: \"Cấp độ: 3\"", screen);
+			Assert.Contains("PanelMG_4/m_TxtPoints_0  Text: \"45\"", screen);
+		}
+	}
+
+	[Fact]
 	public void AVoteNeedsABallotAndTheKingOrNoNomineeChangesTheTitle()
 	{
 		using (Play play = new Play())
