@@ -914,6 +914,34 @@ public class GGHttpRequest
 	}
 
 	/// <summary>
+	/// Upgrades gem id a level, using up gem materialId; the reply UPGRADE_GEM is its new level.
+	/// </summary>
+	public void upgradeGem(int id, int materialId)
+	{
+		send(XConstant.UPGRADE_GEM, id, materialId);
+	}
+
+	/// <summary>
+	/// Upgrades martial skill id, using up the skills materialIds; the reply UPGRADE_KUNGFU is its
+	/// new level.
+	/// </summary>
+	public void upgradeKungfu(int id, List<int> materialIds)
+	{
+		List<long> numbers = materialIds.ConvertAll(i => (long)i);
+		numbers.Insert(0, id);
+		send(XConstant.UPGRADE_KUNGFU, numbers.ToArray());
+	}
+
+	/// <summary>
+	/// Upgrades piece of equipment id a level for silver; the reply UPGRADE_ITEM is its new level
+	/// and the silver left.
+	/// </summary>
+	public void upgradeItem(int id)
+	{
+		send(XConstant.UPGRADE_ITEM, id);
+	}
+
+	/// <summary>
 	/// Sells the player's pieces of equipment of these ids; the reply ITEM_SELL holds the new
 	/// silver total.
 	/// </summary>

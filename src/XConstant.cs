@@ -191,6 +191,9 @@ public class XConstant
 	public const int THUTHANH_CANCEL = 184;
 	public const int QUIT_BATTLE_KINGDOMWAR = 185;
 	public const int LIENDAU_SAVE_TEAM = 186;
+	public const int UPGRADE_GEM = 187;
+	public const int UPGRADE_KUNGFU = 188;
+	public const int UPGRADE_ITEM = 189;
 
 	public static readonly int UNLOCK_PVP_LV = 10;
 	public static readonly int UNLOCK_LUYENHK_LV = 20;
