@@ -355,6 +355,32 @@ public class BagTests
 	}
 
 	[Fact]
+	public void EquipmentIsUpgradedForSilverFromTheInventory()
+	{
+		using (Play play = new Play())
+		using (Recorder server = new Recorder(play.Server))
+		{
+			const string popup = "CanvasPopup/PopupUpItem(Clone)/";
+			OpenInventory(play);
+			Tap("call " + InvCell + "[2]:ItemInventory.itemInfor");
+			string screen = Play.Show();
+			Assert.Contains(popup + "labelName  Text: \"Thanh Phong Kiếm\"", screen);
+			Assert.Contains(popup + "labelStart  Text: \"132.5<color='#00ff00'> → 135</color>\"", screen);
+			// db_level's silver for a level-5 item of quality 3, of the player's 25 000.
+			Assert.Contains(popup + "labelSilver  Text: \"1.500/2,5 vạn bạc\"", screen);
+
+			play.Do("call PopupUpItem.upgrade");
+			Assert.Equal(new long[] { 1001 }, server.Sent(XConstant.UPGRADE_ITEM).Single());
+			Assert.Equal(135, UserModel.User.getItem(1001).point);
+			Assert.Contains("Thanh Phong Kiếm 6", Inventory());
+			// The world leaves 1 000 silver; level 6 takes 1 800.
+			Tap("call PopupUpItem.upgrade");
+			Assert.Single(server.Sent(XConstant.UPGRADE_ITEM));
+			Assert.Contains("Text: \"Không đủ bạc!\"", Play.Show());
+		}
+	}
+
+	[Fact]
 	public void ATalismanIsDecomposedFromItsDetails()
 	{
 		using (Play play = new Play())
@@ -388,7 +414,7 @@ public class BagTests
 			Assert.Contains("Text: \"Bạn cần đạt cấp độ 20\"", Play.Show());
 			// The refused tab does not become the current one.
 			Assert.Equal(4, InventorySceneControll.currTab);
-			Assert.Equal(new[] { "Ngọc Hồng 3", "Ngọc Lục 2" }, Inventory());
+			Assert.Equal(new[] { "Ngọc Hồng 3", "Ngọc Hồng 3", "Ngọc Lục 2" }, Inventory());
 		}
 		JObject world = Play.World();
 		world["LOGIN"]["value"]["level"] = 20;

@@ -131,12 +131,79 @@ public class GemTests
 			play.Do("call PopupGemInfor.changeGem");
 			Assert.False(Play.Shown("CanvasPopup/PopupGemInfo(Clone)"));
 			Assert.Equal(2, Object.FindObjectOfType<PopupListGem>().slotEquip);
-			Assert.Equal(new[] { "Ngọc Hồng", "Ngọc Lục" }, Texts("CanvasPopup/PopupListGem(Clone)" + Cells, "labelName"));
+			Assert.Equal(new[] { "Ngọc Hồng", "Ngọc Hồng", "Ngọc Lục" }, Texts("CanvasPopup/PopupListGem(Clone)" + Cells, "labelName"));
 
 			PopupGemInfor.ShowYourself(UserModel.User.getKungFu(401), "EquipScene");
 			Play.Settle();
 			play.Do("call PopupGemInfor.upgradeGem");
 			Assert.Equal(401, Object.FindObjectOfType<PopupKungfuUpgrade>().id);
+		}
+	}
+
+	/// <summary>
+	/// The inventory's tab, its first cell's details, their upgrade, then the gem details' upgrade.
+	/// </summary>
+	static void OpenUpgrade(Play play, int tab)
+	{
+		play.Do("load InventoryScene");
+		play.Do("call Script/tabGroup/Tab_" + tab + ":TabScript.onClick");
+		play.Do("call Script/obj_Item/viewListItem/m_ScrollRect/content/m_CellPrefabs_0(Clone):ItemInventory.itemInfor");
+		play.Do("call PopupItemInfor.upgradeItem");
+		play.Do("call PopupGemInfor.upgradeGem");
+	}
+
+	[Fact]
+	public void AGemIsUpgradedWithItsTwinFromTheInventory()
+	{
+		using (Play play = new Play())
+		{
+			const string popup = "CanvasPopup/PopupGemUpgrade(Clone)/";
+			OpenUpgrade(play, 4);
+			Assert.Equal("Cấp: 3 → 4", Text(popup + "level"));
+			Assert.Equal("30<color='#00ff00'> → 40</color>", Text(popup + "labelStart"));
+			Assert.Equal("Ngọc Hồng cấp 3: 1/1", Text(popup + "labelMaterial"));
+
+			play.Do("call PopupGemUpgrade.upgrade");
+			Assert.Equal("Nâng cấp thành công!", Toast());
+			Assert.Equal(4, UserModel.User.getGem(301).level);
+			Assert.False(UserModel.User.dataGem.ContainsKey(303));
+			Assert.Equal("Ngọc Hồng cấp 4: 0/1", Text(popup + "labelMaterial"));
+			// The inventory is listed again (the details' callback).
+			Assert.Equal(new[] { "4", "2" }, Texts("Script/obj_Item/viewListItem/m_ScrollRect/content/", "labelLevel"));
+			Tap("call PopupGemUpgrade.upgrade");
+			Assert.Equal("Không đủ ngọc nguyên liệu!", Toast());
+		}
+	}
+
+	[Fact]
+	public void ASkillIsUpgradedWithTheSkillsInItsSlots()
+	{
+		using (Play play = new Play())
+		{
+			const string popup = "CanvasPopup/PopupKungfuUpgrade(Clone)/";
+			OpenUpgrade(play, 5);
+			Tap("call PopupKungfuUpgrade.upgrade");
+			Assert.Equal("Chọn võ công nguyên liệu!", Toast());
+
+			// The list leaves out the skill upgraded; a slot tapped gives its skill back.
+			play.Do("call PopupKungfuUpgrade.addKungFu");
+			string cell = "CanvasPopup/PopupListGem(Clone)" + Cells + "m_CellPrefabs_1(Clone)";
+			Assert.Equal(new[] { "Lăng Ba Bộ" }, Texts("CanvasPopup/PopupListGem(Clone)" + Cells, "labelName"));
+			play.Do("call " + cell + ":StorageItemSelect.itemClick");
+			Assert.Equal("Lăng Ba Bộ 1", Text(popup + "slots_0/name"));
+			Assert.Equal("14%<color='#00ff00'> → 15.5%</color>", Text(popup + "labelStart"));
+			Tap("call " + popup + "slots_0:KungFuSlot.subKungFu");
+			Assert.Equal("Cấp: 2 → 2", Text(popup + "level"));
+			Assert.Empty(Object.FindObjectOfType<PopupKungfuUpgrade>().materials);
+
+			play.Do("call PopupKungfuUpgrade.addKungFu");
+			play.Do("call " + cell + ":StorageItemSelect.itemClick");
+			play.Do("call PopupKungfuUpgrade.upgrade");
+			Assert.Equal("Nâng cấp thành công!", Toast());
+			Assert.Equal(3, UserModel.User.getKungFu(401).level);
+			Assert.False(UserModel.User.dataKungfu.ContainsKey(402));
+			Assert.Equal("", Text(popup + "slots_0/name"));
+			Assert.Equal(new[] { "Thiết Sa Chưởng" }, Texts("Script/obj_Item/viewListItem/m_ScrollRect/content/", "labelName"));
 		}
 	}
 
