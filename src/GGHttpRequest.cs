@@ -420,6 +420,14 @@ public class GGHttpRequest
 		send(XConstant.TOP_LIST_INFOR, tabId);
 	}
 
+	/// <summary>
+	/// Another player's data (TOP_PLAYER_INFOR, a UserData), for his profile.
+	/// </summary>
+	public void topPlayerInfor(int userId)
+	{
+		send(XConstant.TOP_PLAYER_INFOR, userId);
+	}
+
 	public void getAchievement()
 	{
 		send(XConstant.MISSION_GET_STATUS);
