@@ -99,6 +99,10 @@ public class DungeonTests
 			Assert.Contains(Row + "/m_TextRank  Text: \"1\"", screen);
 			Assert.Contains(Row + "/m_TextRank  Text: \"3\"", screen);
 			play.Do("call " + Row + ":ItemRankDungeonScript.CellClick");
+			Assert.Contains("CanvasPopup/PopupAccountBriefInfo(Clone)/m_TxtName  Text: \"Hắc Phong\"", Play.Show());
+			// Opened with no challenge message: no challenge is offered, and a tap sends none.
+			Assert.False(Play.Shown("CanvasPopup/PopupAccountBriefInfo(Clone)/m_BtnChallenge"));
+			play.Do("call PopupAccountBriefInfo.challengeClick");
 			Assert.True(Play.Shown("CanvasPopup/PopupAccountBriefInfo(Clone)"));
 		}
 	}

@@ -277,11 +277,11 @@ public class GemTests
 			Tap("call PopupConfirm.onButton1Click");
 			Assert.Equal("Bạn cần phải dùng tàn hồn để nạp hồn", Toast());
 
-			// The first cell is hero 3's four souls.
+			// The first cell is hero 3's fourteen souls.
 			string cell = popup + "scrollSoul/m_ScrollRect/content/m_CellPrefabs_0(Clone)";
-			Assert.Equal("4", Text(cell + "/numbLb"));
+			Assert.Equal("14", Text(cell + "/numbLb"));
 			for (int i = 0; i < 3; i++) Tap("call " + cell + "/avatar:HeroUIScript.onClick");
-			Assert.Equal("1", Text(cell + "/numbLb"));
+			Assert.Equal("11", Text(cell + "/numbLb"));
 			Assert.Equal("3/500", Text(popup + "progress"));
 			Tap("call PopupNapHonCupStar.onNap");
 			play.Do("call PopupConfirm.onButton1Click");

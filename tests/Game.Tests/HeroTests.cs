@@ -183,7 +183,7 @@ public class HeroTests
 	{
 		using (Play play = Upgrade())
 		{
-			Assert.Contains("Script/m_TxtSoul  Text: \"Tàn hồn: 4\"", Play.Show());
+			Assert.Contains("Script/m_TxtSoul  Text: \"Tàn hồn: 14\"", Play.Show());
 			play.Do("call UpgradeHeroScene.onUpgradeStarClick");
 			const string Popup = "CanvasPopup/PopupSaoUpgrade(Clone)/";
 			string screen = Play.Show();
@@ -191,10 +191,18 @@ public class HeroTests
 			Assert.Contains(Popup + "star2  Image: Images/Common/Icon/star_off", screen);
 			Assert.Contains(Popup + "x_star2  Image: Images/Common/Icon/star_on", screen);
 			Assert.Contains(Popup + "x_star3  Image: Images/Common/Icon/star_off", screen);
-			// Four souls held; the second star needs ten.
-			Assert.Contains(Popup + "number_Hon  Text: \"4/10\"", screen);
+			// Fourteen souls held; the second star needs ten.
+			Assert.Contains(Popup + "number_Hon  Text: \"14/10\"", screen);
 			play.Do("call PopupSaoUpgrade.upgradeSao");
-			Assert.DoesNotContain("PopupSaoUpgrade(Clone)", Play.Show());
+			screen = Play.Show();
+			Assert.DoesNotContain("PopupSaoUpgrade(Clone)", screen);
+			Assert.Contains("Script/m_TxtStar  Text: \"Sao: 2\"", screen);
+			Assert.Contains("Script/m_TxtSoul  Text: \"Tàn hồn: 4\"", screen);
+			play.Do("call UpgradeHeroScene.onUpgradeStarClick");
+			screen = Play.Show();
+			Assert.Contains(Popup + "x_star3  Image: Images/Common/Icon/star_on", screen);
+			Assert.Contains(Popup + "number_Hon  Text: \"4/20\"", screen);
+			play.Do("call PopupSaoUpgrade.close");
 
 			play.Do("call UpgradeHeroScene.onSoulFreeClick");
 			Assert.Contains("PopupSoulFree(Clone)/labelText  Text: \"Nhận tàn hồn \\nmiễn phí\"", Play.Show());

@@ -238,8 +238,17 @@ public class PvpTests
 			Swipe("Left");
 			Assert.Contains("m_CellPrefabs_0(Clone)/name  Text: \"Vân Trường\"", Play.Show());
 
-			Tap("call ItemRankTop.OnItemClick");
+			play.Do("call ItemRankTop.OnItemClick");
 			Assert.Equal(1001, Object.FindObjectOfType<PopupAccountBriefInfo>().userId);
+			const string Profile = "CanvasPopup/PopupAccountBriefInfo(Clone)/";
+			screen = Play.Show();
+			Assert.Contains(Profile + "m_TxtClan  Text: \"Hắc Long Bang\"", screen);
+			Assert.Contains(Profile + "m_LstHero_1/imgHead  Image: Images/Hero/Head/5", screen);
+			Assert.DoesNotContain(Profile + "m_LstHero_2", screen);
+			play.Do("call PopupAccountBriefInfo.challengeClick");
+			Play.Until(() => Play.SceneIs("BattleScene"));
+			Assert.Equal("Hắc Phong", BattleModel.getInstance().nameTeam2);
+			Assert.Equal("HomeScene", BattleModel.getInstance().backScene);
 		}
 	}
 
