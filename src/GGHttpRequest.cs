@@ -173,6 +173,11 @@ public class GGHttpRequest
 		send(XConstant.HISTORY_CHAT_SERVER, lastReqTime);
 	}
 
+	public void getHistoryChatKingdomWar(long lastReqTime)
+	{
+		send(XConstant.CHAT_LIST_KINGDOMWAR, lastReqTime);
+	}
+
 	/// <summary>
 	/// Posts to the world chat, spending a speaker; the reply brings the messages after
 	/// lastReqTime and the speakers left.

@@ -471,6 +471,24 @@ public class HomeScene : GameStateListener
 
 
         }
+        else if (eventId == XConstant.ALL_DISABLE_GAME)
+        {
+            // The reply names the games turned off; the buttons of the others show.
+            CommonVector cm = GGHttpRequest.parse<CommonVector>(data);
+            UserModel.getInstance().getStatusAllGame = true;
+            UserModel.getInstance().showQuest7Day = !cm.aLong.Contains(XConstant.GAME_QUEST7DAY);
+            UserModel.getInstance().showLuckySpin = !cm.aLong.Contains(XConstant.GAME_LUCKYSPIN);
+        }
+        else if (eventId == XConstant.RECOVERY_EVENT && !m_ShowLookBackEvent)
+        {
+            // The events to recover show once a process, when there are any.
+            ListCommonVector list = GGHttpRequest.parse<ListCommonVector>(data);
+            if (list.aVector.Count > 0)
+            {
+                m_ShowLookBackEvent = true;
+                PopupLookBack.ShowYourself(list);
+            }
+        }
         else if (eventId == XConstant.LIST_SKIN_HERO)
         {
             // Refilling is delayed 0.3 seconds rather than run inside the handler.

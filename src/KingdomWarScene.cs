@@ -1642,8 +1642,20 @@ public class KingdomWarScene : GameStateListener
         {
             ChatHistory ch = GGHttpRequest.parse<ChatHistory>(data);
             Debug.Log("CHAT"+ ch.aChat.Count);
-            // The chat line shows the last message in the shared chat list, not the parsed
-            // history.
+            // The history is added to the shared chat list; the chat line shows its last message.
+            foreach (PbChat chat in ch.aChat)
+            {
+                ChatModel m = new ChatModel();
+                m.msgId = chat.msgId;
+                m.screenName = chat.screenName;
+                m.message = chat.message;
+                m.type = chat.type;
+                m.userId = chat.userId;
+                m.reqTime = chat.reqTime;
+                m.avatarId = chat.avatar;
+                MiniModel.Instance.lstChatKingdomWar.Add(m);
+                MiniModel.Instance.chatKingdomWarLastReqTime = chat.reqTime;
+            }
             if (MiniModel.Instance.lstChatKingdomWar.Count > 0)
             {
                 string name = MiniModel.Instance.lstChatKingdomWar[MiniModel.Instance.lstChatKingdomWar.Count - 1].screenName;

@@ -4,9 +4,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The kingdom war's chat: the messages of the kingdom war channel, oldest first, one
-/// "name: message" line each.
+/// "name: message" line each. Opening it asks for the messages after the last one kept
+/// (CHAT_LIST_KINGDOMWAR); KingdomWarScene adds them to the list, and the popup shows it again.
 /// </summary>
-public class PopupChatKingdomWarScript : MonoBehaviour
+public class PopupChatKingdomWarScript : GameStateListener
 {
 	public Text txt_Content;
 	OnPublicDataCallback onClose;
@@ -39,5 +40,15 @@ public class PopupChatKingdomWarScript : MonoBehaviour
 		PopupChatKingdomWarScript script = go.GetComponent<PopupChatKingdomWarScript>();
 		script.onClose = onClose;
 		script.fillData();
+		GGHttpRequest.getInstance().getHistoryChatKingdomWar(MiniModel.Instance.chatKingdomWarLastReqTime);
+	}
+
+	public override void ProcessKEvent(int eventId, byte[] data)
+	{
+		base.ProcessKEvent(eventId, data);
+		if (eventId == XConstant.CHAT_LIST_KINGDOMWAR)
+		{
+			fillData();
+		}
 	}
 }

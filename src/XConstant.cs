@@ -196,4 +196,7 @@ public class XConstant
 	public static readonly int UNLOCK_LUYENHK_LV = 20;
 	public static readonly int[] LEVEL_UNLOCK_HERO = { 1, 1, 1, 5, 10, 15, 20, 25, 30, 35 };
 	public static readonly int[] LEVEL_UNLOCK_HUYETTE = { 10, 25, 35 };
+	// The games ALL_DISABLE_GAME may name as turned off.
+	public static readonly int GAME_QUEST7DAY = 1;
+	public static readonly int GAME_LUCKYSPIN = 2;
 }

@@ -30,6 +30,17 @@ public class HomeRulesTests
 	}
 
 	[Fact]
+	public void AGameTurnedOffHidesItsButton()
+	{
+		// The world turns the lucky spin off.
+		using (new Play())
+		{
+			Assert.True(Play.Shown("Canvas/HomeScene/m_quest7Day"));
+			Assert.False(Play.Shown("Canvas/HomeScene/luckySpinBtn"));
+		}
+	}
+
+	[Fact]
 	public void TheKingdomButtonHidesWhenItsCountdownEnds()
 	{
 		JObject world = Play.World();

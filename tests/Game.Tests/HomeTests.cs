@@ -38,6 +38,31 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void TheRecoveryEventsShowOnceAndARecoveryRedrawsThem()
+	{
+		// The recovery events show once a process; the tests share one.
+		HomeScene.m_ShowLookBackEvent = false;
+		using (Play play = new Play())
+		{
+			string row = "CanvasPopup/PopupLookBack(Clone)/m_Content/ItemLookBack(Clone)";
+			string screen = Play.Show();
+			Assert.Contains(row + "/name_txt  Text: \"Uống Rượu\"", screen);
+			Assert.Contains(row + "/fee_txt  Text: \"50 Tìm lại\"", screen);
+			Assert.Contains(row + "/reward_layout/ItemReward(Clone)/m_TxtNumber  Text: \"x3.000\"", screen);
+			play.Do("call " + row + "[1]:ItemLookBack.LookBackClick");
+			Assert.Contains("Text: \"Đã hết lượt tìm lại!\"", Play.Show());
+			ItemLookBack first = Object.FindObjectsOfType<ItemLookBack>().First();
+			play.Do("call " + row + "[0]:ItemLookBack.LookBackClick");
+			Assert.True(first == null);
+			Assert.Equal(2, Object.FindObjectsOfType<ItemLookBack>().Length);
+			play.Do("call PopupLookBack.onClose");
+			play.Do("call MenuBottomScript.onSortHeroCardScene");
+			play.Do("call MenuBottomScript.onHomeSceneClick");
+			Assert.False(Play.Shown("CanvasPopup/PopupLookBack(Clone)"));
+		}
+	}
+
+	[Fact]
 	public void TheGiftBoxOpensItsRewardsOrSaysThereAreNone()
 	{
 		using (Play play = new Play())

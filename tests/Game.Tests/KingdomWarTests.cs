@@ -44,6 +44,20 @@ public class KingdomWarTests
 	}
 
 	[Fact]
+	public void TheWarChatListsItsMessagesAndTheMapShowsTheLast()
+	{
+		MiniModel.Reset();
+		using (Play play = new Play())
+		{
+			play.Do("call HomeScene.kingdomClick");
+			play.Do("call KingdomWarScene.chatPopupClick");
+			string screen = Play.Show();
+			Assert.Contains("PopupChatKingdomWar(Clone)/txt_Content  Text: \"Lưu Bị: Giữ Thành Tây!\\nTào Tháo: Ngụy sang đánh Thành Nam.\"", screen);
+			Assert.Contains("Script/txt_ChatNow  Text: \"Tào Tháo: Ngụy sang đánh Thành Nam.\"", screen);
+		}
+	}
+
+	[Fact]
 	public void TheMarchTakesTheShortestPathOverTheNationsOwnCastles()
 	{
 		Map map = Kingdom();
