@@ -1,11 +1,12 @@
 // Stand-in for the SimpleJSON library (not served by any package registry), written from the
-// game's calls only (GXMLParser, PopupPvpAutoMode, PopupBatQuaiScript, ItemShopSaoMG,
-// EditorClanScene): a small working JSON tree, parser and compact writer.
-// A missing key or index reads as an empty node: Value "", AsInt/AsFloat/AsLong 0,
-// AsArray an empty JSONArray, AsObject an empty JSONClass.
-using System.Collections.Generic;
+// game's calls only (GXMLParser, HeroModel, PopupPvpAutoMode, PopupBatQuaiScript, ItemShopSaoMG,
+// EditorClanScene): its node types over Newtonsoft.Json's JToken, which parses and writes.
+// A missing key or index reads as an empty node: Value "", AsInt/AsLong/AsFloat 0, AsArray an empty
+// JSONArray, AsObject an empty JSONClass, ToString "".
 using System.Globalization;
-using System.Text;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace SimpleJSON
 {
@@ -19,68 +20,72 @@ namespace SimpleJSON
 
     public abstract class JSONNode
     {
-        public virtual JSONNode this[int index] { get { return JSONData.Missing(); } }
-        public virtual JSONNode this[string key] { get { return JSONData.Missing(); } }
+        internal JToken token;
+
+        public virtual JSONNode this[int index]
+        {
+            get { return Wrap(token is JArray a && index >= 0 && index < a.Count ? a[index] : null); }
+        }
+
+        public virtual JSONNode this[string key]
+        {
+            get { return Wrap(token is JObject o && key != null ? o[key] : null); }
+        }
 
         /// <summary>The text of a string, number or bool; "" for anything else.</summary>
-        public virtual string Value { get { return ""; } }
-        public virtual int Count { get { return 0; } }
+        public string Value { get { return token is JValue v && v.Value != null ? (string)v : ""; } }
+        public int Count { get { return token is JContainer c ? c.Count : 0; } }
 
-        public virtual void Add(JSONNode item) { }
-        public virtual void Add(string key, JSONNode item) { }
-
-        public int AsInt
+        public void Add(JSONNode item)
         {
-            get
-            {
-                int i;
-                if (int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
-                double d;
-                return TryDouble(out d) ? (int)d : 0;
-            }
+            ((JArray)token).Add(item.token);
         }
+
+        public void Add(string key, JSONNode item)
+        {
+            ((JObject)token)[key] = item.token;
+        }
+
+        public int AsInt { get { return (int)AsLong; } }
 
         public long AsLong
         {
             get
             {
                 long l;
-                if (long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l)) return l;
-                double d;
-                return TryDouble(out d) ? (long)d : 0L;
+                return long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? l : (long)AsDouble();
             }
         }
 
-        public float AsFloat
+        public float AsFloat { get { return (float)AsDouble(); } }
+
+        double AsDouble()
         {
-            get
-            {
-                double d;
-                return TryDouble(out d) ? (float)d : 0f;
-            }
+            double d;
+            return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
         public JSONArray AsArray { get { return this as JSONArray ?? new JSONArray(); } }
         public JSONClass AsObject { get { return this as JSONClass ?? new JSONClass(); } }
 
-        bool TryDouble(out double d)
-        {
-            return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
-        }
-
         /// <summary>Compact JSON text; a string node keeps its quotes.</summary>
         public override string ToString()
         {
-            StringBuilder sb = new StringBuilder();
-            WriteTo(sb);
-            return sb.ToString();
+            return token == null ? "" : token.ToString(Formatting.None);
         }
-
-        internal abstract void WriteTo(StringBuilder sb);
 
         public static JSONNode Parse(string text)
         {
-            return JSONReader.Read(text);
+            if (string.IsNullOrWhiteSpace(text)) return Wrap(null);
+            JsonTextReader reader = new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None };
+            return Wrap(JToken.ReadFrom(reader));
+        }
+
+        static JSONNode Wrap(JToken t)
+        {
+            if (t is JArray) return new JSONArray { token = t };
+            if (t is JObject) return new JSONClass { token = t };
+            return new JSONData { token = t };
         }
 
         public static implicit operator JSONNode(string s)
@@ -92,142 +97,23 @@ namespace SimpleJSON
         {
             return ReferenceEquals(node, null) ? null : node.Value;
         }
-
-        internal static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    case '\b': sb.Append("\\b"); break;
-                    case '\f': sb.Append("\\f"); break;
-                    default:
-                        if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        else sb.Append(c);
-                        break;
-                }
-            }
-            sb.Append('"');
-        }
     }
 
     public class JSONArray : JSONNode
     {
-        readonly List<JSONNode> items = new List<JSONNode>();
-
-        public override JSONNode this[int index]
-        {
-            get { return index >= 0 && index < items.Count ? items[index] : JSONData.Missing(); }
-        }
-
-        public override int Count { get { return items.Count; } }
-
-        public override void Add(JSONNode item)
-        {
-            items.Add(item ?? JSONData.Null());
-        }
-
-        internal override void WriteTo(StringBuilder sb)
-        {
-            sb.Append('[');
-            for (int i = 0; i < items.Count; i++)
-            {
-                if (i > 0) sb.Append(',');
-                items[i].WriteTo(sb);
-            }
-            sb.Append(']');
-        }
+        public JSONArray() { token = new JArray(); }
     }
 
     public class JSONClass : JSONNode
     {
-        // Keys keep the order they were first added in; adding a key again replaces its value.
-        readonly List<string> keys = new List<string>();
-        readonly Dictionary<string, JSONNode> values = new Dictionary<string, JSONNode>();
-
-        public override JSONNode this[string key]
-        {
-            get
-            {
-                JSONNode node;
-                return key != null && values.TryGetValue(key, out node) ? node : JSONData.Missing();
-            }
-        }
-
-        public override int Count { get { return keys.Count; } }
-
-        public override void Add(string key, JSONNode item)
-        {
-            if (key == null) key = "";
-            if (!values.ContainsKey(key)) keys.Add(key);
-            values[key] = item ?? JSONData.Null();
-        }
-
-        internal override void WriteTo(StringBuilder sb)
-        {
-            sb.Append('{');
-            for (int i = 0; i < keys.Count; i++)
-            {
-                if (i > 0) sb.Append(',');
-                WriteString(sb, keys[i]);
-                sb.Append(':');
-                values[keys[i]].WriteTo(sb);
-            }
-            sb.Append('}');
-        }
+        public JSONClass() { token = new JObject(); }
     }
 
     /// <summary>A leaf: a string, number, true/false, null, or the empty node of a missing key.</summary>
     public class JSONData : JSONNode
     {
-        internal enum Kind { String, Number, Bool, Null, Missing }
-
-        readonly string text;
-        readonly Kind kind;
-
-        public JSONData(string value)
-        {
-            text = value ?? "";
-            kind = value == null ? Kind.Null : Kind.String;
-        }
-
-        public JSONData(int value)
-        {
-            text = value.ToString(CultureInfo.InvariantCulture);
-            kind = Kind.Number;
-        }
-
-        internal JSONData(string text, Kind kind)
-        {
-            this.text = text;
-            this.kind = kind;
-        }
-
-        internal static JSONData Missing() { return new JSONData("", Kind.Missing); }
-        internal static JSONData Null() { return new JSONData("", Kind.Null); }
-
-        public override string Value { get { return text; } }
-
-        public override string ToString()
-        {
-            return kind == Kind.Missing ? "" : base.ToString();
-        }
-
-        internal override void WriteTo(StringBuilder sb)
-        {
-            switch (kind)
-            {
-                case Kind.String: WriteString(sb, text); break;
-                case Kind.Number:
-                case Kind.Bool: sb.Append(text); break;
-                default: sb.Append("null"); break;
-            }
-        }
+        internal JSONData() { }
+        public JSONData(string value) { token = new JValue(value); }
+        public JSONData(int value) { token = new JValue(value); }
     }
 }
