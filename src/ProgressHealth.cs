@@ -1,11 +1,12 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// A battle card's bar (health or stamina): the bar's width follows the share it is given.
+/// A battle card's bar (health or stamina): the bar's fill follows the share it is given.
 /// </summary>
 public class ProgressHealth : MonoBehaviour
 {
-	public Transform bar;
+	public Image bar;
 
 	public float percent = 1f;
 
@@ -16,8 +17,6 @@ public class ProgressHealth : MonoBehaviour
 	public void setPercentHP(float percent, float time)
 	{
 		this.percent = Mathf.Clamp01(percent);
-		Vector3 scale = bar.localScale;
-		scale.x = this.percent;
-		bar.localScale = scale;
+		bar.fillAmount = this.percent;
 	}
 }

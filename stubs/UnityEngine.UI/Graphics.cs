@@ -63,6 +63,11 @@ namespace UnityEngine.UI
 			if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
 		}
 
-		internal override string Describe() { return "Image: " + (sprite != null ? sprite.name : "none"); }
+		/// <summary>The sprite, and the fill where it is not full (a bar).</summary>
+		internal override string Describe()
+		{
+			return "Image: " + (sprite != null ? sprite.name : "none")
+				+ (fill < 1f ? " Fill: " + fill.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : "");
+		}
 	}
 }

@@ -35,6 +35,8 @@ public class BattleTests
 			Assert.Contains("btnSpeed  Image: Images/battle/speed4", screen);
 			Assert.Contains("team1/teamName  Text: \"Tiểu Long\"", screen);
 			Assert.Contains("team2/teamName  Text: \"Hắc Phong\"", screen);
+			// The fallen enemies' health bars are empty.
+			Assert.Contains("GameController/team2/card_0/proHealth/bar  Image: none Fill: 0\n", screen);
 			// The fight's figures: each hero's damage dealt and taken, the highest first.
 			HeroBattleEntity[] mine = BattleModel.getInstance().mode.getTeam(true);
 			string top = Play.Line(screen, "CanvasPopup/PopupBattleStats(Clone)/team1/lstHero_0/iconHero");

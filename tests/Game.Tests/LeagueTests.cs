@@ -53,10 +53,12 @@ public class LeagueTests
 			// Lạc Phong stands in team 1; Hoàng Lân, of this team, is checked.
 			Assert.Contains(Def + "m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)/m_TxtTeam  Text: \"Đội 1\"", picker);
 			Assert.NotNull(Play.Line(picker, Def + "m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)/m_GoCheck"));
+			Assert.Contains(Def + "m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)/m_HeroHead/imgHead  Image: Images/Hero/Head/5", picker);
 
 			play.Do("call " + Def + "m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)[3]:HeroHeadLienDau.onClick");
 			play.Do("call GroupLienDauDef.ButtonChooseOkClick");
 			Assert.Contains(Card + "/labelName  Text: \"Mộ Dung Tuyết\"", Play.Show());
+			Assert.Contains(Card + "/m_HeroHead/imgHead  Image: Images/Hero/Head/5", Play.Show());
 			Assert.Equal("1", Order(1));
 
 			// The new hero, on the free slot 0, is dragged to slot 2: it fights after Hoàng Lân.
