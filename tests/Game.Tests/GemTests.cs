@@ -309,7 +309,9 @@ public class GemTests
 	[Fact]
 	public void TheVipNoticeAndTheUpgradeHelp()
 	{
-		using (Play play = new Play())
+		JObject world = Play.World();
+		world["LOGIN"]["value"]["vip"] = 3;
+		using (Play play = new Play(world))
 		{
 			Tap("call PopupUpVipInfoScript.showYourself \"Mở khóa tự động đánh PvP\"");
 			Assert.Equal("CHÚC MỪNG BẠN ĐÃ LÊN VIP 3", Text("CanvasPopup/PopupUpVipInfo(Clone)/m_Title"));

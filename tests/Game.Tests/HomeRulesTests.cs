@@ -14,8 +14,8 @@ public class HomeRulesTests
 		world["THUAN_STATUS"]["value"]["aLong"] = new JArray(4);
 		world["KING_ITEM_STATUS"]["value"]["aLong"] = new JArray(100, 0, 50, 0, 300);
 		world["MG_FOOD_STATUS"]["value"]["aLong"] = new JArray(0);
-		// Card 1 can still be received but card 3 is not active: no weekly-card badge.
-		world["MONTHLY_CARD_STATUS"]["value"]["aVector"][1]["aLong"] = new JArray(0, 0, 0, 0, 0);
+		// Card 1 is active and can still be received but card 3 is not active: no weekly-card badge.
+		world["MONTHLY_CARD_STATUS"]["value"]["aVector"][0]["aLong"] = new JArray(1, 0, 0, 1, 0);
 		world["LOGIN"]["value"]["countUnReadMail"] = 0;
 		world["LOGIN"]["value"]["newAchie"] = 0;
 		world["DIEMDANH_STATUS"]["value"]["aLong"][0] = 1;
