@@ -256,7 +256,7 @@ public class PopupChatControl : GameStateListener
 				// The tab passes its id as a boxed int; any other payload throws on the cast.
 				TabOnclick((int)data);
 			});
-			if (tab.tabId == TAB_CLAN && UserModel.getInstance().userClan.clanId <= 0)
+			if (tab.tabId == TAB_CLAN && (UserModel.getInstance().userClan == null || UserModel.getInstance().userClan.clanId <= 0))
 			{
 				Util.hideGo(trans.gameObject);
 			}else if (tab.tabId == TAB_CLAN && UserModel.getInstance().userClan.clanId > 0)

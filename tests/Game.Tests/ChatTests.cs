@@ -199,6 +199,20 @@ public class ChatTests
 	}
 
 	[Fact]
+	public void WithoutAClanTheChatOpensOnTheWorldTabWithNoClanTab()
+	{
+		MiniModel.Reset();
+		JObject world = Play.World();
+		world["LOGIN"]["value"]["clanId"] = 0;
+		using (Play play = new Play(world))
+		{
+			OpenChat(play);
+			Assert.Null(Play.Line(Play.Show(), Popup + "TabGroup/Tab_1"));
+			Assert.Equal(new[] { "Hắc Phong", "Bạch Hổ", "Thanh Xà" }, Senders());
+		}
+	}
+
+	[Fact]
 	public void TheGroupTabGoesByTheCarrierAndALevelAboveFive()
 	{
 		PopupChatControl chat = new UnityEngine.GameObject("chat").AddComponent<PopupChatControl>();
