@@ -52,6 +52,7 @@ public class PopupPvp : GameStateListener
 
     public void replay()
     {
+        BattleModel.getInstance().parseDataReplay(BattleModel.getInstance().battleInfo);
         LoadScene("BattleScene");
 
     }

@@ -49,6 +49,13 @@ public class BattleTests
 			// PVP_RESULT's gains: 1200 silver, 24 trophies.
 			Assert.Contains("CanvasPopup/PopupPvp(Clone)/silver  Text: \"1200\"", Play.Show());
 			Assert.Contains("CanvasPopup/PopupPvp(Clone)/cup  Text: \"24\"", Play.Show());
+
+			// The replay plays the fight again from its first round.
+			play.Do("call PopupPvp.replay");
+			Assert.True(Play.SceneIs("BattleScene"));
+			Assert.Null(Object.FindObjectOfType<PopupBattleStats>());
+			Play.Until(() => Object.FindObjectOfType<PopupBattleStats>() != null, 20);
+			play.Do("call PopupBattleStats.onClickBack");
 			play.Do("call PopupPvp.close");
 			Assert.False(PvpResultModel.getInstance().isShow);
 		}
