@@ -430,7 +430,7 @@ public class HeroInfoPopupScript : MonoBehaviour
     /// </summary>
     public void upgradeHero()
     {
-        if(Game.Instance.netControl.isSameScene("BasicHeroSelect")){
+        if(Game.Instance.netControl.isSameScene("BasicHeroScene")){
             Toast.show("Bạn không sở hữu tướng này", 1.5f);
             return;
         }
