@@ -30,8 +30,7 @@ public class PopupDoiPhuScript : GameStateListener
     public Image imgItem;
     public Text labelQtyItem;
     /// <summary>
-    /// Holds the resKey and level of whichever panel was filled last. selectReceiver passes them on
-    /// to the type-list popup.
+    /// Holds the sender's resKey and level. selectReceiver passes them on to the type-list popup.
     /// </summary>
     int IdPhu;
     int Level;
@@ -97,8 +96,7 @@ public class PopupDoiPhuScript : GameStateListener
     }
 
     /// <summary>
-    /// This draws the target with this.Level, the sender's level, before Level is overwritten
-    /// below. Moving the assignments above the sprite call would change which level is used.
+    /// The target is the picked type at the sender's level (this.Level).
     /// </summary>
     public void initReceiver()
     {
@@ -114,10 +112,8 @@ public class PopupDoiPhuScript : GameStateListener
         // The target's stats are not known until the server rolls them, so placeholders are shown.
         chiso3.text = "???";
         chiso4.text = "???";
-        txt_level1.text = "" + mGEM.level;
+        txt_level1.text = "" + this.Level;
         name1.text = mGEM.name;
-        this.Level = mGEM.level;
-        this.IdPhu = mGEM.resKey;
 
 	}
 
