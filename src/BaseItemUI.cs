@@ -34,8 +34,8 @@ public class BaseItemUI : MonoBehaviour
 
 	/// <summary>
 	/// The pictures of the thing resKey of kind type. level picks the border: an item's quality,
-	/// a gem's or kung fu's border tier, a hero's level, a charm's level (its border is the tier
-	/// above). isSoul marks the icon of its souls (pieces) with the soul mask; otherwise there is
+	/// a gem's or kung fu's border tier, a hero's level, a charm's or a stone's level (a charm's
+	/// border is the tier above); a horse (101) and its souls (19) show the horse's card. isSoul marks the icon of its souls (pieces) with the soul mask; otherwise there is
 	/// no mask. typeMaterial, the kind of a material, has no picture of its own here.
 	/// </summary>
 	public ItemTexture parseFromType(int type, int resKey, int level, int typeMaterial, bool isSoul)
@@ -65,6 +65,14 @@ public class BaseItemUI : MonoBehaviour
 			case 12:
 				texture.iconSprite = Util.createSpriteCophu(resKey, level);
 				texture.borderSprite = Util.getItemBorder(level + 1);
+				break;
+			case 15:
+			case 16:
+				texture.iconSprite = Util.getSpriteStone(resKey, level);
+				break;
+			case 19:
+			case 101:
+				texture.iconSprite = Util.getSpriteHorseCard(resKey);
 				break;
 			default:
 				texture.iconSprite = Util.createSprite("Images/Common/Icon/item_" + type);

@@ -84,6 +84,15 @@ public class BaseRewardItem : MonoBehaviour
 		{
 			return Util.createSprite("Images/Common/Icon/item_gold");
 		}
+		// A stone (15) or its souls (16), drawn at level 1: a reward holds no level.
+		if (reward.creatorType == 15 || reward.creatorType == 16)
+		{
+			return Util.getSpriteStone(reward.resKey, 1);
+		}
+		if (reward.creatorType == 101 || reward.creatorType == 19)
+		{
+			return Util.getSpriteHorseCard(reward.resKey);
+		}
 		return Util.createSprite("Images/Common/Icon/item_" + reward.creatorType);
 	}
 
@@ -116,6 +125,23 @@ public class BaseRewardItem : MonoBehaviour
 		if (reward is GoldReward)
 		{
 			return "Vàng";
+		}
+		GGDataBase db = GGDataBase.getInstanse();
+		if ((reward.creatorType == 15 || reward.creatorType == 16) && db.dataStone.ContainsKey(reward.resKey))
+		{
+			return db.dataStone[reward.resKey].name;
+		}
+		if (reward.creatorType == 101 || reward.creatorType == 19)
+		{
+			return db.getHorse(reward.resKey).name;
+		}
+		if (reward.creatorType == 20 && db.horseFood.ContainsKey(reward.resKey))
+		{
+			return db.horseFood[reward.resKey].name;
+		}
+		if (reward.creatorType == 21 && db.horseEquip.ContainsKey(reward.resKey))
+		{
+			return db.horseEquip[reward.resKey].name;
 		}
 		return reward.name;
 	}

@@ -150,6 +150,7 @@ public class GemTests
 			Play.Settle();
 			Assert.Equal("Sở hữu 0 Đá Hồn Hỏa cấp 3", Text(popup + "labelnumberSohuu"));
 			Assert.Equal("Ghép", Text(popup + "Action_btn"));
+			Assert.Contains(popup + "item1/m_ImgItem  Image: Images/Stone/1_3", Play.Show());
 
 			play.Do("call PopupStoneUpgradeScript.upgradeGem");
 			const string fusion = "CanvasPopup/PopupUpgradeSoulStone(Clone)/";
