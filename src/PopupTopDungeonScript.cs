@@ -9,7 +9,7 @@ public class PopupTopDungeonScript : GameStateListener
 	public VerticalPoolGroup m_ScrollViewPool;
 
 	/// <summary>
-	/// One ranking row. mAi holds the level as text, and mIndex receives the user id.
+	/// One ranking row. mAi holds the level as text, mIndex the rank (from 1), userId the player.
 	/// </summary>
 	public class TopDungeonPlayer
 	{
