@@ -133,6 +133,15 @@ public class HeroTests
 			List<string> grid = Rows(screen, "Canvas/PanelCenter/Form/Hero" + Cell);
 			Assert.Contains("/hero  Image: Images/Hero/Head/3", grid[2]);
 			Assert.Contains("/hero  Image: Images/Common/Icon/item_none", grid[3]);
+
+			// An item's details stay open outside the inventory, without the upgrade row, and close whole.
+			play.Do("call Canvas/CatalougeScene/tabItem:TabScript.onClick");
+			play.Do("call Canvas/PanelCenter/Form/Item" + Cell + ":CatalougeHeroItemScript.onClick");
+			screen = Play.Show();
+			Assert.Contains("CanvasPopup/PopupItemInfor(Clone)/name  Text: \"Thanh Phong Kiếm\"", screen);
+			Assert.Null(Play.Line(screen, "CanvasPopup/PopupItemInfor(Clone)/buttons"));
+			play.Do("call PopupItemInfor.onClose");
+			Assert.False(Play.Shown("CanvasPopup/PopupItemInfor(Clone)"));
 		}
 	}
 
@@ -243,7 +252,7 @@ public class HeroTests
 			play.Do("call HeroInfoPopupScript.onSearch");
 			Assert.Contains("\"Bạn chưa sở hữu tướng này\"", Toast());
 			play.Do("call HeroInfoPopupScript.upgradeHero");
-			Assert.Contains("\"Bạn không sở hữu tướng này!!!!\"", Toast());
+			Assert.Contains("\"Bạn không sở hữu tướng này\"", Toast());
 			Assert.True(Play.SceneIs("BasicHeroScene"));
 			play.Do("call HeroInfoPopupScript.onCancel");
 

@@ -186,6 +186,11 @@ public class LineUpTests
 			play.Do("call PopupListHeroBatQuai.onClickGho");
 			Assert.Contains(BatQuai + "objHero_0/BG/item  Image: Images/HomeScene/plus", Play.Show());
 
+			Tap("call PopupBatQuaiScript.help");
+			Assert.True(Play.Shown("CanvasPopup/PopupHelp(Clone)"));
+			play.Do("call PopupHelp.btnClose");
+			Assert.False(Play.Shown("CanvasPopup/PopupHelp(Clone)"));
+
 			play.Do("call PopupBatQuaiScript.upgradeBatquai");
 			screen = Play.Show();
 			Assert.Contains("PopupUpgradeBatQuai(Clone)/txt_Bac  Text: \"Bậc: 2\"", screen);

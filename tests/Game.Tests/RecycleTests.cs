@@ -98,11 +98,12 @@ public class RecycleTests
 			play.Do("call " + HeroCell + ":CardHeroItemScript.onClick");
 			string screen = Play.Show();
 			Assert.Contains(P + "sendername  Text: \"Hoàng Lân\"", screen);
-			Assert.Contains(P + "m_TfBonus/ItemReward(Clone)/m_ImgIcon  Image: Images/Common/Icon/item_15", screen);
+			Assert.Contains(P + "m_TfBonus/ItemReward(Clone)/m_ImgIcon  Image: Images/Stone/1_1", screen);
 
 			Confirm(play, "PopupThuHoiDaScript", "phanRa");
 			screen = Play.Show();
 			Assert.Contains(P + "labelQtyItem  Text: \"1\"", screen);
+			Assert.Contains(Gif + "m_TxtName  Text: \"Đá Hồn Hỏa\"", screen);
 			Assert.Contains(Gif + "m_TxtNumber  Text: \"x8.000\"", screen);
 			Assert.Contains(Toast("Thu hồi đá hồn thành công, bạn hãy vào hòm đồ để xem!"), screen);
 			Assert.True(UserModel.User.getHero(3).isUpdateStone);
@@ -150,6 +151,7 @@ public class RecycleTests
 			Confirm(play, "PopupThuHoiNguaScript", "tayDiem");
 			screen = Play.Show();
 			Assert.Contains(P + "labelQtyItem  Text: \"1\"", screen);
+			Assert.Contains(Gif + "m_TxtName  Text: \"Cỏ Non\"", screen);
 			Assert.Contains(Gif + "m_TxtNumber  Text: \"x15.000\"", screen);
 			Assert.Contains(Toast("Thu hồi điểm ngựa thành công, bạn hãy vào danh sách ngựa để cộng lại điểm!"), screen);
 		}
@@ -281,7 +283,12 @@ public class RecycleTests
 			screen = Play.Show();
 			Assert.Contains(P + "name  Text: \"Hổ Phù\"", screen);
 			Assert.Contains(P + "name1  Text: \"Long Phù\"", screen);
+			Assert.Contains(P + "txt_level1  Text: \"2\"", screen);
 			Assert.Contains(P + "chiso3  Text: \"???\"", screen);
+			// Asked again, the list still offers the other types than the sender's, at its level.
+			Tap("call PopupDoiPhuScript.selectReceiver");
+			Assert.Contains(Popups + "PopupListPhuChange(Clone)/lstPhu_0/labelName  Text: \"Quy Phù Tinh Luyện II\"", Play.Show());
+			Tap("call " + Popups + "PopupListPhuChange(Clone)/lstPhu_1:CophuItemScript.onClick");
 
 			Confirm(play, "PopupDoiPhuScript", "Doingoc");
 			screen = Play.Show();
