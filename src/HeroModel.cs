@@ -91,8 +91,8 @@ public class HeroModel
 	public string m_ScreennameOwner = string.Empty;
 
 	/// <summary>
-	/// A player's hero: the db_hero template with the server's level, stars, line-up place and
-	/// souls. mine puts it in the player's own heroes, in place of the one with the same id.
+	/// A player's hero: the db_hero template with the server's level, stats, stars, line-up place
+	/// and souls. mine puts it in the player's own heroes, in place of the one with the same id.
 	/// </summary>
 	public static HeroModel parse(PbHero pb, bool mine = false)
 	{
@@ -107,6 +107,12 @@ public class HeroModel
 		hero.number = pb.number;
 		hero.slotNumber = pb.slotNumber;
 		hero.stone_level = pb.stoneLevel;
+		// Its own attack, defence, health and rage: those the server sends (HERO_FULL_INFO with the
+		// bonuses, a league team), else the template's at the hero's level.
+		hero.atk = pb.attack > 0 ? pb.attack : hero.getBaseAtk(pb.level);
+		hero.def = pb.defense > 0 ? pb.defense : hero.getBaseDef(pb.level);
+		hero.hp = pb.hp > 0 ? pb.hp : hero.getBaseHp(pb.level);
+		hero.anger = pb.anger > 0 ? pb.anger : hero.anger;
 		hero.lstSkin = new List<SkinModel>();
 		hero.listItems = new List<ItemModel>();
 		hero.listKungfu = new List<KungFuModel>();
@@ -189,11 +195,11 @@ public class HeroModel
 
 	/// <summary>
 	/// A stat at a level, from the db_hero template: its base value and its growth for each level
-	/// past the first.
+	/// past the first (a soul, level 0, has the first level's).
 	/// </summary>
 	static int pointAt(int basePoint, float grow, int level)
 	{
-		return (int)(basePoint + grow * (level - 1));
+		return (int)(basePoint + grow * System.Math.Max(level - 1, 0));
 	}
 
 	HeroModel template()

@@ -53,7 +53,8 @@ namespace pbdson
 		public int position;
 
 		/// <summary>
-		/// The hero's stats in a league team (LIENDAU_GET_LIST_TEAM).
+		/// The hero's full stats, bonuses included (HERO_FULL_INFO, a league team's
+		/// LIENDAU_GET_LIST_TEAM); 0 when not sent.
 		/// </summary>
 		[ProtoMember(13)]
 		public int attack;

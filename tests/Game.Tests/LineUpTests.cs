@@ -56,7 +56,8 @@ public class LineUpTests
 			Assert.Contains(Card(1) + "/imgHero  Image: Images/Hero/Card/2", screen);
 			Assert.Contains(Card(2) + "  Alpha: 0", screen);
 			Assert.Contains(Scene + "labelName  Text: \"Lạc Phong\"", screen);
-			Assert.Contains(Scene + "labelAtk  Text: \"150\"", screen);
+			// Lạc Phong's attack at level 10: 150 and 2.5 a level.
+			Assert.Contains(Scene + "labelAtk  Text: \"172\"", screen);
 
 			// Dropped on no other card, the card goes back.
 			Drag(0, -1);
@@ -78,7 +79,9 @@ public class LineUpTests
 	[Fact]
 	public void AHeroPickedTakesTheCardOfTheHeroShown()
 	{
-		using (Play play = OpenLineUp())
+		JObject world = Play.World();
+		world["HERO_FULL_INFO"]["value"]["aHero"][2]["attack"] = 333;
+		using (Play play = OpenLineUp(world))
 		{
 			Tap("call " + Card(1) + ":CardHeroSorting.OnPointerClick");
 			Assert.Contains(Scene + "labelName  Text: \"Trần Vũ\"", Play.Show());
@@ -88,6 +91,8 @@ public class LineUpTests
 			Assert.Contains(Card(1) + "/imgHero  Image: Images/Hero/Card/3", screen);
 			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", screen);
 			Assert.Contains(Scene + "labelName  Text: \"Hoàng Lân\"", screen);
+			// The fates changed: his full attack comes from HERO_FULL_INFO.
+			Assert.Contains(Scene + "labelAtk  Text: \"333\"", screen);
 		}
 	}
 
