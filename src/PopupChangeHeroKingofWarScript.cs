@@ -93,10 +93,11 @@ public class PopupChangeHeroKingofWarScript : GameStateListener
             hero.slotNumber = i;
             lstHeroLoaded.Add(hero);
         }
-        // Hidden first so slots beyond the chosen team stay empty.
+        // Hidden and emptied first so slots beyond the chosen team stay empty.
         for (int i = 0; i < lstSlot.Length; i++)
         {
             lstSlot[i].GetComponent<CanvasGroup>().alpha = 0;
+            lstSlot[i].hasHero = false;
         }
         for (int i = 0; i < lstHeroLoaded.Count; i++)
         {

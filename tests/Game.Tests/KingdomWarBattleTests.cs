@@ -111,6 +111,27 @@ public class KingdomWarBattleTests
 	}
 
 	[Fact]
+	public void ATeamPickedFromTheGridHoldsOnlyThePickedHeroes()
+	{
+		using (Play play = new Play())
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.dantran");
+			play.Do("call PopupChangeHeroKingofWarScript.ButtonGoToSelectClick");
+			string head = Team + "m_GoPopupSelectHeros/m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)";
+			play.Do("call " + head + "[1]:HeroHeadLienDau.onClick");
+			play.Do("call " + head + "[0]:HeroHeadLienDau.onClick");
+			play.Do("call PopupGridSelectHeros.ButtonOkClick");
+			string screen = Play.Show();
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/2", screen);
+			Assert.Contains(Card(1) + "/imgNumber  Image: Images/SortCardScene/2", screen);
+			// The old team's card in panel 2 is hidden and neither numbered nor saved.
+			Assert.Contains(Card(2) + "  Alpha: 0", screen);
+			Assert.False(GameObject.Find(Card(2)).GetComponent<SortCardKingdomWar>().hasHero);
+		}
+	}
+
+	[Fact]
 	public void ARankingRowShowsThePlayersPlaceAndNation()
 	{
 		GameObject go = new GameObject("row");
