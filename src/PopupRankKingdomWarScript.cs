@@ -58,9 +58,12 @@ public class PopupRankKingdomWarScript : GameStateListener {
 			TabScript script = tabTransform.GetComponent<TabScript>();
 			script.onClickCallback((object data) => {
 				this.tabClicks(script.tabId);
+				initData();
 			});
 		}
+		// The tab is switched, then initData shows its points and asks for its rows, once.
 		this.tabClicks(TAB_ONE);
+		initData();
 		// Set currentFills to match the caption so the fillterData call below finds them equal and
 		// does not reload. currentFill was already set by showYourself before Start ran.
 		if (currentFill == 1) {
@@ -115,8 +118,8 @@ public class PopupRankKingdomWarScript : GameStateListener {
 		}
 	}
 	/// <summary>
-	/// Without refresh, clicking the active tab does nothing. With refresh, the tab is reselected
-	/// and reloaded even if it is already active.
+	/// Without refresh, clicking the active tab does nothing, and the caller loads the tab
+	/// (initData). With refresh, the tab is reselected and reloaded even if it is already active.
 	/// </summary>
 	private void tabClicks(int tabId, bool refresh = false) {
 		if (!refresh) {
@@ -139,14 +142,6 @@ public class PopupRankKingdomWarScript : GameStateListener {
 				} else {
 					Util.showGo(lstForm[i]);
 				}
-			}
-			switch (currentTab) {
-			case TAB_ALL:
-				initDataAll();
-				break;
-			case TAB_ONE:
-				initDataOne();
-				break;
 			}
 		} else {
 			currentTab = tabId;
