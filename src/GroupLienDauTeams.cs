@@ -30,6 +30,8 @@ public abstract class GroupLienDauTeams : GameStateListener
 				m_TabsTeam.SetTabActive((int)data);
 			});
 		}
+		// A drop makes the team the formation's: its heroes on the slots their cards stand on.
+		m_PanelFormation.mFormationChangedCb = formation => Teams[m_CurrentTabIdx] = new List<HeroModel>(formation.m_ListHeroInTeam);
 	}
 
 	protected List<HeroModel> CurrentTeam

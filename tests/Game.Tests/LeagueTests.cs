@@ -63,6 +63,13 @@ public class LeagueTests
 			Drag(play, 1, "0,0");
 			Assert.Equal("2", Order(1));
 			Assert.Equal(new Vector2(0, 0), CardAt(1).GetComponent<RectTransform>().anchoredPosition);
+			// Another tab and back, then the picker's OK: the dragged order stays.
+			play.Do("call " + Def + "m_TabsTeam/m_LstTab_0:TabScript.onClick");
+			play.Do("call " + Def + "m_TabsTeam/m_LstTab_1:TabScript.onClick");
+			play.Do("call GroupLienDauDef.ButtonChooseHerosClick");
+			play.Do("call GroupLienDauDef.ButtonChooseOkClick");
+			Assert.Equal("2", Order(1));
+			Assert.Equal(new Vector2(0, 0), CardAt(1).GetComponent<RectTransform>().anchoredPosition);
 
 			play.Do("call GroupLienDauDef.ButtonSaveClick");
 			Assert.Contains("Text: \"Đã lưu đội hình liên đấu\"", Play.Show());
