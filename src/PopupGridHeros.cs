@@ -91,8 +91,9 @@ public class PopupGridHeros : MonoBehaviour
 
     private void CheckFilter()
     {
-        // Lowercased before comparing, so a change only in case does not run the filter again.
-        string formFilter = m_InputFilter.text.ToLower();
+        // Lowercased and without accents before comparing, as the names' search keys are, so a
+        // change only in case or accents does not run the filter again.
+        string formFilter = RemoveSign4VietnameseString(m_InputFilter.text).ToLower();
         if (!formFilter.Equals(mLastFilter))
         {
             mLastFilter = formFilter;
@@ -145,8 +146,7 @@ public class PopupGridHeros : MonoBehaviour
                 continue;
             }
 
-            // The filter arrives lowercase but keeps its accents, while desc has none, so accented
-            // input finds no match.
+            // The filter arrives lowercase and without accents, as desc is.
             if (hero.desc.Contains(filter) || filter == string.Empty)
             {
                 lstFilterHeroModel.Add(hero);

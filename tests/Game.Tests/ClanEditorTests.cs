@@ -125,7 +125,7 @@ public class ClanEditorTests
 		using (Open())
 		{
 			Tap("call " + Slot(2) + ":SlotFormation.OnPointerClick");
-			Tap("type " + Scene + "m_PopupGridHeros/m_InputFilter tran");
+			Tap("type " + Scene + "m_PopupGridHeros/m_InputFilter Trần");
 			Play.Frames(40);
 			string screen = Play.Show();
 			Assert.Contains(Grid + "/m_TextHeroName  Text: \"Trần Vũ\"", screen);
