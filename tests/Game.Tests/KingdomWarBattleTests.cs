@@ -100,11 +100,12 @@ public class KingdomWarBattleTests
 			Assert.Contains("m_TextRank  Text: \"2\"", screen);
 			Assert.Contains("m_TextNuoc  Text: \"Nước: Ngô\"", screen);
 			Assert.Contains("labelPoint  Text: \"Điểm chiến tích: 120\"", screen);
-			// The season tab shows the season's points and its rows, asked for once.
+			// The season tab shows the season's points and only its rows, asked for once.
 			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/tabGroups/Tab_1:TabScript.onClick");
 			screen = Play.Show();
 			Assert.Contains("labelPoint  Text: \"Điểm chiến tích: 3400\"", screen);
-			Assert.Single(screen.Split('\n'), l => l.EndsWith("m_ScrollViewPoolAll/m_ScrollRect/content/m_CellPrefabs_0(Clone)/m_TextPlayerName  Text: \"Tiểu Long\""));
+			Assert.Single(screen.Split('\n'), l => l.EndsWith("lstForm_1/m_ScrollViewPoolAll/m_ScrollRect/content/m_CellPrefabs_0(Clone)/m_TextPlayerName  Text: \"Tiểu Long\""));
+			Assert.DoesNotContain("lstForm_0", screen);
 			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/fillter:Dropdown.set_value 2");
 			Assert.Contains("fillter/captionText  Text: \"Thục\"", Play.Show());
 			play.Do("call PopupRankKingdomWarScript.closeClick");
