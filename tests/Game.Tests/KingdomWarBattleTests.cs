@@ -99,6 +99,15 @@ public class KingdomWarBattleTests
 			Assert.Single(screen.Split('\n'), l => l.EndsWith("m_TextPlayerName  Text: \"Tiểu Long\""));
 			Assert.Contains("m_TextRank  Text: \"2\"", screen);
 			Assert.Contains("m_TextNuoc  Text: \"Nước: Ngô\"", screen);
+			Assert.Contains("labelPoint  Text: \"Điểm chiến tích: 120\"", screen);
+			// The season tab shows the season's points and only its rows, asked for once.
+			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/tabGroups/Tab_1:TabScript.onClick");
+			screen = Play.Show();
+			Assert.Contains("labelPoint  Text: \"Điểm chiến tích: 3400\"", screen);
+			Assert.Single(screen.Split('\n'), l => l.EndsWith("lstForm_1/m_ScrollViewPoolAll/m_ScrollRect/content/m_CellPrefabs_0(Clone)/m_TextPlayerName  Text: \"Tiểu Long\""));
+			Assert.DoesNotContain("lstForm_0", screen);
+			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/fillter:Dropdown.set_value 2");
+			Assert.Contains("fillter/captionText  Text: \"Thục\"", Play.Show());
 			play.Do("call PopupRankKingdomWarScript.closeClick");
 
 			play.Do("call KingdomWarScene.chucquanClick");
@@ -107,6 +116,27 @@ public class KingdomWarBattleTests
 			Assert.Contains("m_TfBonus/ItemReward(Clone)/m_TxtNumber  Text: \"x5.000\"", screen);
 			play.Do("call PopupArchiveScript.receiveBongloc");
 			Assert.DoesNotContain("PopupGif(Clone)", Play.Show());
+		}
+	}
+
+	[Fact]
+	public void ATeamPickedFromTheGridHoldsOnlyThePickedHeroes()
+	{
+		using (Play play = new Play())
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.dantran");
+			play.Do("call PopupChangeHeroKingofWarScript.ButtonGoToSelectClick");
+			string head = Team + "m_GoPopupSelectHeros/m_SelectHeros/m_TfScrollContent/m_PrefabHeroHead(Clone)";
+			play.Do("call " + head + "[1]:HeroHeadLienDau.onClick");
+			play.Do("call " + head + "[0]:HeroHeadLienDau.onClick");
+			play.Do("call PopupGridSelectHeros.ButtonOkClick");
+			string screen = Play.Show();
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/2", screen);
+			Assert.Contains(Card(1) + "/imgNumber  Image: Images/SortCardScene/2", screen);
+			// The old team's card in panel 2 is hidden and neither numbered nor saved.
+			Assert.Contains(Card(2) + "  Alpha: 0", screen);
+			Assert.False(GameObject.Find(Card(2)).GetComponent<SortCardKingdomWar>().hasHero);
 		}
 	}
 
