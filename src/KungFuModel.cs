@@ -28,6 +28,14 @@ public class KungFuModel : Creator
 	/// </summary>
 	public float getCurrentPoint()
 	{
+		return getPointAt(level);
+	}
+
+	/// <summary>
+	/// The percent it gives at that level.
+	/// </summary>
+	public float getPointAt(int level)
+	{
 		return point + rate * (level - 1);
 	}
 

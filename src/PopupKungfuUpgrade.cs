@@ -71,7 +71,7 @@ public class PopupKungfuUpgrade : GameStateListener
 		iconKungfu.sprite = Util.createSpriteKungfu(mKungFu.resKey);
 		iconStart.sprite = Util.getSpriteIconByType(mKungFu.point_type);
 		level.text = "Cấp: " + mKungFu.level + " → " + next;
-		labelStart.text = mKungFu.getCurrentPoint() + "%<color='#00ff00'> → " + (mKungFu.point + mKungFu.rate * (next - 1)) + "%</color>";
+		labelStart.text = mKungFu.getCurrentPoint() + "%<color='#00ff00'> → " + mKungFu.getPointAt(next) + "%</color>";
 	}
 
 	public void upgrade()
