@@ -35,8 +35,9 @@ public class BaseItemUI : MonoBehaviour
 	/// <summary>
 	/// The pictures of the thing resKey of kind type. level picks the border: an item's quality,
 	/// a gem's or kung fu's border tier, a hero's level, a charm's or a stone's level (a charm's
-	/// border is the tier above); a horse (101) and its souls (19) show the horse's card. isSoul marks the icon of its souls (pieces) with the soul mask; otherwise there is
-	/// no mask. typeMaterial, the kind of a material, has no picture of its own here.
+	/// border is the tier above); a horse (101) and its souls (19) show the horse's card. isSoul
+	/// marks the icon of its souls (pieces) with the soul mask; otherwise there is no mask.
+	/// typeMaterial, the kind of a material, has no picture of its own here.
 	/// </summary>
 	public ItemTexture parseFromType(int type, int resKey, int level, int typeMaterial, bool isSoul)
 	{
