@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Events of the Unity engine: UnityAction and UnityEvent, which hold
-// listeners added at run time and call them in order on Invoke.
+// the persistent calls a scene or prefab line sets and the listeners added at run time, and call
+// them in that order on Invoke.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -13,11 +15,13 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		protected readonly List<Delegate> listeners = new List<Delegate>();
+		/// <summary>The calls a scene or prefab line sets: a clone carries them, RemoveAllListeners keeps them.</summary>
+		internal readonly List<Delegate> persistentCalls = new List<Delegate>();
 		public void RemoveAllListeners() { listeners.Clear(); }
 		public int GetPersistentEventCount() { return 0; }
 		protected void Each<TD>(Action<TD> call) where TD : Delegate
 		{
-			foreach (Delegate d in listeners.ToArray()) call((TD)d);
+			foreach (Delegate d in persistentCalls.Concat(listeners).ToArray()) call((TD)d);
 		}
 	}
 

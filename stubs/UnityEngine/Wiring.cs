@@ -7,7 +7,7 @@
 // or List of them gets a fixed number of such children (or the game scripts of that type already
 // in the tree, or the children listed as field_0, field_1 ...); art gets a blank placeholder.
 // Cloner: Instantiate's deep copy of a live object's tree, references inside the tree pointing at
-// the clones.
+// the clones, events carrying their persistent calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -198,14 +198,16 @@ namespace UnityEngine
 			List<FieldInfo> all = new List<FieldInfo>();
 			for (Type t = type; t != null && t.Assembly == engine && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				all.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(f => !f.IsInitOnly && !typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
+					.Where(f => (!f.IsInitOnly || typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
 			return all.Concat(type.BaseType != null && type.BaseType.Assembly != engine ? Wiring.SerializedFields(type.BaseType) : new FieldInfo[0]);
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in Fields(from.GetType()))
-				f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
+				// An event keeps the clone's own listeners and carries the persistent calls, as Unity's clone does.
+				if (f.GetValue(from) is Events.UnityEventBase e && f.GetValue(to) is Events.UnityEventBase own) own.persistentCalls.AddRange(e.persistentCalls);
+				else f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)

@@ -67,6 +67,7 @@ public class KingdomWarBattleTests
 		// A rank not reached yet: its salary cannot be claimed.
 		world["CIVIL_MILITARY_STATUS"]["value"]["aVector"][0]["aLong"][5] = 0;
 		using (Play play = new Play(world))
+		using (Recorder server = new Recorder(play.Server))
 		{
 			OpenKingdom(play);
 			play.Do("call KingdomWarScene.dantran");
@@ -106,8 +107,15 @@ public class KingdomWarBattleTests
 			Assert.Contains("labelPoint  Text: \"Điểm chiến tích: 3400\"", screen);
 			Assert.Single(screen.Split('\n'), l => l.EndsWith("lstForm_1/m_ScrollViewPoolAll/m_ScrollRect/content/m_CellPrefabs_0(Clone)/m_TextPlayerName  Text: \"Tiểu Long\""));
 			Assert.DoesNotContain("lstForm_0", screen);
+			// The popup's dropdown, cloned from the prefab, asks for each nation's season rows once.
 			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/fillter:Dropdown.set_value 2");
 			Assert.Contains("fillter/captionText  Text: \"Thục\"", Play.Show());
+			Assert.Equal(new long[] { 0, 3 }, server.Sent(XConstant.USER_RANK_TOP).Last());
+			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/fillter:Dropdown.set_value 1");
+			Assert.Equal(new long[] { 0, 2 }, server.Sent(XConstant.USER_RANK_TOP).Last());
+			int asked = server.Sent(XConstant.USER_RANK_TOP).Count;
+			play.Do("call CanvasPopup/PopupRankKingofWar(Clone)/fillter:Dropdown.set_value 2");
+			Assert.Equal(asked, server.Sent(XConstant.USER_RANK_TOP).Count);
 			play.Do("call PopupRankKingdomWarScript.closeClick");
 
 			play.Do("call KingdomWarScene.chucquanClick");
