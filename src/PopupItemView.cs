@@ -250,7 +250,8 @@ public class PopupItemView : GameStateListener
 			}
 		} else if(actionId == XConstant.THUHOI_NGUA_RESULT || actionId == XConstant.RECOVERY_HERO_SOUL_RESULT 
 			|| actionId == XConstant.SPLIT_STONE_HERO_RESULT || actionId == XConstant.RECOVERY_BOIDUONG_RESULT
-			|| actionId == XConstant.THE_DOIVOCONG_RESULT || actionId == XConstant.RESET_SKILL_GUILD_RESULT) {
+			|| actionId == XConstant.THE_DOIVOCONG_RESULT || actionId == XConstant.RESET_SKILL_GUILD_RESULT
+			|| actionId == XConstant.COPHU_TINHLUYEN) {
 			m_CountItem--;
 			iconItem.fillTextNum(m_CountItem);
 			if(m_CountItem <= 0){

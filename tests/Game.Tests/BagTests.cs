@@ -151,6 +151,8 @@ public class BagTests
 			Assert.Contains("CanvasPopup/Cophu_open(Clone)/m_name  Text: \"Quy Phù\"", screen);
 			Assert.Contains("CanvasPopup/Cophu_open(Clone)/m_point2  Text: \"8%\"", screen);
 			Assert.Contains(popup + "m_TxtItemNum  Text: \"0\"", screen);
+			// The item view behind counts the material used: none left, it closes.
+			Assert.DoesNotContain("CanvasPopup/PopupItemView(Clone)", screen);
 			Assert.False(UserModel.User.getAllCophu);
 
 			play.Do("call PopupMakeCophu.makeClick");
