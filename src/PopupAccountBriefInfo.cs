@@ -70,9 +70,9 @@ public class PopupAccountBriefInfo : GameStateListener
 			UserData user = GGHttpRequest.parse<UserData>(data);
 			m_TxtName.text = user.name;
 			m_TxtLevel.text = "Cấp: " + user.level;
-			m_TxtTrophy.text = user.trophy + string.Empty;
+			m_TxtTrophy.text = Util.FormatThreeDot(user.trophy);
 			m_TxtClan.text = user.clanName;
-			m_TxtLucChien.text = "LC: " + user.lucChien;
+			m_TxtLucChien.text = "LC: " + Util.FormatThreeDot(user.lucChien);
 			for (int i = 0; i < m_LstHero.Length; i++)
 			{
 				m_LstHero[i].gameObject.SetActive(i < user.aHero.Count);

@@ -243,6 +243,8 @@ public class PvpTests
 			const string Profile = "CanvasPopup/PopupAccountBriefInfo(Clone)/";
 			screen = Play.Show();
 			Assert.Contains(Profile + "m_TxtClan  Text: \"Hắc Long Bang\"", screen);
+			Assert.Contains(Profile + "m_TxtTrophy  Text: \"2.450\"", screen);
+			Assert.Contains(Profile + "m_TxtLucChien  Text: \"LC: 28.600\"", screen);
 			Assert.Contains(Profile + "m_LstHero_1/imgHead  Image: Images/Hero/Head/5", screen);
 			Assert.DoesNotContain(Profile + "m_LstHero_2", screen);
 			play.Do("call PopupAccountBriefInfo.challengeClick");
