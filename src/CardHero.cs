@@ -27,11 +27,11 @@ public class CardHero : MonoBehaviour {
 	private List<EffectTurn> listEffect = new List<EffectTurn> ();
 	private int EFF_STUN = 1;
 	/// <summary>
-	/// Only a health of exactly zero counts as dead.
+	/// A health of zero or below counts as dead.
 	/// </summary>
 	public bool isDead()
 	{
-		if (currentHealth == 0)
+		if (currentHealth <= 0)
 		{
 			return true;
 		}
