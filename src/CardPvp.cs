@@ -36,6 +36,7 @@ public class CardPvp : MonoBehaviour
             bgr.sprite = Util.getSpriteBgrClassType(HeroType);
             classType.sprite = Util.getClassType(HeroType);
             classType.gameObject.SetActive(true);
+            gameObject.SetActive(true);
 
             // Kiểm tra kim phượng điệp
             if (hm.starOver > 0)
