@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// A drag-and-drop slot card. The shared scene fields card (being dragged) and cardSwitch (under
 /// the pointer) coordinate a swap.
 /// </summary>
-public class EditorCardHero : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerEnterHandler, IPointerClickHandler
+public class EditorCardHero : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
 {
     #region needed variable
     public int slotNumber;
@@ -76,6 +76,15 @@ public class EditorCardHero : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (mScene.card != null && mScene.card != this)
         {
             mScene.cardSwitch = this;
+        }
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        // Leaving the hovered card drops it as the swap target.
+        if (mScene.cardSwitch == this)
+        {
+            mScene.cardSwitch = null;
         }
     }
 
