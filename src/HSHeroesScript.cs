@@ -123,7 +123,6 @@ public class HSHeroesScript : GameStateListener {
             heroEquipScript.onHeroClickCallback(delegate(object data) {
                 int idHero = (int)data;
                 HeroModel heroInfo = UserModel.User.getHero(idHero);
-                heroInfo.getFullInfo();
                 PopupHeroEquip.IdHeroBegin = idHero;
                 // A hero marked needUpdate waits for HERO_FULL_INFO, whose handler loads the equip
                 // scene.

@@ -100,6 +100,7 @@ public class HomeTests
 	public void AHeroPickedForAnEmptySlotFillsIt()
 	{
 		using (Play play = new Play())
+		using (Recorder server = new Recorder(play.Server))
 		{
 			play.Do("call " + Slots + "2:HeroEquipScript.onAddClick");
 			string cell = "CanvasPopup/PopupListHero(Clone)/m_VPool/m_ScrollRect/content/m_CellPrefabs_0(Clone)";
@@ -107,6 +108,10 @@ public class HomeTests
 			play.Do("call " + cell + ":CardHeroItemScript.onClick");
 			Assert.Contains(Slots + "2/m_TxtName  Text: \"Hoàng Lân\"", Play.Show());
 			Assert.True(UserModel.User.getHero(3).isBattle);
+			// The line-up changed: a hero of a slot opens his equipment after one HERO_FULL_INFO.
+			play.Do("call " + Slots + "0:HeroEquipScript.onHeroClick");
+			Play.Until(() => Play.SceneIs("EquipScene"));
+			Assert.Single(server.Sent(XConstant.HERO_FULL_INFO));
 		}
 	}
 
