@@ -57,6 +57,7 @@ public class IconMahoaBattle : MonoBehaviour
 		if (evilLevel <= 0) {
 			m_GoGroupIcon.gameObject.SetActive (false);
 		} else {
+			m_GoGroupIcon.gameObject.SetActive (true);
 			if (isMaxMaHoa) {
 				m_GoBgrMax.SetActive(true);
 				m_GoBgrNormal.SetActive(false);
