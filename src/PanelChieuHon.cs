@@ -40,6 +40,10 @@ public class PanelChieuHon : BasePanel {
 		if (UserModel.getInstance ().miniChieuHon.time1 > 0) {
 			btnSoulGold1.SetActive (true);
 			btnSoul1.SetActive(false);
+		} else {
+			labelTime1.text = string.Empty;
+			btnSoulGold1.SetActive (false);
+			btnSoul1.SetActive(true);
 		}
 		
 		
@@ -47,6 +51,10 @@ public class PanelChieuHon : BasePanel {
 		if (UserModel.getInstance ().miniChieuHon.time3 > 0) {
 			btnSoulGold3.SetActive (true);
 			btnSoul3.SetActive (false);
+		} else {
+			labelTime3.text = string.Empty;
+			btnSoulGold3.SetActive (false);
+			btnSoul3.SetActive (true);
 		}
 		if (UserModel.getInstance ().miniChieuHon.time1 > 0) {
 			// Counts down from the elapsed time since the last tick; when it reaches zero or below
