@@ -265,14 +265,17 @@ public class PopupBatQuaiScript : GameStateListener {
                     {
                         hide(objHelp.transform);
                     }
-                    // Icons are filled from index 0 but never cleared here. When fewer bonuses
-                    // arrive than before, the old icons stay visible unless none are active at
-                    // all.
+                    // Icons are filled from index 0. Icons past the last filled one are hidden
+                    // after the loop.
                     stype[count].gameObject.SetActive(true);
                     stype[count].sprite = getSpriteIcon(i+1);
                     ltype[count].text = k + "%";
                     ani.AnimationState.SetAnimation(0, "amination", true);
                 }
+            }
+            for (int j = count + 1; j < stype.Length; j++)
+            {
+                hide(stype[j].transform);
             }
             // No positive bonus came back. The help panel is shown again, the first two icons are
             // hidden and the animation returns to idle.

@@ -243,5 +243,18 @@ public class LineUpTests
 			Assert.Contains(BatQuai + "ani  Spine: Idle", screen);
 			Assert.Equal("[0,0,0,0,0,0,0,0]", UserModel.User.subTeam[1].Replace(" ", ""));
 		}
+		// Fewer bonuses than shown: the icons past them go.
+		world["LOGIN"]["value"]["subTeam"] = new JArray("[0,-1,-1,-1,-1,-1,-1,-1]", "[5,0,4,0,0,0,0,0]");
+		world["BATQUAI"]["value"]["aLong"] = new JArray(0, 0, 4, 0, 0, 0, 0, 0);
+		using (Play play = OpenLineUp(world))
+		{
+			play.Do("call SortCardScene.onClickBatQuai");
+			Assert.NotNull(Play.Line(Play.Show(), BatQuai + "stype_1"));
+			Tap("call PopupBatQuaiScript.heroClick0");
+			play.Do("call CanvasPopup/PopupListHeroBatQuai(Clone)/" + PickerCell + ":CardHeroItemScript.onClick");
+			string screen = Play.Show();
+			Assert.Contains(BatQuai + "stype_0  Image: Images/Common/Icon/icon_mau", screen);
+			Assert.Null(Play.Line(screen, BatQuai + "stype_1"));
+		}
 	}
 }
