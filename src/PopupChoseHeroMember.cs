@@ -162,9 +162,9 @@ public class PopupChoseHeroMember : MonoBehaviour
                 }
                 else
                 {
-                    // Only the hero name has its accents removed, so a query typed with accents
-                    // matches nothing; the query is lowercased only.
-                    if (RemoveSign4VietnameseString(hero.name.ToLower()).Contains(heroName.ToLower()))
+                    // Both the hero name and the query are lowercased and have their accents
+                    // removed before matching.
+                    if (RemoveSign4VietnameseString(hero.name.ToLower()).Contains(RemoveSign4VietnameseString(heroName.ToLower())))
                     {
                         lstHero.Add(hero);
                     }
