@@ -207,6 +207,7 @@ public class PopupStoneUpgradeMini : GameStateListener
         {
             pbdson.CommonVector cv = GGHttpRequest.parse<pbdson.CommonVector>(data);
 
+            PopupStoneUpgradeScript.isBlockReceptGhep = false;
             Destroy(gameObject);
             AudioClip au = Resources.Load<AudioClip>("Sounds/effect/magic_snow");
             GGSoundManager.Sound.playSFX(au, false);
@@ -364,10 +365,14 @@ public class PopupStoneUpgradeMini : GameStateListener
 
 
                 }
+                else
+                {
+                    cv.aLong.RemoveAt(0);
+                }
 
 
-                // When star2IsMaterial is 0, only the flag is still in the list, since nothing was
-                // removed. That flag is read here as the star 3 flag.
+                // The star 2 block, including its flag, has been removed, so the star 3 flag is
+                // read here from index 0.
                 star3IsMaterial = (int)cv.aLong[0];
 
                 //Check if have material for star 3
