@@ -384,12 +384,16 @@ public class PopupStoneUpgradeScript : GameStateListener
                         maxLevel2 = (int)resp.aLong[3];
                         levelMember2 = (int)resp.aLong[4];
 
-                        // The five removals drop the flag and four values, but only when the flag
-                        // is 1; a 0 flag stays and is read again as HaveSlot3.
+                        // The five removals drop the flag and four values when the flag is 1; a 0
+                        // flag is removed alone below.
                         resp.aLong.RemoveAt(0);
                         resp.aLong.RemoveAt(0);
                         resp.aLong.RemoveAt(0);
                         resp.aLong.RemoveAt(0);
+                        resp.aLong.RemoveAt(0);
+                    }
+                    else
+                    {
                         resp.aLong.RemoveAt(0);
                     }
 

@@ -438,6 +438,22 @@ public class GemTests
 			Assert.True(Play.Shown("CanvasPopup/PopupUpgradeSoulStone(Clone)"));
 			Assert.Equal("Ghép", Text("CanvasPopup/PopupStoneInfo(Clone)/Action_btn"));
 		}
+		// Slot 2 empty (its flag alone): slot 3 is read after it, in both stone popups.
+		world["STONE_SOUL_FUSION_STATUS"]["value"]["aLong"] = new JArray(2, 3, 15, 2, 3, 3, 5, 3, 0, 1, 16, 3, 5, 4);
+		using (Play play = new Play(world))
+		{
+			const string fusion = "CanvasPopup/PopupUpgradeSoulStone(Clone)/";
+			PopupStoneUpgradeScript.ShowYourself(UserModel.User.getHero(1), Stone(3), 0, 0, "EquipScene");
+			Play.Settle();
+			play.Do("call PopupStoneUpgradeScript.upgradeGem");
+			Assert.False(Play.Shown(fusion + "m_Slot2"));
+			Assert.Equal("4/5", Text(fusion + "m_Slot3/m_TxtNum"));
+			Tap("call PopupUpgradeSoulStone.close");
+			PopupStoneUpgradeMini.ShowYourself(UserModel.User.getHero(1), Stone(3), 0, 0, "EquipScene");
+			Play.Settle();
+			play.Do("call PopupStoneUpgradeMini.upgradeGem");
+			Assert.Equal("4/5", Text(fusion + "m_Slot3/m_TxtNum"));
+		}
 	}
 
 	[Fact]
