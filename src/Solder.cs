@@ -92,7 +92,7 @@ public class Solder : MonoBehaviour
         txt_Name.text = name;
         lstPoints     = lstPoint;
         lstDuration = lstDurations;
-        if(lstDurations!=null)
+        if(lstDurations!=null && lstDurations.Count > 0)
         {
             // A positive first duration is what starts movement in CheckrunSolder. A null list
             // leaves duration2 at its old value, so the soldier never walks.
@@ -363,6 +363,7 @@ public class Solder : MonoBehaviour
     }
     public void cancelMove()
     {
+        index = 0;
         duration2 = 0;
         time2 = 0;
         solder.gameObject.SetActive(false);
