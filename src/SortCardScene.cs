@@ -345,7 +345,7 @@ public class SortCardScene : GameStateListener
             UserModel.User.addHero(model);
             // The struct is reset to default after each use, and onHeroCellClickCallback never
             // sets idTarget.
-            if (heroEquipInfo.idTarget != -1)
+            if (heroEquipInfo.idTarget > 0)
             {
                 // The hero is already in hero list.
                 HeroModel oldHero = UserModel.User.getHero(heroEquipInfo.idTarget);
