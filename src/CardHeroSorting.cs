@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// pointer. A tap shows the card's hero in the scene's stats. slotId is the panel the card
 /// belongs to.
 /// </summary>
-public class CardHeroSorting : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerEnterHandler, IPointerClickHandler
+public class CardHeroSorting : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
 {
 	public bool hasHero;
 	public int heroId;
@@ -51,6 +51,15 @@ public class CardHeroSorting : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 		if (mScene.card != null && mScene.card != this)
 		{
 			mScene.cardSwitch = this;
+		}
+	}
+
+	public void OnPointerExit(PointerEventData eventData = null)
+	{
+		// Leaving the hovered card drops it as the swap target.
+		if (mScene.cardSwitch == this)
+		{
+			mScene.cardSwitch = null;
 		}
 	}
 

@@ -9,7 +9,7 @@ using Holoville.HOTween;
 /// Drag-to-swap hero card. The popup's card field holds the dragged card and cardSwitch holds the
 /// card under the pointer.
 /// </summary>
-public class SortCardKingdomWar : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragHandler,IPointerEnterHandler,IPointerClickHandler
+public class SortCardKingdomWar : MonoBehaviour,IBeginDragHandler, IDragHandler, IEndDragHandler,IPointerEnterHandler,IPointerExitHandler,IPointerClickHandler
 {
 	public bool hasHero;
     private RectTransform mRectTran;
@@ -55,6 +55,14 @@ public class SortCardKingdomWar : MonoBehaviour,IBeginDragHandler, IDragHandler,
         if (mScene.card != null && mScene.card != this)
         {
             mScene.cardSwitch = this;
+        }
+    }
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        // Leaving the hovered card drops it as the swap target.
+        if (mScene.cardSwitch == this)
+        {
+            mScene.cardSwitch = null;
         }
     }
 	public void OnDrag(PointerEventData eventData)

@@ -62,6 +62,12 @@ public class LineUpTests
 			// Dropped on no other card, the card goes back.
 			Drag(0, -1);
 			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
+			// Passed over another card and dropped beside it, it goes back too.
+			Tap("call " + Card(0) + ":CardHeroSorting.OnBeginDrag");
+			Tap("call " + Card(1) + ":CardHeroSorting.OnPointerEnter");
+			Tap("call " + Card(1) + ":CardHeroSorting.OnPointerExit");
+			Tap("call " + Card(0) + ":CardHeroSorting.OnEndDrag");
+			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
 
 			Drag(0, 1);
 			screen = Play.Show();
