@@ -40,18 +40,18 @@ public class CardHero : MonoBehaviour {
 	public void initHero(battle.common.entity.HeroBattleEntity mHero)
 	{
 		this.mHero = mHero;
-		// A maxHp of zero falls back to point 11 as the maximum.
+		// A maxHp of zero falls back to the base health as the maximum.
 		if (mHero.maxHp != 0) {
 			maxHealth = mHero.maxHp;
 		} else {
-			maxHealth = mHero.getPoint(11);
+			maxHealth = mHero.getPoint(battle.dependence.BattleConfig.BASE_HP);
 		}
 
-		currentHealth = mHero.getPoint(2);
+		currentHealth = mHero.getPoint(battle.dependence.BattleConfig.HP);
 		// Fill ratio for the bar. For example, 450 of 900 health fills half.
 		float percenHp = (float)currentHealth / (float)maxHealth;
 		proHealth.setPercentHP(percenHp,0f);
-		currentStamina = mHero.getPoint(7);
+		currentStamina = mHero.getPoint(battle.dependence.BattleConfig.ANGER);
 		// Stamina is measured against a fixed maximum of 100, so 50 stamina fills half the bar.
 		float percenStamina = (float)currentStamina / (float)maxStamina; 
 		proStamina.setPercentHP (percenStamina, 0f);
