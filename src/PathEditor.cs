@@ -24,9 +24,9 @@ public class PathEditor : MonoBehaviour {
     /// Replaces this object with a full-stretch copy that keeps the same name and path points.
     /// </summary>
     public void cloneObject() {
-        GameObject lean_test_clone_3 = (GameObject)Instantiate(gameObject, gameObject.transform.parent);
+        GameObject clone = Instantiate(gameObject, gameObject.transform.parent);
 
-        RectTransform recttransform = lean_test_clone_3.GetComponent<RectTransform>();
+        RectTransform recttransform = clone.GetComponent<RectTransform>();
         recttransform.anchorMin = new Vector2(0, 0);
         recttransform.anchorMax = new Vector2(1, 1);
         recttransform.pivot = new Vector2(0.5f, 0.5f);
@@ -35,18 +35,18 @@ public class PathEditor : MonoBehaviour {
 
         // Children are destroyed one by one to strip the cloned copies before the originals are
         // moved in.
-        for (int i=0; i<lean_test_clone_3.transform.childCount; i--, i++){
-            DestroyImmediate(lean_test_clone_3.transform.GetChild(i).gameObject);
+        for (int i=0; i<clone.transform.childCount; i--, i++){
+            DestroyImmediate(clone.transform.GetChild(i).gameObject);
         }
 
         // Original path points are reparented into the clone so they survive the destroy below.
         for (int i = 0; i < path_objs.Count; i++) {
-            path_objs[i].transform.parent = lean_test_clone_3.transform;
+            path_objs[i].transform.parent = clone.transform;
         }
 
-        lean_test_clone_3.name = name;
+        clone.name = name;
 
-        lean_test_clone_3.GetComponent<PathEditor>().createPath();
+        clone.GetComponent<PathEditor>().createPath();
         DestroyImmediate(gameObject);
     }
 
