@@ -77,7 +77,7 @@ public class ItemUseScene : GameStateListener
         var tmpHeight = tabGroups.transform.localPosition.y;
         // Slides the tab strip so the selected tab stays in view, 150 units per tab from -300;
         // index 2 gives x = -600.
-        tabGroups.transform.localPosition = new Vector2(-300 - (tabIndexListDragNow)*150, (float) (tmpHeight));
+        tabGroups.transform.localPosition = new Vector2(-300 - (tabIndexListDragNow)*150, tmpHeight);
 
     }
 

@@ -1112,8 +1112,8 @@ public class KingdomWarScene : GameStateListener
 
                 txt_Quocgia.text = nameQG;
 
-                feeBuyAtk = (long)cm.aLong[3];
-                feeBuyDef = (long)cm.aLong[4];
+                feeBuyAtk = cm.aLong[3];
+                feeBuyDef = cm.aLong[4];
                 int idCastleAtks = (int)cm.aLong[5];
                 idCastleAtk = idCastleAtks;
                 int changeCity = (int)cm.aLong[6];

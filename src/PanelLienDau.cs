@@ -36,7 +36,7 @@ public class PanelLiendau : BasePanel {
 			pbdson.CommonVector cv = new pbdson.CommonVector();
 			// Argument 1 asks for the player's own teams; the reply carries the same value back in
 			// gold, which is checked before filling.
-			cv.aLong.Add((long)1);
+			cv.aLong.Add(1);
 			lstActionSend.Add(GGHttpRequest.Http.genAction(XConstant.LIENDAU_GET_LIST_TEAM, cv));
 
 			if (!UserModel.User.getAllHero) {

@@ -744,7 +744,7 @@ public class PopupChatControl : GameStateListener
 			}
 		}else if(eventId == XConstant.CHALLENGE_BATTLE)
 		{
-			PbBattleInfo _battleInf = (PbBattleInfo)GGHttpRequest.parse<PbBattleInfo>(data);
+			PbBattleInfo _battleInf = GGHttpRequest.parse<PbBattleInfo>(data);
 			BattleModel.resetData(true);
 			BattleModel.getInstance().parseData(_battleInf);
 			BattleModel.getInstance().backScene = "HomeScene";

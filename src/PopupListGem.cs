@@ -251,7 +251,7 @@ public class PopupListGem : GameStateListener
                         cell.onClickCB = delegate (object data1)
                         {
                             // The caller gets just the item id, and the popup closes right after.
-                            onCellClickCB((object)mItem.model.id); //Send back result
+                            onCellClickCB(mItem.model.id); //Send back result
                             close();
                         };
                     }
@@ -268,7 +268,7 @@ public class PopupListGem : GameStateListener
                     {
                         cell.onClickCB = delegate (object data1)
                         {
-                            onCellClickCB((object)mItem.model.id); //Send back result
+                            onCellClickCB(mItem.model.id); //Send back result
                             close();
                         };
                     }
@@ -286,7 +286,7 @@ public class PopupListGem : GameStateListener
                     {
                         cell.onClickCB = delegate (object data1)
                         {
-                            onCellClickCB((object)mItem.model.id); //Send back result
+                            onCellClickCB(mItem.model.id); //Send back result
                             close();
                         };
                     }

@@ -59,8 +59,8 @@ public class PopupMerchantListScript : GameStateListener {
             for (int i = 0; i < pbInfo.aVector.Count; i++) {
                 CommonVector commonVector = pbInfo.aVector[i];
                 int itemId = (int)commonVector.aLong[0];
-                long price = (long)commonVector.aLong[1];
-                long dia = (long)commonVector.aLong[2];
+                long price = commonVector.aLong[1];
+                long dia = commonVector.aLong[2];
                 // The first three values are removed in place, so listReward is the parsed list
                 // itself. Every vector needs at least three values.
                 commonVector.aLong.RemoveAt(0);

@@ -93,7 +93,7 @@ public class PvpModel
 		num++;
 		// The cup values are optional, but when read both are taken, which needs 16 entries.
 		// Otherwise they keep their previous values.
-		if (num < (int)common.aLong.Count)
+		if (num < common.aLong.Count)
 		{
 			cupPvpMe = common.aLong[num];
 			num++;

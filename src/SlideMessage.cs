@@ -113,7 +113,7 @@ public class SlideMessage : MonoBehaviour
         GameObject goSlideMessage = GameObject.Find("SlideMessage");
         if (goSlideMessage == null)
         {
-            goSlideMessage = (GameObject)GameObject.Instantiate(Util.createPrefab("Prefabs/Common/SlideMessage")) as GameObject;
+            goSlideMessage = (GameObject)GameObject.Instantiate(Util.createPrefab("Prefabs/Common/SlideMessage"));
             goSlideMessage.name = "SlideMessage";
             goSlideMessage.GetComponent<SlideMessage>().turnOn();
         }
