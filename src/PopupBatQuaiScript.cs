@@ -277,12 +277,10 @@ public class PopupBatQuaiScript : GameStateListener {
             {
                 hide(stype[j].transform);
             }
-            // No positive bonus came back. The help panel is shown again, the first two icons are
-            // hidden and the animation returns to idle.
+            // No positive bonus came back (every icon is hidden above). The help panel is shown
+            // again and the animation returns to idle.
             if (count == -1) {
                 show(objHelp.transform);
-            hide(stype[0].transform);
-            hide(stype[1].transform);
             ani.AnimationState.SetAnimation(0, "Idle", true);
             }
 
