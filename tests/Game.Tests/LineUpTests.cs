@@ -35,12 +35,17 @@ public class LineUpTests
 		Play.Frames(3);
 	}
 
-	static void Drag(int from, int onto)
+	/// <summary>A drag of card from over card onto (none when -1), left again before the drop when leave.</summary>
+	static void Drag(int from, int onto, bool leave = false)
 	{
 		Tap("call " + Card(from) + ":CardHeroSorting.OnBeginDrag");
 		if (onto >= 0)
 		{
 			Tap("call " + Card(onto) + ":CardHeroSorting.OnPointerEnter");
+		}
+		if (leave)
+		{
+			Tap("call " + Card(onto) + ":CardHeroSorting.OnPointerExit");
 		}
 		Tap("call " + Card(from) + ":CardHeroSorting.OnEndDrag");
 	}
@@ -63,10 +68,7 @@ public class LineUpTests
 			Drag(0, -1);
 			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
 			// Passed over another card and dropped beside it, it goes back too.
-			Tap("call " + Card(0) + ":CardHeroSorting.OnBeginDrag");
-			Tap("call " + Card(1) + ":CardHeroSorting.OnPointerEnter");
-			Tap("call " + Card(1) + ":CardHeroSorting.OnPointerExit");
-			Tap("call " + Card(0) + ":CardHeroSorting.OnEndDrag");
+			Drag(0, 1, leave: true);
 			Assert.Contains(Card(0) + "/imgHero  Image: Images/Hero/Card/1", Play.Show());
 
 			Drag(0, 1);
