@@ -63,7 +63,7 @@ public class PopupStoneUpgradeMini : GameStateListener
     int m_numberNgocMax;
     public void initData(HeroModel hero, StoneModel mGem)
     {
-        // Set while this popup is open and cleared in close().
+        // Set while this popup is open; cleared in close() and when the equip reply destroys it.
         PopupStoneUpgradeScript.isBlockReceptGhep = true;
         heroCur = hero;
         stoneCur = mGem;
