@@ -157,12 +157,13 @@ public class PopupTruyenGiamDinhScript : GameStateListener
     }
 
     /// <summary>
-    /// Choosing a new source also clears the receiver display. The isReceiver flag and idItemNhan
-    /// are not cleared here.
+    /// Choosing a new source also clears the receiver display and the isReceiver flag, so a
+    /// receiver has to be chosen again.
     /// </summary>
     public void initSender(int id)
     {
         isSender = true;
+        isReceiver = false;
         Util.hideGo(empty1);
         Util.showGo(gemobj1);
 

@@ -350,6 +350,13 @@ public class RecycleTests
 			string screen = Play.Show();
 			Assert.Contains(P + "sendername1  Text: \"Kim Long Đao\"", screen);
 			Assert.Contains(P + "sendername2  Text: \"Tử Ngọc Bội\"", screen);
+			// A source picked again asks for the receiver again.
+			play.Do("call PopupTruyenGiamDinhScript.selectSender");
+			play.Do("call " + ItemCell + ":ItemInventory.onClick");
+			Tap("call PopupTruyenGiamDinhScript.TruyenGiamDinh");
+			Assert.False(Play.Shown(Popups + "PopupConfirm(Clone)"));
+			Tap("call PopupTruyenGiamDinhScript.selectReceiver");
+			play.Do("call " + ItemCell + ":ItemInventory.onClick");
 
 			Confirm(play, "PopupTruyenGiamDinhScript", "TruyenGiamDinh");
 			screen = Play.Show();
