@@ -768,14 +768,14 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 				// An attacker who is not in lstMySo is shown as a temporary soldier coming in from
 				// the left side (AtkorDef 1).
 				if(indexIdAtk<=-1000){
-					StartCoroutine(showAtkDefAndHide(lastAtt,1,isLoseAtk));
+					StartCoroutine(showAtkDefAndHide(lastAtt,1,!isLoseAtk));
 				}else{
-					StartCoroutine(showAtkNotHide(indexIdAtk,isLoseAtk));
+					StartCoroutine(showAtkNotHide(indexIdAtk,!isLoseAtk));
 				}
 				if(indexIdOpp<=-1000){
-					StartCoroutine(showAtkDefAndHide(oppName,0,isLoseDef));
+					StartCoroutine(showAtkDefAndHide(oppName,0,!isLoseDef));
 				}else{
-					StartCoroutine(showDefNotHide(indexIdOpp,isLoseDef));
+					StartCoroutine(showDefNotHide(indexIdOpp,!isLoseDef));
 				}
 			}
 		}
