@@ -652,6 +652,10 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 					lstErmySolder.Add(script);
 				}
 			}
+			// The soldier lists are put in the order of the model lists, the soldiers whose names
+			// did not come back last, as the clashes index both with the same number.
+			lstMySolder=lstMySolder.OrderBy(s=>{int i=lstMySo.FindIndex(m=>m.sceneName.Equals(s.txt_Name.text));return i<0?int.MaxValue:i;}).ToList();
+			lstErmySolder=lstErmySolder.OrderBy(s=>{int i=lstMyOpp.FindIndex(m=>m.sceneName.Equals(s.txt_Name.text));return i<0?int.MaxValue:i;}).ToList();
 			// Soldiers are restacked by their y position after every rebuild, so the draw order
 			// follows the layout.
 			checkSort();

@@ -46,6 +46,30 @@ public class KingdomWarBattleTests
 	}
 
 	[Fact]
+	public void TheLastClashIsReplayedOnItsOwnSoldiersWithItsWinner()
+	{
+		JObject world = Play.World();
+		// Each soldier list comes twice, the second as a later refresh: Chu Du first, Lục Tốn gone.
+		JToken later = world["BATTLE_PLAYER"].DeepClone();
+		later["value"]["aVector"][0]["aLong"] = new JArray(102, 101);
+		later["value"]["aVector"][0]["aString"] = new JArray("Chu Du", "Tiểu Long");
+		world["BATTLE_PLAYER"] = new JArray(world["BATTLE_PLAYER"], later);
+		using (Play play = new Play(world))
+		{
+			OpenKingdom(play);
+			play.Do("call KingdomWarScene.Battle 4");
+			Play.Frames(200);
+			// The refresh replays the last clash: attacker Chu Du (102) beat Tào Nhân (201), win 0.
+			Play.Until(() => Play.Show().Contains("Spine: Die"), 30);
+			string screen = Play.Show();
+			Assert.Contains(Battle + "Content/PanelCenter/Mid/solder(Clone)/aniNguy  Spine: Die", screen);
+			Assert.DoesNotContain("aniNgo  Spine: Die", screen);
+			Assert.Single(screen.Split('\n'), l => l.EndsWith("txt_Name  Text: \"Chu Du\""));
+			Assert.Single(screen.Split('\n'), l => l.EndsWith("txt_Name  Text: \"Tiểu Long\""));
+		}
+	}
+
+	[Fact]
 	public void AFallenCastleClosesTheBattle()
 	{
 		JObject world = Play.World();
