@@ -578,32 +578,16 @@ public class PopupBattleKingdomWarScript:GameStateListener {
 
 
 
-			// k starts as the number of attacker names that already have a soldier, so each new
-			// soldier takes the next free slot in lstPointAtk. Example: three names already shown
-			// means the next new soldier uses lstPointAtk[3]. This needs lstPointAtk to hold at
-			// least as many points as there are attackers.
-			int k=0;
+			// k starts as the number of attacker soldiers made so far, hidden ones included, as each
+			// keeps its slot; so each new soldier takes the next free slot in lstPointAtk. Example:
+			// three soldiers made means the next new soldier uses lstPointAtk[3]. This needs
+			// lstPointAtk to hold at least as many points as attackers have come.
+			int k=lstMySolder.Count;
 			Debug.Log("AAA"+lstMySo.Count);
 			Debug.Log("BBB"+lstMySolder.Count);
-			for(int i=0;i<lstMySo.Count;i++){
-				for(int j=0;j<lstMySolder.Count;j++){
-					if((lstMySolder[j].txt_Name.text.ToString()).Equals(lstMySo[i].sceneName)){
-						k++;
-					}
-				}
-					
-			}
-			// t counts defender soldiers that already exist in the same way, and indexes
+			// t counts the defender soldiers made so far in the same way, and indexes
 			// lstPointDef for each new defender.
-			int t=0;
-				for(int i=0;i<lstMyOpp.Count;i++){
-					for(int j=0;j<lstErmySolder.Count;j++){
-						if((lstErmySolder[j].txt_Name.text.ToString()).Equals(lstMyOpp[i].sceneName)){
-							t++;
-						}
-					}
-
-			}
+			int t=lstErmySolder.Count;
 
 			Transform panel=GameObject.Find("Content/PanelCenter/Mid").transform;
 			for(int i=0;i<lstMySo.Count;i++){
